@@ -1,0 +1,10 @@
+namespace PrileLin {
+    /// <summary>
+    /// All stands for every file kind rather than one of them.
+    /// </summary>
+    public enum FileTypes {
+        DTM,
+        PointCloud,
+        All
+    }
+}

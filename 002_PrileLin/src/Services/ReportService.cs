@@ -1,0 +1,24 @@
+namespace PrileLin.Services {
+    /// <summary>
+    /// Paper sizes are names only; this enum carries no dimensions.
+    /// </summary>
+    public enum PaperSize {
+        A0, A1, A2, A3, A4, A5, B5, Ledger, Legal, Letter
+    }
+
+    public enum ReportOrientation {
+        Portrait, Landscape
+    }
+
+    public enum ReportType {
+        Section, PointCloudSection, PointCloudTunnelSection, TunnelSection   
+    }
+
+    public enum ShowReportType {
+        NoTables, ShowTables, ShowBars
+    }
+
+    public enum SettingsMode {
+        All, Tunnel, Section
+    }
+}

@@ -89,7 +89,7 @@ namespace BELMETO.Models
         /// <summary>
         /// A model that holds only false points counts as empty.
         /// </summary>
-        public bool IsEmpty
+        public override bool IsEmpty
         {
             get
             {
@@ -3308,7 +3308,7 @@ namespace BELMETO.Models
                 // Breakline features add their line items, including the closing edge of closed
                 // items, and their CAD segments as constraints. Segments that touch a point
                 // without a level are left out. They are only built for a full rebuild, and they
-                // are never added to the polygon here.
+                // are added to the polygon once all are gathered.
                 foreach (string featureCode in LineFeatures.Keys)
                 {
                     LineFeatureCollection featureCollection = LineFeatures[featureCode];
@@ -3356,6 +3356,10 @@ namespace BELMETO.Models
                         }
                     }
 
+                }
+                foreach (TriangleNet.Geometry.Segment segment in segments)
+                {
+                    polygon.Add(segment);
                 }
             }
 

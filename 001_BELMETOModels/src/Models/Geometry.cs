@@ -1,0 +1,130 @@
+using System;
+
+namespace BELMETO.Models
+{
+    public class Point2D
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+
+        public Point2D()
+        {
+        }
+
+        public Point2D(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+    }
+
+    public class Point3D : Point2D
+    {
+        public double Z { get; set; }
+
+        public Point3D()
+        {
+        }
+
+        public Point3D(double x, double y, double z) : base(x, y)
+        {
+            Z = z;
+        }
+    }
+
+    /// <summary>
+    /// A line of sight in model space, from its origin towards its end.
+    /// </summary>
+    public class Ray
+    {
+        public Point3D Origin { get; set; }
+        public Point3D End { get; set; }
+    }
+
+    /// <summary>
+    /// Axis-aligned box. A new box is empty (not valid) until a point is added.
+    /// </summary>
+    [Serializable]
+    public class Bounds
+    {
+        public Point3D Min { get; set; }
+        public Point3D Max { get; set; }
+
+        public Bounds()
+        {
+            Min = new Point3D(double.MaxValue, double.MaxValue, double.MaxValue);
+            Max = new Point3D(double.MinValue, double.MinValue, double.MinValue);
+        }
+
+        public Bounds(Point3D min, Point3D max)
+        {
+            Min = new Point3D(min.X, min.Y, min.Z);
+            Max = new Point3D(max.X, max.Y, max.Z);
+        }
+
+        public bool IsValid
+        {
+            get { return Min.X <= Max.X && Min.Y <= Max.Y && Min.Z <= Max.Z; }
+        }
+
+        public Point3D Center
+        {
+            get { return new Point3D((Min.X + Max.X) / 2, (Min.Y + Max.Y) / 2, (Min.Z + Max.Z) / 2); }
+        }
+
+        public Point3D Size
+        {
+            get { return new Point3D(Max.X - Min.X, Max.Y - Min.Y, Max.Z - Min.Z); }
+        }
+
+        /// <summary>
+        /// Grows the box to hold the point; true when it grew.
+        /// </summary>
+        public bool Update(double x, double y, double z)
+        {
+            bool grown = false;
+            if (x < Min.X) { Min.X = x; grown = true; }
+            if (y < Min.Y) { Min.Y = y; grown = true; }
+            if (z < Min.Z) { Min.Z = z; grown = true; }
+            if (x > Max.X) { Max.X = x; grown = true; }
+            if (y > Max.Y) { Max.Y = y; grown = true; }
+            if (z > Max.Z) { Max.Z = z; grown = true; }
+            return grown;
+        }
+
+        public bool Update(Point3D point)
+        {
+            return Update(point.X, point.Y, point.Z);
+        }
+
+        public bool Update(Bounds other)
+        {
+            if (other == null || !other.IsValid)
+            {
+                return false;
+            }
+            bool grown = Update(other.Min);
+            return Update(other.Max) || grown;
+        }
+
+        public bool Intersects2D(Bounds other)
+        {
+            return other.Min.X <= Max.X && other.Max.X >= Min.X && other.Min.Y <= Max.Y && other.Max.Y >= Min.Y;
+        }
+
+        public bool Intersects3D(Bounds other)
+        {
+            return Intersects2D(other) && other.Min.Z <= Max.Z && other.Max.Z >= Min.Z;
+        }
+
+        public bool IsInside2D(double x, double y, double z)
+        {
+            return x >= Min.X && x <= Max.X && y >= Min.Y && y <= Max.Y;
+        }
+
+        public bool IsInside(double x, double y, double z)
+        {
+            return IsInside2D(x, y, z) && z >= Min.Z && z <= Max.Z;
+        }
+    }
+}

@@ -89,6 +89,16 @@ namespace BELMETO.Maths
             return DegToDMS(RadToDeg(radians));
         }
 
+        public static double RadToGrad(double radians)
+        {
+            return radians * 200.0 / Math.PI;
+        }
+
+        public static double GradToRad(double grads)
+        {
+            return grads * Math.PI / 200.0;
+        }
+
         /// <summary>
         /// Rectangular to polar: the bearing from point 1 to point 2, in 0 to 2 pi.
         /// </summary>
@@ -96,6 +106,38 @@ namespace BELMETO.Maths
         {
             double bearing = Math.Atan2(x2 - x1, y2 - y1);
             return bearing < 0 ? bearing + 2 * Math.PI : bearing;
+        }
+
+        /// <summary>
+        /// Rectangular to polar: the bearing and the distance from point 1 to point 2. The
+        /// distance is divided by the scale factor.
+        /// </summary>
+        public static void RPC(double x1, double y1, double x2, double y2, ref double bearing, ref double distance, double scale = 1)
+        {
+            bearing = RPC(x1, y1, x2, y2);
+            distance = Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1)) / scale;
+        }
+
+        /// <summary>
+        /// Polar to rectangular: the point at the bearing and distance from x, y. The distance is
+        /// multiplied by the scale factor.
+        /// </summary>
+        public static void PRC(double x, double y, double bearing, double distance, ref double x2, ref double y2, double scale = 1)
+        {
+            x2 = x + distance * scale * Math.Sin(bearing);
+            y2 = y + distance * scale * Math.Cos(bearing);
+        }
+
+        /// <summary>
+        /// Distance along the line that leaves x0, y0 at the bearing, and offset from it (positive
+        /// to the right), of the point px, py.
+        /// </summary>
+        public static void DistanceAndOffsetFromLine(double x0, double y0, double bearing, double px, double py, ref double distance, ref double offset)
+        {
+            double dx = px - x0;
+            double dy = py - y0;
+            distance = dx * Math.Sin(bearing) + dy * Math.Cos(bearing);
+            offset = dx * Math.Cos(bearing) - dy * Math.Sin(bearing);
         }
     }
 }

@@ -8,6 +8,22 @@ namespace BELMETO.Maths
     public static class Vector
     {
         /// <summary>
+        /// Distance between two points in the plane.
+        /// </summary>
+        public static double FnDistance(double x1, double y1, double x2, double y2)
+        {
+            return Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
+        }
+
+        /// <summary>
+        /// The value rounded up to the next multiple of the step.
+        /// </summary>
+        public static double RoundUpToNearest(double value, double step)
+        {
+            return Math.Ceiling(value / step) * step;
+        }
+
+        /// <summary>
         /// Distance between two points in 3D.
         /// </summary>
         public static double Fn3DDistance(double x1, double y1, double z1, double x2, double y2, double z2)

@@ -1,4 +1,5 @@
 using System;
+using BELMETO.Models;
 
 namespace BELMETO.Maths
 {
@@ -35,6 +36,15 @@ namespace BELMETO.Maths
             ix = x1 + t * (x2 - x1);
             iy = y1 + t * (y2 - y1);
             return true;
+        }
+
+        /// <summary>
+        /// True when the segment a1-a2 meets the segment b1-b2 in the plane.
+        /// </summary>
+        public static bool IntersectLines(Point2D a1, Point2D a2, Point2D b1, Point2D b2)
+        {
+            double ix = 0, iy = 0;
+            return IntersectLines(a1.X, a1.Y, a2.X, a2.Y, b1.X, b1.Y, b2.X, b2.Y, ref ix, ref iy);
         }
     }
 }

@@ -6,19 +6,14 @@ using PrileLin.Modes;
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using PrileLin.Services;
-using PrileLin.Presenters;
-using PrileLin.Models;
 using PrileLin.Controls;
-using BELMETO.Models.VFramework;
 using PrileLin.Forms;
 using System.Runtime.CompilerServices;
-using BELMETO.Render;
-using PrileLin.FileControllers;
 using static System.Collections.Specialized.BitVector32;
 
 namespace PrileLin.Views
 {
-    public partial class DTMView : View, Interfaces.IDTMView
+    public partial class DTMView : View, IDTMView
     {
 
         #region Methods

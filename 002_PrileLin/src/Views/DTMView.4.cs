@@ -7,14 +7,11 @@ using System.Linq;
 
 using BELMETO.Models;
 using BELMETO.Models.Rendering;
-using BELMETO.Models.Runtime;
-using BELMETO.Models.Scripts;
 using BELMETO.Maths;
 using BELMETO.Services;
 
 using PrileLin.Services;
 using PrileLin.Controls;
-using PrileLin.Layers;
 
 namespace PrileLin.Views
 {

@@ -1,13 +1,7 @@
 using PrileLin.Controls;
-using PrileLin.Rendering;
-using PrileLin.Models;
-using PrileLin.Classifiers.PrileLin.Classifiers;
 using BELMETO;
 using BELMETO.Models;
-using BELMETO.Models.Classification;
 using BELMETO.Models.Rendering;
-using BELMETO.MVP;
-using BELMETO.MVP.Views;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -16,8 +10,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using static System.Windows.Forms.DataGridView;
-using BELMETO.Utilities;
-using BELMETO.Enums;
 using PrileLin.Modes;
 
 namespace PrileLin.Views

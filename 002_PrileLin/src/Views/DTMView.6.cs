@@ -1,11 +1,6 @@
-using BELMETO.Data;
-using BELMETO.Files;
-using BELMETO.Files.Loaders;
 using BELMETO.Maths;
 using BELMETO.Models;
-using BELMETO.Models.Plines;
 using BELMETO.Models.Rendering;
-using BELMETO.Printing;
 using BELMETO.Volumes;
 using System;
 using System.Collections.Generic;
@@ -14,7 +9,6 @@ using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 using PrileLin.Controls;
-using DTMDialogs;
 using PrileLin.Modes;
 
 namespace PrileLin.Views
@@ -368,7 +362,7 @@ namespace PrileLin.Views
             {
                 // The dialog opens with the foreground model's full extent, so accepting it
                 // unchanged selects every point.
-                using (var dlg = new DTMDialogs.SelectByRangeDlg(dtmScene.ForegroundModel.Bounds.Min.X, dtmScene.ForegroundModel.Bounds.Min.Y,
+                using (var dlg = new SelectByRangeDlg(dtmScene.ForegroundModel.Bounds.Min.X, dtmScene.ForegroundModel.Bounds.Min.Y,
                     dtmScene.ForegroundModel.Bounds.Min.Z, dtmScene.ForegroundModel.Bounds.Max.X, dtmScene.ForegroundModel.Bounds.Max.Y, dtmScene.ForegroundModel.Bounds.Max.Z))
                 {
                     if (dlg.ShowDialog() == DialogResult.OK)

@@ -3,16 +3,13 @@ namespace PrileLin.Views
     using PrileLin.Controls;
     using PrileLin.Controls.Rendering;
     using PrileLin.Forms;
-    using PrileLin.Helper;
     using PrileLin.Modes;
     using PrileLin.Services;
     using BELMETO;
-    using BELMETO.Helpers;
     using BELMETO.Models;
     using BELMETO.Models.Rendering;
     using SharpGL;
     using SharpGL.Enumerations;
-    using SharpGL.Objects;
     using SharpGL.Shaders;
     using SharpGL.VertexBuffers;
     using System;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BELMETO.Models
 {
@@ -31,6 +32,60 @@ namespace BELMETO.Models
         public void RemoveTriangle(Triangle triangle)
         {
             Triangles = Triangle.Remove(Triangles, triangle);
+        }
+
+        /// <summary>
+        /// Adds the point features of this point to the list, each once.
+        /// </summary>
+        public void GetPointFeatures(ref List<PointFeatureCollection> features)
+        {
+            AddMissing(PointFeatures, features);
+        }
+
+        /// <summary>
+        /// Adds the line features of this point's strings and CAD segments to the list, each once.
+        /// </summary>
+        public void GetLineFeatures(ref List<LineFeatureCollection> features)
+        {
+            AddMissing(LineFeatures?.Select(item => item.FeatureCollection), features);
+            AddMissing(CADFeatures?.Select(item => item.FeatureCollection), features);
+        }
+
+        /// <summary>
+        /// Adds the surfaces of this point's triangles to the list, each once.
+        /// </summary>
+        public void GetSurfaces(ref List<TriangleSurface> surfaces)
+        {
+            AddMissing(Triangles?.Select(triangle => triangle.Surface), surfaces);
+        }
+
+        private static void AddMissing<T>(IEnumerable<T> items, List<T> list)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            foreach (T item in items)
+            {
+                if (item != null && !list.Contains(item))
+                {
+                    list.Add(item);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A copy of the point with its type and values, without features or triangles.
+        /// </summary>
+        public DTMPoint DeepCopy()
+        {
+            DTMPoint copy = (DTMPoint)MemberwiseClone();
+            copy.Notes = (string[])Notes?.Clone();
+            copy.Triangles = null;
+            copy.PointFeatures = null;
+            copy.LineFeatures = null;
+            copy.CADFeatures = null;
+            return copy;
         }
     }
 

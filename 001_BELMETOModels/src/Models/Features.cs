@@ -12,6 +12,19 @@ namespace BELMETO.Models
     {
         public string Code { get; set; }
         public string FieldCode { get; set; }
+        public int R { get; set; }
+        public int G { get; set; }
+        public int B { get; set; }
+
+        public Feature Copy()
+        {
+            return (Feature)MemberwiseClone();
+        }
+
+        public override string ToString()
+        {
+            return Code;
+        }
 
         /// <summary>
         /// True when the code fits the pattern; maxCharMatch counts the letters matched exactly
@@ -84,6 +97,7 @@ namespace BELMETO.Models
     public class LineFeature : Feature
     {
         public BreakLineType BreakLineType { get; set; }
+        public double Width { get; set; }
     }
 
     /// <summary>
@@ -98,6 +112,11 @@ namespace BELMETO.Models
         public PointFeatureCollection(PointFeature feature, DTM model)
         {
             Feature = feature;
+        }
+
+        public override string ToString()
+        {
+            return Feature.FieldCode;
         }
 
         public void AddPoint(DTMPoint point)
@@ -148,6 +167,11 @@ namespace BELMETO.Models
         {
             Code = code;
             FeatureCollection = featureCollection;
+        }
+
+        public override string ToString()
+        {
+            return Code;
         }
 
         public void AddPoint(DTMPoint point)

@@ -6,11 +6,11 @@ using System.IO;
 using System.Linq;
 using PrileLin.Controls;
 using PrileLin.Properties;
-using BELMETO.Extensions;
-using BELMETO.Workspace;
 
 namespace PrileLin.Forms
 {
+    using Settings = PrileLin.Properties.Settings;
+
     /// <summary>
     /// Modal dialog that edits the point-export offset settings. The public fields hold the
     /// starting values and, after OK, the accepted ones. Cancel leaves them as they were.

@@ -5,8 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using BELMETO;
 using BELMETO.Models;
-using BELMETO.IO;
-using static BELMETO.Models.Alignments;
 using PrileLin.Controls;
 using Microsoft.VisualBasic;
 using static BELMETO.Models.TunnelMachines;

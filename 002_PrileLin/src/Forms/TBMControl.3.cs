@@ -8,7 +8,6 @@ using BELMETO.Maths;
 using System.Xml.Serialization;
 using PrileLin.Controls;
 using BELMETO.Models;
-using BELMETO.Extras;
 
 namespace PrileLin.Forms
 {

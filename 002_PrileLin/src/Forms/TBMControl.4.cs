@@ -1,7 +1,7 @@
 using BELMETO.Import;
 using BELMETO.Models;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -79,7 +79,7 @@ namespace PrileLin.Forms
             int cCount = this.grid.DisplayedColumnCount(false);
             int y = (int)height + 58;
 
-            gfx.DrawString("Survey Data Comparisons", boldFont, XBrushes.Black, page.Width / 2, y, XStringFormat.Center);
+            gfx.DrawString("Survey Data Comparisons", boldFont, XBrushes.Black, page.Width / 2, y, XStringFormats.Center);
 
             y += 20;
 
@@ -134,45 +134,45 @@ namespace PrileLin.Forms
             gfx.DrawRectangle(pen, 4, 4, page.Width - 8, page.Height - 8);
             gfx.DrawRectangle(pen, 4, y, page.Width - 8, page.Height - y - 8);
             y += 20;
-            gfx.DrawString("Position / Deviation / Transformation", boldFont, XBrushes.Black, page.Width / 2, y, XStringFormat.Center);
+            gfx.DrawString("Position / Deviation / Transformation", boldFont, XBrushes.Black, page.Width / 2, y, XStringFormats.Center);
             y += 20;
 
             // Results are laid out in three columns: rear at x = 50, front 150 units from the
             // right edge, and transformation centred. Each line moves down 10 units.
-            gfx.DrawString("Rear", boldFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Front", boldFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Transformation", boldFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Rear", boldFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Front", boldFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Transformation", boldFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
             y += 10;
-            gfx.DrawString("Chainage: " + RearChLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Chainage: " + HeadCHLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Roll: " + RollResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Chainage: " + RearChLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Chainage: " + HeadCHLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Roll: " + RollResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
             y += 10;
-            gfx.DrawString("Alignment Offset: " + RearOffsetLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Alignment Offset: " + HeadOffsetLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Pitch: " + PitchResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Alignment Offset: " + RearOffsetLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Alignment Offset: " + HeadOffsetLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Pitch: " + PitchResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
             y += 10;
-            gfx.DrawString("Easting: " + RearEastLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Easting: " + HeadEastLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Yaw: " + YawResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Easting: " + RearEastLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Easting: " + HeadEastLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Yaw: " + YawResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
             y += 10;
-            gfx.DrawString("Northing: " + RearNorthLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Northing: " + HeadNorthLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Scale: " + ScaleResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Northing: " + RearNorthLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Northing: " + HeadNorthLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Scale: " + ScaleResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
 
             y += 10;
-            gfx.DrawString("Level: " + RearLevelLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Level: " + HeadLevelLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Trans X: " + TXResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Level: " + RearLevelLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Level: " + HeadLevelLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Trans X: " + TXResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
 
             y += 10;
-            gfx.DrawString("Hz Deviation: " + RearHzLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Hz Deviation: " + FrontHzLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Trans Y: " + TYResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Hz Deviation: " + RearHzLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Hz Deviation: " + FrontHzLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Trans Y: " + TYResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
 
             y += 10;
-            gfx.DrawString("Vert Deviation: " + RearVertLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormat.TopLeft);
-            gfx.DrawString("Vert Deviation: " + FrontVertLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormat.TopLeft);
-            gfx.DrawString("Trans Z: " + TZResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormat.TopCenter);
+            gfx.DrawString("Vert Deviation: " + RearVertLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
+            gfx.DrawString("Vert Deviation: " + FrontVertLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
+            gfx.DrawString("Trans Z: " + TZResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
 
             System.Windows.Forms.SaveFileDialog sfd = new SaveFileDialog();
             sfd.Title = "Save PDF";

@@ -6,19 +6,9 @@ using System.Resources;
 using System.Windows.Forms;
 using IniParser;
 using IniParser.Model;
-using PrileLin.Workspace.Project;
-using PrileLin.Delegates;
 using PrileLin.Controls;
 using BELMETO.Models;
 using BELMETO.Maths;
-using BELMETO.Files;
-using BELMETO.Interfaces;
-using PrileLin.Core;
-using PrileLin.Core.Delegates;
-using PrileLin.Core.Controls;
-using PrileLin.Core.EventArgs;
-using PrileLin.Core.Interfaces;
-using PrileLin.Core.Forms;
 
 namespace PrileLin.Forms
 {

@@ -30,6 +30,42 @@ namespace BELMETO.Models
         {
             Z = z;
         }
+
+        public static Point3D operator +(Point3D a, Point3D b)
+        {
+            return new Point3D(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
+        }
+
+        public static Point3D operator -(Point3D a, Point3D b)
+        {
+            return new Point3D(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
+        }
+
+        public static Point3D operator /(Point3D a, double divisor)
+        {
+            return new Point3D(a.X / divisor, a.Y / divisor, a.Z / divisor);
+        }
+
+        public Point3D Copy()
+        {
+            return new Point3D(X, Y, Z);
+        }
+
+        /// <summary>
+        /// Straight-line distance in space.
+        /// </summary>
+        public double DistanceTo(Point3D other)
+        {
+            double dx = other.X - X;
+            double dy = other.Y - Y;
+            double dz = other.Z - Z;
+            return Math.Sqrt(dx * dx + dy * dy + dz * dz);
+        }
+
+        public Point2D ToPoint2D()
+        {
+            return new Point2D(X, Y);
+        }
     }
 
     /// <summary>
@@ -39,6 +75,11 @@ namespace BELMETO.Models
     {
         public Point3D Origin { get; set; }
         public Point3D End { get; set; }
+
+        /// <summary>
+        /// End minus Origin, as the callers set it.
+        /// </summary>
+        public Point3D Direction { get; set; }
     }
 
     /// <summary>
@@ -125,6 +166,21 @@ namespace BELMETO.Models
         public bool IsInside(double x, double y, double z)
         {
             return IsInside2D(x, y, z) && z >= Min.Z && z <= Max.Z;
+        }
+
+        /// <summary>
+        /// The point spacing wanted for this box on screen: the width that one pixel covers at
+        /// the box's nearest point. originalDistance is the width, in model units, that the view
+        /// spans at unit distance from the camera, and originalWidth the view's width in pixels.
+        /// A box twice as far away gives twice the spacing; a camera inside the box gives 0.
+        /// </summary>
+        public double CalcSpacingFromDistance(double originalDistance, int originalWidth, Point3D camera)
+        {
+            double dx = Math.Max(Math.Max(Min.X - camera.X, camera.X - Max.X), 0);
+            double dy = Math.Max(Math.Max(Min.Y - camera.Y, camera.Y - Max.Y), 0);
+            double dz = Math.Max(Math.Max(Min.Z - camera.Z, camera.Z - Max.Z), 0);
+            double distance = Math.Sqrt(dx * dx + dy * dy + dz * dz);
+            return distance * originalDistance / originalWidth;
         }
     }
 }

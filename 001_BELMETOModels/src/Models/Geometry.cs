@@ -103,6 +103,12 @@ namespace BELMETO.Models
             Max = new Point3D(max.X, max.Y, max.Z);
         }
 
+        public Bounds(double minX, double minY, double minZ, double maxX, double maxY, double maxZ)
+        {
+            Min = new Point3D(minX, minY, minZ);
+            Max = new Point3D(maxX, maxY, maxZ);
+        }
+
         public bool IsValid
         {
             get { return Min.X <= Max.X && Min.Y <= Max.Y && Min.Z <= Max.Z; }

@@ -16,7 +16,7 @@ namespace BELMETO.Models
     /// no points are. After points are deleted the node reads from a temporary file beside its
     /// node file until CloseTemporaryNode keeps or drops the change.
     /// </summary>
-    public class OctreeNode
+    public partial class OctreeNode
     {
         internal const int RecordSize = 18;
 

@@ -271,7 +271,11 @@ namespace BELMETO.Models
             }
             string folder = Path.GetDirectoryName(Path.GetFullPath(FilePath));
             string workDir = Path.GetFullPath(WorkDir).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-            if (workDir.StartsWith(folder + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(workDir, folder, StringComparison.OrdinalIgnoreCase))
+            {
+                workDir = ".";
+            }
+            else if (workDir.StartsWith(folder + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
             {
                 workDir = workDir.Substring(folder.Length + 1);
             }

@@ -163,7 +163,7 @@ namespace PrileLin.Tests
             string rings = Path.Combine(folder, "pond.shp");
             Shapefile.WriteAllFeatures(new[]
             {
-                new ShapeFeature(new Polygon(new LinearRing(new Coordinate[] { new CoordinateZ(0, 0, 1), new CoordinateZ(0, 4, 2), new CoordinateZ(4, 4, 3), new CoordinateZ(0, 0, 1) })), Id(1)),
+                new ShapeFeature(new NetTopologySuite.Geometries.Polygon(new LinearRing(new Coordinate[] { new CoordinateZ(0, 0, 1), new CoordinateZ(0, 4, 2), new CoordinateZ(4, 4, 3), new CoordinateZ(0, 0, 1) })), Id(1)),
             }, rings);
 
             DTM spots = new ESRIReader().ReadFile(points);

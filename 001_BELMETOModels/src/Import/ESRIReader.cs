@@ -43,7 +43,7 @@ namespace BELMETO.Import
                 for (int i = 0; i < shape.NumGeometries; i++)
                 {
                     Geometry part = shape.GetGeometryN(i);
-                    if (part is Polygon polygon)
+                    if (part is NetTopologySuite.Geometries.Polygon polygon)
                     {
                         AddString(dtm, polygon.ExteriorRing.Coordinates, code, true);
                         foreach (LineString hole in polygon.InteriorRings)

@@ -9,7 +9,6 @@ using IniParser.Model;
 using IniParser.Parser;
 using BELMETO.Models;
 using BELMETO.Services;
-using BELMETO.Settings;
 
 namespace PrileLin
 {
@@ -480,7 +479,7 @@ namespace PrileLin
             }
         }
 
-        public static double GetDouble(KeyDataCollection section, string keyName, float defaultValue)
+        public static double GetDouble(KeyDataCollection section, string keyName, double defaultValue)
         {
             try
             {

@@ -13,6 +13,7 @@ using PrileLin.Services;
 using ModelImport = BELMETO.Import.LandXMLImport.ModelImport;
 using PrileLin.Controls;
 using PrileLin.Forms;
+using View = PrileLin.Views.View;
 
 #pragma warning disable CA1031 // General exceptions are caught on purpose
 #pragma warning disable CA1806 // Return values from some methods are ignored on purpose

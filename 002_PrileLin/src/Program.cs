@@ -9,10 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using BELMETOLowLevel;
 using SharpGL;
-using PrileLin.Controller;
-using PrileLin.External;
 using PrileLin.Forms;
 using PrileLin.Settings;
 using PrileLin.Views;
@@ -76,7 +73,7 @@ namespace PrileLin
 
                 MainForm = new MainWindow();
                 Application.ThreadException += Application_ThreadException;
-                Application.Run(new TBMControl());
+                Application.Run(MainForm);
                 
             }
             catch (Exception e)

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Windows;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -113,7 +112,7 @@ namespace PrileLin.Controls
             }
             else if (keyData == Keys.I)
             {
-                System.Windows.Input.ModifierKeys modKeys = System.Windows.Input.Keyboard.Modifiers;
+                Keys modKeys = Control.ModifierKeys;
             }
             return base.ProcessDialogKey(keyData);
         }

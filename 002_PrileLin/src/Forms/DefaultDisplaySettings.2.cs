@@ -1,19 +1,14 @@
 using System.IO;
-using ATF.Misc;
 using PrileLin.Properties;
 using PrileLin.Services;
 using PrileLin.Settings;
 using BELMETO.Models;
 using BELMETO.Utilities;
-using BELMETO.Settings;
 using System;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BELMETO;
-using BELMETO.Forms;
-using ATF.Message;
-using PrileLin.Models;
 
 namespace PrileLin.Forms
 {
@@ -142,7 +137,7 @@ namespace PrileLin.Forms
                 this.comboLanguage.SelectedItem = "Default";
 
             this.picture2DIndicatorColor.BackColor = pointCloud.Indicator2DColor;
-            this.numeric2DIndicatorLineWidth.Value = pointCloud.Indicator2DLineWidth;
+            this.numeric2DIndicatorLineWidth.Value = (decimal)pointCloud.Indicator2DLineWidth;
             this.checkShowAxis.Checked = pointCloud.ShowIndicatorAxis;
             this.picture3DIndicatorColor.BackColor = pointCloud.Indicator3DColor;
             // Enum values are used directly as combo indexes, so the item order must match the
@@ -229,7 +224,7 @@ namespace PrileLin.Forms
 
             this.entrySectionLength.Text = section.Length.ToString();
             this.entrySectionSweepDistance.Text = section.SweepDistance.ToString();
-            this.numericSectionBearing.Value = section.Bearing;
+            this.numericSectionBearing.Value = (decimal)section.Bearing;
             this.entryLengthIncrement.Text = section.LengthIncrement.ToString();
             this.entrySweepIncrement.Text = section.SweepIncrement.ToString();
             this.entryBearingIncrement.Text = section.BearingIncrement.ToString();

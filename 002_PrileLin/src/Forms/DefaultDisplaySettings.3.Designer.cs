@@ -3,10 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using PrileLin.Properties;
-using PrileLin.Support;
-using PrileLin.TwoDee;
-using PrileLin.ThreeDee;
-using BELMETO.Form.GUI;
 
 namespace PrileLin.Forms
 {
@@ -17,7 +13,7 @@ namespace PrileLin.Forms
         private void InitializeComponentPart2()
         {
             // ReSharper disable once AssignNullToNotNullAttribute
-            LabelOriBackgroundColor.ForeColor = Settings.Default.TextColor;
+            LabelOriBackgroundColor.ForeColor = Properties.Settings.Default.TextColor;
             LabelOriBackgroundColor.Location = new Point(3, 56);
             LabelOriBackgroundColor.Margin = new Padding(3);
             LabelOriBackgroundColor.Name = "LabelOriBackgroundColor";
@@ -36,12 +32,12 @@ namespace PrileLin.Forms
             pictureOriBackgroundColor.TabStop = false;
             pictureOriBackgroundColor.Click += pictureBoxColor_Click;
 
-            stringGraphicsPage.BackColor = Settings.Default.BackgroundColor;
+            stringGraphicsPage.BackColor = Properties.Settings.Default.BackgroundColor;
             stringGraphicsPage.BorderStyle = BorderStyle.FixedSingle;
             stringGraphicsPage.Controls.Add(groupString);
-            stringGraphicsPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            stringGraphicsPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            stringGraphicsPage.ForeColor = Settings.Default.TextColor;
+            stringGraphicsPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            stringGraphicsPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            stringGraphicsPage.ForeColor = Properties.Settings.Default.TextColor;
             stringGraphicsPage.Location = new Point(4, 58);
             stringGraphicsPage.Name = "stringGraphicsPage";
             stringGraphicsPage.Padding = new Padding(3);
@@ -51,8 +47,8 @@ namespace PrileLin.Forms
 
             groupString.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             groupString.Controls.Add(tableString);
-            groupString.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupString.ForeColor = Settings.Default.TextColor;
+            groupString.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupString.ForeColor = Properties.Settings.Default.TextColor;
             groupString.Location = new Point(6, 6);
             groupString.Name = "groupString";
             groupString.Size = new Size(470, 90);
@@ -89,8 +85,8 @@ namespace PrileLin.Forms
 
             LabelStringColor.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             LabelStringColor.AutoSize = true;
-            LabelStringColor.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            LabelStringColor.ForeColor = Settings.Default.TextColor;
+            LabelStringColor.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            LabelStringColor.ForeColor = Properties.Settings.Default.TextColor;
             LabelStringColor.Location = new Point(3, 3);
             LabelStringColor.Margin = new Padding(3);
             LabelStringColor.Name = "LabelStringColor";
@@ -100,10 +96,10 @@ namespace PrileLin.Forms
             LabelStringColor.TextAlign = ContentAlignment.MiddleLeft;
 
             numericStringThickness.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            numericStringThickness.BackColor = Settings.Default.BackgroundColor;
-            numericStringThickness.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numericStringThickness.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numericStringThickness.ForeColor = Settings.Default.TextColor;
+            numericStringThickness.BackColor = Properties.Settings.Default.BackgroundColor;
+            numericStringThickness.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numericStringThickness.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numericStringThickness.ForeColor = Properties.Settings.Default.TextColor;
             numericStringThickness.Location = new Point(98, 29);
             numericStringThickness.Maximum = new decimal(new int[4] { 10, 0, 0, 0 });
             numericStringThickness.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
@@ -114,8 +110,8 @@ namespace PrileLin.Forms
 
             LabelStringThickness.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             LabelStringThickness.AutoSize = true;
-            LabelStringThickness.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            LabelStringThickness.ForeColor = Settings.Default.TextColor;
+            LabelStringThickness.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            LabelStringThickness.ForeColor = Properties.Settings.Default.TextColor;
             LabelStringThickness.Location = new Point(3, 26);
             LabelStringThickness.Margin = new Padding(3, 0, 3, 3);
             LabelStringThickness.Name = "LabelStringThickness";
@@ -124,12 +120,12 @@ namespace PrileLin.Forms
             LabelStringThickness.Text = "String Thickness:";
             LabelStringThickness.TextAlign = ContentAlignment.MiddleLeft;
 
-            linePage.BackColor = Settings.Default.BackgroundColor;
+            linePage.BackColor = Properties.Settings.Default.BackgroundColor;
             linePage.BorderStyle = BorderStyle.FixedSingle;
             linePage.Controls.Add(groupLinePoints);
-            linePage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            linePage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            linePage.ForeColor = Settings.Default.TextColor;
+            linePage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            linePage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            linePage.ForeColor = Properties.Settings.Default.TextColor;
             linePage.Location = new Point(4, 58);
             linePage.Name = "linePage";
             linePage.Padding = new Padding(3);
@@ -139,8 +135,8 @@ namespace PrileLin.Forms
 
             groupLinePoints.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             groupLinePoints.Controls.Add(tableLinePoints);
-            groupLinePoints.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupLinePoints.ForeColor = Settings.Default.TextColor;
+            groupLinePoints.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupLinePoints.ForeColor = Properties.Settings.Default.TextColor;
             groupLinePoints.Location = new Point(6, 6);
             groupLinePoints.Name = "groupLinePoints";
             groupLinePoints.Size = new Size(470, 152);
@@ -221,10 +217,10 @@ namespace PrileLin.Forms
             LabelLinePointsColor.TextAlign = ContentAlignment.MiddleLeft;
 
             numericLinePointSize.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            numericLinePointSize.BackColor = Settings.Default.BackgroundColor;
-            numericLinePointSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numericLinePointSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numericLinePointSize.ForeColor = Settings.Default.TextColor;
+            numericLinePointSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            numericLinePointSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numericLinePointSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numericLinePointSize.ForeColor = Properties.Settings.Default.TextColor;
             numericLinePointSize.Location = new Point(70, 29);
             numericLinePointSize.Maximum = new decimal(new int[4] { 10, 0, 0, 0 });
             numericLinePointSize.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
@@ -243,12 +239,12 @@ namespace PrileLin.Forms
             pictureLinePointColor.TabStop = false;
             pictureLinePointColor.Click += pictureBoxColor_Click;
 
-            pointPage.BackColor = Settings.Default.BackgroundColor;
+            pointPage.BackColor = Properties.Settings.Default.BackgroundColor;
             pointPage.BorderStyle = BorderStyle.FixedSingle;
             pointPage.Controls.Add(groupPointDefaults);
-            pointPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            pointPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            pointPage.ForeColor = Settings.Default.TextColor;
+            pointPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            pointPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            pointPage.ForeColor = Properties.Settings.Default.TextColor;
             pointPage.Location = new Point(4, 58);
             pointPage.Name = "pointPage";
             pointPage.Padding = new Padding(3);
@@ -258,8 +254,8 @@ namespace PrileLin.Forms
 
             groupPointDefaults.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             groupPointDefaults.Controls.Add(tablePointDefaults);
-            groupPointDefaults.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupPointDefaults.ForeColor = Settings.Default.TextColor;
+            groupPointDefaults.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupPointDefaults.ForeColor = Properties.Settings.Default.TextColor;
             groupPointDefaults.Location = new Point(6, 6);
             groupPointDefaults.Name = "groupPointDefaults";
             groupPointDefaults.Size = new Size(470, 121);
@@ -328,10 +324,10 @@ namespace PrileLin.Forms
             LabelPointPointSize.TextAlign = ContentAlignment.MiddleLeft;
 
             numericPointSize.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            numericPointSize.BackColor = Settings.Default.BackgroundColor;
-            numericPointSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numericPointSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numericPointSize.ForeColor = Settings.Default.TextColor;
+            numericPointSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            numericPointSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numericPointSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numericPointSize.ForeColor = Properties.Settings.Default.TextColor;
             numericPointSize.Location = new Point(70, 29);
             numericPointSize.Maximum = new decimal(new int[4] { 10, 0, 0, 0 });
             numericPointSize.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
@@ -350,12 +346,12 @@ namespace PrileLin.Forms
             checkUseFeatureColor.Text = "Use Feature Color";
             checkUseFeatureColor.UseVisualStyleBackColor = true;
 
-            driveThroughPage.BackColor = Settings.Default.BackgroundColor;
+            driveThroughPage.BackColor = Properties.Settings.Default.BackgroundColor;
             driveThroughPage.BorderStyle = BorderStyle.FixedSingle;
             driveThroughPage.Controls.Add(groupDriveThroughSettings);
-            driveThroughPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            driveThroughPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            driveThroughPage.ForeColor = Settings.Default.TextColor;
+            driveThroughPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            driveThroughPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            driveThroughPage.ForeColor = Properties.Settings.Default.TextColor;
             driveThroughPage.Location = new Point(4, 58);
             driveThroughPage.Name = "driveThroughPage";
             driveThroughPage.Padding = new Padding(3);
@@ -365,8 +361,8 @@ namespace PrileLin.Forms
 
             groupDriveThroughSettings.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             groupDriveThroughSettings.Controls.Add(tableDriveThrough);
-            groupDriveThroughSettings.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupDriveThroughSettings.ForeColor = Settings.Default.TextColor;
+            groupDriveThroughSettings.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupDriveThroughSettings.ForeColor = Properties.Settings.Default.TextColor;
             groupDriveThroughSettings.Location = new Point(6, 6);
             groupDriveThroughSettings.Name = "groupDriveThroughSettings";
             groupDriveThroughSettings.Size = new Size(470, 116);
@@ -394,10 +390,10 @@ namespace PrileLin.Forms
             tableDriveThrough.TabIndex = 6;
 
             entryHorizontalOffset.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            entryHorizontalOffset.BackColor = Settings.Default.BackgroundColor;
-            entryHorizontalOffset.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryHorizontalOffset.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryHorizontalOffset.ForeColor = Settings.Default.TextColor;
+            entryHorizontalOffset.BackColor = Properties.Settings.Default.BackgroundColor;
+            entryHorizontalOffset.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryHorizontalOffset.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryHorizontalOffset.ForeColor = Properties.Settings.Default.TextColor;
             entryHorizontalOffset.Location = new Point(112, 3);
             entryHorizontalOffset.Name = "entryHorizontalOffset";
             entryHorizontalOffset.Size = new Size(343, 20);
@@ -434,32 +430,32 @@ namespace PrileLin.Forms
             LabelVerticalOffset.TextAlign = ContentAlignment.MiddleLeft;
 
             entryChainageStepSize.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            entryChainageStepSize.BackColor = Settings.Default.BackgroundColor;
-            entryChainageStepSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryChainageStepSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryChainageStepSize.ForeColor = Settings.Default.TextColor;
+            entryChainageStepSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            entryChainageStepSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryChainageStepSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryChainageStepSize.ForeColor = Properties.Settings.Default.TextColor;
             entryChainageStepSize.Location = new Point(112, 55);
             entryChainageStepSize.Name = "entryChainageStepSize";
             entryChainageStepSize.Size = new Size(343, 20);
             entryChainageStepSize.TabIndex = 5;
 
             entryVerticalOffset.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            entryVerticalOffset.BackColor = Settings.Default.BackgroundColor;
-            entryVerticalOffset.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryVerticalOffset.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryVerticalOffset.ForeColor = Settings.Default.TextColor;
+            entryVerticalOffset.BackColor = Properties.Settings.Default.BackgroundColor;
+            entryVerticalOffset.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryVerticalOffset.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryVerticalOffset.ForeColor = Properties.Settings.Default.TextColor;
             entryVerticalOffset.Location = new Point(112, 29);
             entryVerticalOffset.Name = "entryVerticalOffset";
             entryVerticalOffset.Size = new Size(343, 20);
             entryVerticalOffset.TabIndex = 4;
 
-            visualIndicatorPage.BackColor = Settings.Default.BackgroundColor;
+            visualIndicatorPage.BackColor = Properties.Settings.Default.BackgroundColor;
             visualIndicatorPage.BorderStyle = BorderStyle.FixedSingle;
             visualIndicatorPage.Controls.Add(group3DView);
             visualIndicatorPage.Controls.Add(group2DView);
-            visualIndicatorPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            visualIndicatorPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            visualIndicatorPage.ForeColor = Settings.Default.TextColor;
+            visualIndicatorPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            visualIndicatorPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            visualIndicatorPage.ForeColor = Properties.Settings.Default.TextColor;
             visualIndicatorPage.Location = new Point(4, 58);
             visualIndicatorPage.Name = "visualIndicatorPage";
             visualIndicatorPage.Padding = new Padding(3);
@@ -469,8 +465,8 @@ namespace PrileLin.Forms
 
             group3DView.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             group3DView.Controls.Add(table3DView);
-            group3DView.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            group3DView.ForeColor = Settings.Default.TextColor;
+            group3DView.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            group3DView.ForeColor = Properties.Settings.Default.TextColor;
             group3DView.Location = new Point(6, 102);
             group3DView.Name = "group3DView";
             group3DView.Size = new Size(470, 148);
@@ -553,13 +549,13 @@ namespace PrileLin.Forms
             Label3DIndicatorOpacity.TextAlign = ContentAlignment.MiddleLeft;
 
             combo3DIndicatorOpacity.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            combo3DIndicatorOpacity.BackColor = Settings.Default.BackgroundColor;
-            combo3DIndicatorOpacity.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            combo3DIndicatorOpacity.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            combo3DIndicatorOpacity.BackColor = Properties.Settings.Default.BackgroundColor;
+            combo3DIndicatorOpacity.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            combo3DIndicatorOpacity.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
             combo3DIndicatorOpacity.DrawMode = DrawMode.OwnerDrawFixed;
             combo3DIndicatorOpacity.DropDownStyle = ComboBoxStyle.DropDownList;
             combo3DIndicatorOpacity.FlatStyle = FlatStyle.Flat;
-            combo3DIndicatorOpacity.ForeColor = Settings.Default.TextColor;
+            combo3DIndicatorOpacity.ForeColor = Properties.Settings.Default.TextColor;
             combo3DIndicatorOpacity.FormattingEnabled = true;
             combo3DIndicatorOpacity.Items.AddRange(new object[4] { "100%", "75%", "50%", "25%" });
             combo3DIndicatorOpacity.Location = new Point(115, 29);
@@ -578,10 +574,10 @@ namespace PrileLin.Forms
             Label3DIndicatorSize.TextAlign = ContentAlignment.MiddleLeft;
 
             entryIndicator3DSize.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            entryIndicator3DSize.BackColor = Settings.Default.BackgroundColor;
-            entryIndicator3DSize.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryIndicator3DSize.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryIndicator3DSize.ForeColor = Settings.Default.TextColor;
+            entryIndicator3DSize.BackColor = Properties.Settings.Default.BackgroundColor;
+            entryIndicator3DSize.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryIndicator3DSize.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryIndicator3DSize.ForeColor = Properties.Settings.Default.TextColor;
             entryIndicator3DSize.Location = new Point(115, 56);
             entryIndicator3DSize.Name = "entryIndicator3DSize";
             entryIndicator3DSize.Size = new Size(340, 20);
@@ -589,8 +585,8 @@ namespace PrileLin.Forms
 
             group2DView.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             group2DView.Controls.Add(table2DView);
-            group2DView.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            group2DView.ForeColor = Settings.Default.TextColor;
+            group2DView.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            group2DView.ForeColor = Properties.Settings.Default.TextColor;
             group2DView.Location = new Point(6, 6);
             group2DView.Name = "group2DView";
             group2DView.Size = new Size(470, 90);
@@ -645,10 +641,10 @@ namespace PrileLin.Forms
             picture2DIndicatorColor.Click += pictureBoxColor_Click;
 
             numeric2DIndicatorLineWidth.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            numeric2DIndicatorLineWidth.BackColor = Settings.Default.BackgroundColor;
-            numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            numeric2DIndicatorLineWidth.ForeColor = Settings.Default.TextColor;
+            numeric2DIndicatorLineWidth.BackColor = Properties.Settings.Default.BackgroundColor;
+            numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numeric2DIndicatorLineWidth.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            numeric2DIndicatorLineWidth.ForeColor = Properties.Settings.Default.TextColor;
             numeric2DIndicatorLineWidth.Location = new Point(115, 29);
             numeric2DIndicatorLineWidth.Maximum = new decimal(new int[4] { 10, 0, 0, 0 });
             numeric2DIndicatorLineWidth.Minimum = new decimal(new int[4] { 1, 0, 0, 0 });
@@ -657,13 +653,13 @@ namespace PrileLin.Forms
             numeric2DIndicatorLineWidth.TabIndex = 3;
             numeric2DIndicatorLineWidth.Value = new decimal(new int[4] { 1, 0, 0, 0 });
 
-            shapeDisplayPage.BackColor = Settings.Default.BackgroundColor;
+            shapeDisplayPage.BackColor = Properties.Settings.Default.BackgroundColor;
             shapeDisplayPage.BorderStyle = BorderStyle.FixedSingle;
             shapeDisplayPage.Controls.Add(groupShapeDisplay);
             shapeDisplayPage.Controls.Add(groupShapeColor);
-            shapeDisplayPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            shapeDisplayPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            shapeDisplayPage.ForeColor = Settings.Default.TextColor;
+            shapeDisplayPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            shapeDisplayPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            shapeDisplayPage.ForeColor = Properties.Settings.Default.TextColor;
             shapeDisplayPage.Location = new Point(4, 58);
             shapeDisplayPage.Name = "shapeDisplayPage";
             shapeDisplayPage.Padding = new Padding(3);

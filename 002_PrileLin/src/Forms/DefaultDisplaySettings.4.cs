@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using BELMETO.Models;
 using PrileLin.Views;
 using PrileLin.Forms;
-using PrileLin.SurveyData;
-using static PrileLin.Resources.Constants;
 using static PrileLin.Program;
 
 
@@ -90,9 +88,9 @@ namespace PrileLin.Forms
                             }
                             string design = (string)row.Cells[colDesign.Name].Value;
                             string dynamic = (string)row.Cells[colDynamic.Name].Value;
-                            // Only the exact text "Yes" counts as morph; any other value means no
-                            // morph.
-                            bool morph = row.Cells[colMorph.Name].Value.ToString() == "Yes";
+                            // Only the localized "yes" text counts as morph; any other value means
+                            // no morph.
+                            bool morph = row.Cells[colMorph.Name].Value.ToString() == Program.Language["MB_YES"];
                             ShapeControlItem newShapeControlItem = new ShapeControlItem();
                             newShapeControlItem.Chainage = chainage;
                             if (design == Program.Language["MW_0056"] || design == null)

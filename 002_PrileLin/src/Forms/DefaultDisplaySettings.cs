@@ -1,8 +1,4 @@
-using BELMETO.Attributes;
-using BELMETO.Extensions;
 using BELMETO.Models;
-using BELMETO.Modules;
-using BELMETO.Settings;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -10,8 +6,6 @@ using System.Windows.Forms;
 using PrileLin.Controls;
 using PrileLin.Services;
 using PrileLin.Views;
-using static PrileLin.Services.DataImport;
-using static PrileLin.Services.ShapeControl;
 using Color = System.Drawing.Color;
 using Label = System.Windows.Forms.Label;
 using BELMETO.Maths;

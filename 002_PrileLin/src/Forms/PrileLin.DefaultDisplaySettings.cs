@@ -12,7 +12,7 @@ namespace PrileLin.Forms
     {
 
         /// <summary>
-        /// Colours bind to Settings.Default, so theme changes restyle these controls live.
+        /// Colours bind to Properties.Settings.Default, so theme changes restyle these controls live.
         /// </summary>
         private void InitializeComponentPart3()
         {
@@ -22,8 +22,8 @@ namespace PrileLin.Forms
             System.Windows.Forms.DataGridViewCellStyle DataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             // Design Shape Markers
             groupShapeDisplay.Controls.Add(tableShapeDisplay);
-            groupShapeDisplay.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupShapeDisplay.ForeColor = Settings.Default.TextColor;
+            groupShapeDisplay.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupShapeDisplay.ForeColor = Properties.Settings.Default.TextColor;
             groupShapeDisplay.Location = new Point(6, 155);
             groupShapeDisplay.Name = "groupShapeDisplay";
             groupShapeDisplay.Size = new Size(470, 126);
@@ -84,10 +84,10 @@ namespace PrileLin.Forms
             LabelChainageInterval.Text = "Chainage Interval:";
             LabelChainageInterval.TextAlign = ContentAlignment.MiddleLeft;
             entryChainageInterval.Anchor = (AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right);
-            entryChainageInterval.BackColor = Settings.Default.BackgroundColor;
-            entryChainageInterval.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryChainageInterval.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryChainageInterval.ForeColor = Settings.Default.TextColor;
+            entryChainageInterval.BackColor = Properties.Settings.Default.BackgroundColor;
+            entryChainageInterval.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryChainageInterval.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryChainageInterval.ForeColor = Properties.Settings.Default.TextColor;
             entryChainageInterval.Location = new Point(103, 3);
             entryChainageInterval.Name = "entryChainageInterval";
             entryChainageInterval.Size = new Size(352, 20);
@@ -95,8 +95,8 @@ namespace PrileLin.Forms
             // Design Shape Color
             groupShapeColor.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             groupShapeColor.Controls.Add(tableShapeColor);
-            groupShapeColor.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupShapeColor.ForeColor = Settings.Default.TextColor;
+            groupShapeColor.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupShapeColor.ForeColor = Properties.Settings.Default.TextColor;
             groupShapeColor.Location = new Point(6, 6);
             groupShapeColor.Name = "groupShapeColor";
             groupShapeColor.Size = new Size(470, 143);
@@ -170,13 +170,13 @@ namespace PrileLin.Forms
             pictureShapeColor.TabStop = false;
             pictureShapeColor.Click += new EventHandler(pictureBoxColor_Click);
             comboShapeOpacity.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            comboShapeOpacity.BackColor = Settings.Default.BackgroundColor;
-            comboShapeOpacity.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            comboShapeOpacity.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboShapeOpacity.BackColor = Properties.Settings.Default.BackgroundColor;
+            comboShapeOpacity.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboShapeOpacity.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
             comboShapeOpacity.DrawMode = DrawMode.OwnerDrawFixed;
             comboShapeOpacity.DropDownStyle = ComboBoxStyle.DropDownList;
             comboShapeOpacity.FlatStyle = FlatStyle.Flat;
-            comboShapeOpacity.ForeColor = Settings.Default.TextColor;
+            comboShapeOpacity.ForeColor = Properties.Settings.Default.TextColor;
             comboShapeOpacity.FormattingEnabled = true;
             comboShapeOpacity.Items.AddRange(new object[] {
             "100%",
@@ -206,15 +206,15 @@ namespace PrileLin.Forms
             pictureIntervalColor.TabStop = false;
             pictureIntervalColor.Click += new EventHandler(pictureBoxColor_Click);
             // Shape Control
-            shapeControlPage.BackColor = Settings.Default.BackgroundColor;
+            shapeControlPage.BackColor = Properties.Settings.Default.BackgroundColor;
             shapeControlPage.Controls.Add(groupSingleShape);
             shapeControlPage.Controls.Add(radioMultipleShapes);
             shapeControlPage.Controls.Add(radioSingleShape);
             shapeControlPage.Controls.Add(LabelShapeControlType);
             shapeControlPage.Controls.Add(groupMultipleShapes);
-            shapeControlPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            shapeControlPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            shapeControlPage.ForeColor = Settings.Default.TextColor;
+            shapeControlPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            shapeControlPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            shapeControlPage.ForeColor = Properties.Settings.Default.TextColor;
             shapeControlPage.Location = new Point(4, 58);
             shapeControlPage.Name = "shapeControlPage";
             shapeControlPage.Padding = new Padding(3);
@@ -224,8 +224,8 @@ namespace PrileLin.Forms
             // Single Shape
             groupSingleShape.Controls.Add(buttonSingleImportShape);
             groupSingleShape.Controls.Add(tableLayoutPanel16);
-            groupSingleShape.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupSingleShape.ForeColor = Settings.Default.TextColor;
+            groupSingleShape.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupSingleShape.ForeColor = Properties.Settings.Default.TextColor;
             groupSingleShape.Location = new Point(6, 79);
             groupSingleShape.Name = "groupSingleShape";
             groupSingleShape.Size = new Size(472, 123);
@@ -272,26 +272,26 @@ namespace PrileLin.Forms
             LabelDynamicProfile.Text = "Dynamic Profile Shape:";
             LabelDynamicProfile.TextAlign = ContentAlignment.MiddleLeft;
             comboDesignShape.Anchor = (AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right);
-            comboDesignShape.BackColor = Settings.Default.BackgroundColor;
-            comboDesignShape.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            comboDesignShape.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboDesignShape.BackColor = Properties.Settings.Default.BackgroundColor;
+            comboDesignShape.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboDesignShape.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
             comboDesignShape.DrawMode = DrawMode.OwnerDrawFixed;
             comboDesignShape.DropDownStyle = ComboBoxStyle.DropDownList;
             comboDesignShape.FlatStyle = FlatStyle.Flat;
-            comboDesignShape.ForeColor = Settings.Default.TextColor;
+            comboDesignShape.ForeColor = Properties.Settings.Default.TextColor;
             comboDesignShape.FormattingEnabled = true;
             comboDesignShape.Location = new Point(126, 3);
             comboDesignShape.Name = "comboDesignShape";
             comboDesignShape.Size = new Size(331, 21);
             comboDesignShape.TabIndex = 2;
             comboDynamicProfile.Anchor = (AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right);
-            comboDynamicProfile.BackColor = Settings.Default.BackgroundColor;
-            comboDynamicProfile.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            comboDynamicProfile.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboDynamicProfile.BackColor = Properties.Settings.Default.BackgroundColor;
+            comboDynamicProfile.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboDynamicProfile.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
             comboDynamicProfile.DrawMode = DrawMode.OwnerDrawFixed;
             comboDynamicProfile.DropDownStyle = ComboBoxStyle.DropDownList;
             comboDynamicProfile.FlatStyle = FlatStyle.Flat;
-            comboDynamicProfile.ForeColor = Settings.Default.TextColor;
+            comboDynamicProfile.ForeColor = Properties.Settings.Default.TextColor;
             comboDynamicProfile.FormattingEnabled = true;
             comboDynamicProfile.Location = new Point(126, 30);
             comboDynamicProfile.Name = "comboDynamicProfile";
@@ -329,8 +329,8 @@ namespace PrileLin.Forms
             groupMultipleShapes.Controls.Add(buttonImportControl);
             groupMultipleShapes.Controls.Add(buttonControlParams);
             groupMultipleShapes.Controls.Add(dataGridShapeControl);
-            groupMultipleShapes.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupMultipleShapes.ForeColor = Settings.Default.TextColor;
+            groupMultipleShapes.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupMultipleShapes.ForeColor = Properties.Settings.Default.TextColor;
             groupMultipleShapes.Location = new Point(6, 79);
             groupMultipleShapes.Name = "groupMultipleShapes";
             groupMultipleShapes.Size = new Size(472, 215);
@@ -418,12 +418,12 @@ namespace PrileLin.Forms
             colMorph.Name = "colMorph";
             colMorph.Width = 77;
             // Best Fit Page
-            bestFitPage.BackColor = Settings.Default.BackgroundColor;
+            bestFitPage.BackColor = Properties.Settings.Default.BackgroundColor;
             bestFitPage.Controls.Add(groupTolerance);
             bestFitPage.Controls.Add(groupBestFit);
-            bestFitPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            bestFitPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            bestFitPage.ForeColor = Settings.Default.TextColor;
+            bestFitPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            bestFitPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            bestFitPage.ForeColor = Properties.Settings.Default.TextColor;
             bestFitPage.Location = new Point(4, 58);
             bestFitPage.Name = "bestFitPage";
             bestFitPage.Padding = new Padding(3);
@@ -433,8 +433,8 @@ namespace PrileLin.Forms
             // Tolerance Groupbox
             groupTolerance.Anchor = (AnchorStyles)(AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
             groupTolerance.Controls.Add(tableTolerance);
-            groupTolerance.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupTolerance.ForeColor = Settings.Default.TextColor;
+            groupTolerance.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupTolerance.ForeColor = Properties.Settings.Default.TextColor;
             groupTolerance.Location = new Point(6, 132);
             groupTolerance.Name = "groupTolerance";
             groupTolerance.Size = new Size(472, 116);
@@ -489,10 +489,10 @@ namespace PrileLin.Forms
             LabelOutOfTolerance.Text = "Out of Tolerance:";
             LabelOutOfTolerance.TextAlign = ContentAlignment.MiddleLeft;
             entryTolerance.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            entryTolerance.BackColor = Settings.Default.BackgroundColor;
-            entryTolerance.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryTolerance.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryTolerance.ForeColor = Settings.Default.TextColor;
+            entryTolerance.BackColor = Properties.Settings.Default.BackgroundColor;
+            entryTolerance.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryTolerance.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryTolerance.ForeColor = Properties.Settings.Default.TextColor;
             entryTolerance.Location = new Point(179, 3);
             entryTolerance.Name = "entryTolerance";
             entryTolerance.Size = new Size(278, 20);
@@ -518,8 +518,8 @@ namespace PrileLin.Forms
             // BestFit Groupbox
             groupBestFit.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             groupBestFit.Controls.Add(tableBestFit);
-            groupBestFit.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupBestFit.ForeColor = Settings.Default.TextColor;
+            groupBestFit.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupBestFit.ForeColor = Properties.Settings.Default.TextColor;
             groupBestFit.Location = new Point(6, 6);
             groupBestFit.Name = "groupBestFit";
             groupBestFit.Size = new Size(472, 120);
@@ -573,10 +573,10 @@ namespace PrileLin.Forms
             LabelExcludeClearances.Text = "Exclude Clearances Greater Than:";
             LabelExcludeClearances.TextAlign = ContentAlignment.MiddleLeft;
             entryExcludeClearances.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-            entryExcludeClearances.BackColor = Settings.Default.BackgroundColor;
-            entryExcludeClearances.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryExcludeClearances.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            entryExcludeClearances.ForeColor = Settings.Default.TextColor;
+            entryExcludeClearances.BackColor = Properties.Settings.Default.BackgroundColor;
+            entryExcludeClearances.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryExcludeClearances.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            entryExcludeClearances.ForeColor = Properties.Settings.Default.TextColor;
             entryExcludeClearances.Location = new Point(179, 3);
             entryExcludeClearances.Name = "entryExcludeClearances";
             entryExcludeClearances.Size = new Size(278, 20);
@@ -591,27 +591,27 @@ namespace PrileLin.Forms
             LabelBestFitMethod.Text = "Best Fit Method:";
             LabelBestFitMethod.TextAlign = ContentAlignment.MiddleLeft;
             comboBestFitMethod.Anchor = (AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right);
-            comboBestFitMethod.BackColor = Settings.Default.BackgroundColor;
+            comboBestFitMethod.BackColor = Properties.Settings.Default.BackgroundColor;
             comboBestFitMethod.Cursor = Cursors.Default;
-            comboBestFitMethod.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            comboBestFitMethod.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboBestFitMethod.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            comboBestFitMethod.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
             comboBestFitMethod.DrawMode = DrawMode.OwnerDrawFixed;
             comboBestFitMethod.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBestFitMethod.FlatStyle = FlatStyle.Flat;
-            comboBestFitMethod.ForeColor = Settings.Default.TextColor;
+            comboBestFitMethod.ForeColor = Properties.Settings.Default.TextColor;
             comboBestFitMethod.FormattingEnabled = true;
             comboBestFitMethod.Location = new Point(179, 29);
             comboBestFitMethod.Name = "comboBestFitMethod";
             comboBestFitMethod.Size = new Size(278, 21);
             comboBestFitMethod.TabIndex = 3;
             // Overbreak / Underbreak Page
-            overUnderbreakPage.BackColor = Settings.Default.BackgroundColor;
+            overUnderbreakPage.BackColor = Properties.Settings.Default.BackgroundColor;
             overUnderbreakPage.Controls.Add(groupUnderbreak);
             overUnderbreakPage.Controls.Add(groupOverbreak);
             overUnderbreakPage.Controls.Add(groupUnderOverShape);
-            overUnderbreakPage.DataBindings.Add(new Binding("BackColor", Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            overUnderbreakPage.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            overUnderbreakPage.ForeColor = Settings.Default.TextColor;
+            overUnderbreakPage.DataBindings.Add(new Binding("BackColor", Properties.Settings.Default, "BackgroundColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            overUnderbreakPage.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            overUnderbreakPage.ForeColor = Properties.Settings.Default.TextColor;
             overUnderbreakPage.Location = new Point(4, 58);
             overUnderbreakPage.Name = "overUnderbreakPage";
             overUnderbreakPage.Padding = new Padding(3);
@@ -621,8 +621,8 @@ namespace PrileLin.Forms
             // Under-Break Groupbox
             groupUnderbreak.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             groupUnderbreak.Controls.Add(tableUnderbreak);
-            groupUnderbreak.DataBindings.Add(new Binding("ForeColor", Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
-            groupUnderbreak.ForeColor = Settings.Default.TextColor;
+            groupUnderbreak.DataBindings.Add(new Binding("ForeColor", Properties.Settings.Default, "TextColor", true, DataSourceUpdateMode.OnPropertyChanged));
+            groupUnderbreak.ForeColor = Properties.Settings.Default.TextColor;
             groupUnderbreak.Location = new Point(6, 204);
             groupUnderbreak.Name = "groupUnderbreak";
             groupUnderbreak.Size = new Size(472, 93);

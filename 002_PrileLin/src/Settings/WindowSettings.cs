@@ -8,7 +8,6 @@ using IniParser.Model;
 using IniParser.Parser;
 using System.Windows.Forms;
 using System.Drawing;
-using Microsoft.VisualBasic;
 
 namespace PrileLin.Settings
 {

@@ -1,0 +1,79 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace PrileLin.Controls
+{
+    /// <summary>
+    /// The values of ApplicationSettings.Window.Theme.
+    /// </summary>
+    public static class GUITheme
+    {
+        public const int Light = 0;
+        public const int Dark = 1;
+    }
+
+    public class BELMETOButton : Button
+    {
+    }
+
+    public class BELMETOCheckBox : CheckBox
+    {
+    }
+
+    public class BELMETOListBox : ListBox
+    {
+    }
+
+    public class BELMETOTreeView : TreeView
+    {
+    }
+
+    public class BELMETOTextBox : TextBox
+    {
+    }
+
+    public class BELMETOTabControl : TabControl
+    {
+    }
+
+    /// <summary>
+    /// A tab control whose pages are chosen by code only: the pages cover the whole control, so
+    /// the tab headers are never seen or clicked.
+    /// </summary>
+    public class BELMETOWizardTabControl : TabControl
+    {
+        public override Rectangle DisplayRectangle
+        {
+            get { return ClientRectangle; }
+        }
+    }
+
+    /// <summary>
+    /// Draws menus and tool strips in the colours of the current theme (Properties.Settings).
+    /// </summary>
+    public class BELMETOToolStripRenderer : ToolStripProfessionalRenderer
+    {
+        protected override void OnRenderToolStripBackground(ToolStripRenderEventArgs e)
+        {
+            using (var brush = new SolidBrush(Properties.Settings.Default.BackgroundColor))
+            {
+                e.Graphics.FillRectangle(brush, e.AffectedBounds);
+            }
+        }
+
+        protected override void OnRenderMenuItemBackground(ToolStripItemRenderEventArgs e)
+        {
+            Color color = e.Item.Selected || e.Item.Pressed ? Properties.Settings.Default.LineColor : Properties.Settings.Default.BackgroundColor;
+            using (var brush = new SolidBrush(color))
+            {
+                e.Graphics.FillRectangle(brush, new Rectangle(Point.Empty, e.Item.Size));
+            }
+        }
+
+        protected override void OnRenderItemText(ToolStripItemTextRenderEventArgs e)
+        {
+            e.TextColor = e.Item.Enabled ? Properties.Settings.Default.TextColor : Properties.Settings.Default.LineColor;
+            base.OnRenderItemText(e);
+        }
+    }
+}

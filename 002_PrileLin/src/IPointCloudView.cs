@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using PrileLin.Controls;
-using PrileLin.Models;
 using BELMETO.Models;
 using System.Collections.Generic;
 

@@ -1,7 +1,8 @@
 // Replaces the GlmNet library with only the members the program calls: vec3, mat4 with
-// to_array() and the product of two matrices, glm.ortho and glm.lookAt. The maths follows the
-// GLM and OpenGL conventions: right-handed, depth mapped to [-1, 1], and matrices stored
-// column-major, so to_array() can go straight to glUniformMatrix4 without transposing.
+// to_array() and the product of two matrices, glm.ortho, glm.perspective and glm.lookAt. The
+// maths follows the GLM and OpenGL conventions: right-handed, depth mapped to [-1, 1], and
+// matrices stored column-major, so to_array() can go straight to glUniformMatrix4 without
+// transposing.
 using System;
 
 namespace GlmNet
@@ -82,6 +83,23 @@ namespace GlmNet
             m[13] = -(top + bottom) / (top - bottom);
             m[14] = -(zFar + zNear) / (zFar - zNear);
             m[15] = 1f;
+            return mat4.FromColumnMajor(m);
+        }
+
+        /// <summary>
+        /// Perspective projection with a vertical field of view of fovy radians, mapping the
+        /// frustum between the planes at zNear and zFar in front of the eye onto the cube [-1, 1].
+        /// </summary>
+        public static mat4 perspective(float fovy, float aspect, float zNear, float zFar)
+        {
+            float f = 1f / (float)Math.Tan(fovy / 2f);
+
+            var m = new float[16];
+            m[0] = f / aspect;
+            m[5] = f;
+            m[10] = -(zFar + zNear) / (zFar - zNear);
+            m[11] = -1f;
+            m[14] = -(2f * zFar * zNear) / (zFar - zNear);
             return mat4.FromColumnMajor(m);
         }
 

@@ -1,10 +1,8 @@
 namespace PrileLin.Controls
 {
     using PrileLin.Services;
-    using PrileLin.Workers;
     using GlmNet;
     using BELMETO;
-    using BELMETO.Controls;
     using BELMETO.Models;
     using BELMETO.Models.Rendering;
     using BELMETO.Services;

@@ -472,21 +472,21 @@ namespace PrileLin.Controls
 
         public override void UpdatePointClouds(double spacing, BELMETO.Models.Bounds visibleArea)
         {
-            if (this.WorkerPool.RenderWorker.IsBusy)
+            if (WorkerPool.RenderWorker.IsBusy)
             {
-                this.WorkerPool.RenderWorker.CancelAsync();
+                WorkerPool.RenderWorker.CancelAsync();
                 // A BackgroundWorker started on the UI thread clears IsBusy only in a completion
                 // callback posted back to that thread, so the wait has to pump messages with
                 // DoEvents. A plain spin here would never see IsBusy turn false. Pumping also lets
                 // the old completion handler run and unhook its delegates before new ones are
                 // attached.
-                while (this.WorkerPool.RenderWorker.IsBusy)
+                while (WorkerPool.RenderWorker.IsBusy)
                 {
                     Application.DoEvents();
                 }
             }
 
-            this.WorkerPool.RenderWorkerDoWork = delegate (object sender, DoWorkEventArgs e)
+            WorkerPool.RenderWorkerDoWork = delegate (object sender, DoWorkEventArgs e)
             {
                 if (ForegroundModel != null)
                 {
@@ -567,16 +567,16 @@ namespace PrileLin.Controls
         /// </summary>
         public override void UpdatePointClouds(double distance, int width, Point3D cameraPos)
         {
-            if (this.WorkerPool.RenderWorker.IsBusy)
+            if (WorkerPool.RenderWorker.IsBusy)
             {
-                this.WorkerPool.RenderWorker.CancelAsync();
-                while (this.WorkerPool.RenderWorker.IsBusy)
+                WorkerPool.RenderWorker.CancelAsync();
+                while (WorkerPool.RenderWorker.IsBusy)
                 {
                     Application.DoEvents();
                 }
             }
 
-            this.WorkerPool.RenderWorkerDoWork = delegate (object sender, DoWorkEventArgs e)
+            WorkerPool.RenderWorkerDoWork = delegate (object sender, DoWorkEventArgs e)
             {
                 if (ForegroundModel != null)
                 {

@@ -941,7 +941,7 @@ namespace PrileLin.Controls
 
                         // A right-click also asks the parent view to show the traverse popup.
                         bool popup = e.Button == MouseButtons.Right;
-                        parentView.UpdateCurrentPoint(offDist, projZ, offBrg, r, g, b, showTraverse: popup);
+                        parentView.UpdateCurrentPoint(offDist, projZ, offBrg, r, g, b, showPopup: popup);
                         return;
                     }
                 }

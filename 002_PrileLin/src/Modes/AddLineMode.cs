@@ -120,7 +120,7 @@ namespace PrileLin.Modes
                 {
                     // Ctrl alone freezes the cross-section. Any other modifier state, Ctrl+Shift
                     // included, unlocks it and recomputes the section at the cursor.
-                    if (System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control)
+                    if (Control.ModifierKeys == Keys.Control)
                     {
                         ApplicationSettings.Section.SectionLocked = true;
                     }

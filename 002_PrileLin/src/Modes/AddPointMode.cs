@@ -76,7 +76,7 @@ namespace PrileLin.Modes
                 {
                     // Ctrl alone locks the section; any other modifier state unlocks it and
                     // recomputes it at the cursor.
-                    if (System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Control)
+                    if (Control.ModifierKeys == Keys.Control)
                     {
                         ApplicationSettings.Section.SectionLocked = true;
                     }

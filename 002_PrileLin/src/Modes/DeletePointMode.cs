@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using StylusPoint = System.Windows.Input.StylusPoint;
 using Point = System.Drawing.Point;
 using Point3D = BELMETO.Models.Point3D;
 using Vector = BELMETO.Maths.Vector;
 using BELMETO.Models.Rendering;
-using UserActionLog;
 using BELMETO.Models;
 using BELMETO.Services;
 

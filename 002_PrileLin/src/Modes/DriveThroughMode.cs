@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Input;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 using KeyEventArgs = System.Windows.Forms.KeyEventArgs;
 
@@ -107,13 +106,13 @@ namespace PrileLin.Modes
             // Adjust drivethroughch
             if (e.Delta < 0)
             {
-                if (Keyboard.Modifiers == ModifierKeys.Control) // Adjust vertical down
+                if (Control.ModifierKeys == Keys.Control) // Adjust vertical down
                 {
                     ApplicationSettings.PointCloud.DriveThroughVerticalOffset -= 0.5;
                     this.scene.UpdateDriveThrough(driveThroughCh);
                     return;
                 }
-                if (Keyboard.Modifiers == ModifierKeys.Shift) // Adjust Ch down by ChStepSize
+                if (Control.ModifierKeys == Keys.Shift) // Adjust Ch down by ChStepSize
                 {
                     this.driveThroughCh -= ApplicationSettings.PointCloud.ChainageStepSize;
                 }
@@ -127,13 +126,13 @@ namespace PrileLin.Modes
             }
             else
             {
-                if (Keyboard.Modifiers == ModifierKeys.Control)  // Adjust vertical up
+                if (Control.ModifierKeys == Keys.Control)  // Adjust vertical up
                 {
                     ApplicationSettings.PointCloud.DriveThroughVerticalOffset += 0.5;
                     this.scene.UpdateDriveThrough(driveThroughCh);
                     return;
                 }
-                if (Keyboard.Modifiers == ModifierKeys.Shift) // Adjust Ch up by ChStepSize
+                if (Control.ModifierKeys == Keys.Shift) // Adjust Ch up by ChStepSize
                 {
                     this.driveThroughCh += ApplicationSettings.PointCloud.ChainageStepSize;
                 }

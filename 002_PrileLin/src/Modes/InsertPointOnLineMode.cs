@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
-using StylusPoint = System.Windows.Input.StylusPoint;
 using Point = System.Drawing.Point;
 using Point3D = BELMETO.Models.Point3D;
 using Vector = BELMETO.Maths.Vector;
 using BELMETO.Models.Rendering;
 using System.Windows.Forms;
-using UserActionLog;
 using BELMETO.Models;
 using BELMETO.Services;
 
@@ -105,7 +103,7 @@ namespace PrileLin.Modes
             {
                 // Holding Shift freezes the section so moving the mouse no longer recomputes it.
                 // Releasing Shift resumes updates.
-                if (System.Windows.Input.Keyboard.Modifiers == System.Windows.Input.ModifierKeys.Shift)
+                if (Control.ModifierKeys == Keys.Shift)
                 {
                     ApplicationSettings.Section.SectionLocked = true;
                 }

@@ -1,6 +1,5 @@
 using PrileLin.Controls;
 using PrileLin.Properties;
-using INIFileParser;
 using BELMETO;
 using BELMETO.Maths;
 using BELMETO.Models;

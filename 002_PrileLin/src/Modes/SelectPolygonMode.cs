@@ -101,7 +101,7 @@ namespace PrileLin.Modes
                         // That was the last point, delete the rendered item
                         if (Scene.SelectionPolygon.Points.Count < 1)
                         {
-                            Scene.UnloadRenderItem(Rendering.RenderItemType.SelectionPolygon);
+                            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.SelectionPolygon);
                             Scene.DoRender();
                         }
                         // Update the last edge
@@ -128,7 +128,7 @@ namespace PrileLin.Modes
             // false.
             Scene.SelectionPolygon = new ZonePolygon();
             Scene.SelectionPolygon = null;
-            Scene.UnloadRenderItem(Rendering.RenderItemType.SelectionPolygon);
+            Scene.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.SelectionPolygon);
 
             if (updateButton)
             {

@@ -1,0 +1,11 @@
+#version 330 core
+// Opaque per-vertex colour of the clipped points.
+
+in vec3 pass_color;
+
+out vec4 out_color;
+
+void main()
+{
+    out_color = vec4(pass_color, 1.0);
+}

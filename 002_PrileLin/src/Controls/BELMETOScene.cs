@@ -796,7 +796,7 @@ namespace PrileLin.Controls
         /// </summary>
         public void DeleteRenderItem(RenderItem item)
         {
-            if (item == null || !renderItemBuffers.ContainsKey(item))
+            if (item == null)
             {
                 return;
             }
@@ -809,9 +809,12 @@ namespace PrileLin.Controls
 
             lock (Program.MainForm.DrawLock)
             {
-                MakeContextCurrent();
+                if (!renderItemBuffers.TryGetValue(item, out uint[] names))
+                {
+                    return;
+                }
 
-                uint[] names = renderItemBuffers[item];
+                MakeContextCurrent();
                 renderItemBuffers.Remove(item);
                 OpenGL.DeleteVertexArrays(1, new[] { names[0] });
                 OpenGL.DeleteBuffers(2, new[] { names[1], names[2] });

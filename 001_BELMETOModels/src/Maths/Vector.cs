@@ -1,4 +1,5 @@
 using System;
+using BELMETO.Models;
 
 namespace BELMETO.Maths
 {
@@ -80,6 +81,44 @@ namespace BELMETO.Maths
             }
             double t = ((px - ox) * dx + (py - oy) * dy + (pz - oz) * dz) / length;
             return Fn3DDistance(ox + t * dx, oy + t * dy, oz + t * dz, px, py, pz);
+        }
+
+        /// <summary>
+        /// Pixels per unit of a drawing of the box, fitted whole and unstretched into the picture
+        /// less the margin (pixels, taken off the width and the height).
+        /// </summary>
+        private static double DrawingScale(int width, int height, Bounds bounds, int margin)
+        {
+            double across = Math.Max(1, width - margin);
+            double down = Math.Max(1, height - margin);
+            Point3D size = bounds.Size;
+            double scale = Math.Min(size.X > 0 ? across / size.X : double.PositiveInfinity, size.Y > 0 ? down / size.Y : double.PositiveInfinity);
+            return double.IsInfinity(scale) ? 1 : scale;
+        }
+
+        /// <summary>
+        /// The picture position (pixels, y down) of the point x, y (y up) in a drawing of the box
+        /// centred in the picture and fitted into it less the margin. CalcUnscaledCoords is its
+        /// inverse.
+        /// </summary>
+        public static void CalcScaledCoords(int width, int height, double x, double y, Bounds bounds, ref double screenX, ref double screenY, int margin)
+        {
+            double scale = DrawingScale(width, height, bounds, margin);
+            Point3D centre = bounds.Center;
+            screenX = width / 2.0 + (x - centre.X) * scale;
+            screenY = height / 2.0 - (y - centre.Y) * scale;
+        }
+
+        /// <summary>
+        /// The point x, y (y up) at the picture position (pixels, y down) in a drawing of the box
+        /// as CalcScaledCoords makes it.
+        /// </summary>
+        public static void CalcUnscaledCoords(int width, int height, double screenX, double screenY, Bounds bounds, ref double x, ref double y, int margin)
+        {
+            double scale = DrawingScale(width, height, bounds, margin);
+            Point3D centre = bounds.Center;
+            x = centre.X + (screenX - width / 2.0) / scale;
+            y = centre.Y - (screenY - height / 2.0) / scale;
         }
     }
 }

@@ -1,6 +1,5 @@
 using PrileLin.Controls;
 using BELMETO.Models;
-using BELMETO.Properties;
 using System;
 using System.Windows.Forms;
 

@@ -1,5 +1,6 @@
 using PrileLin.Controls;
 using PrileLin.Views;
+using View = PrileLin.Views.View;
 using BELMETO.Models;
 using System;
 using System.Drawing;

@@ -4,12 +4,11 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using BELMETO.Models;
-using BELMETO.Utilities;
 using PrileLin.Services;
-using PdfSharp.Forms;
-using PdfSharp.Pdf;
-using PdfSharp.Drawing;
-using MigraDoc.Rendering;
+using PdfSharpCore.Forms;
+using PdfSharpCore.Pdf;
+using PdfSharpCore.Drawing;
+using MigraDocCore.Rendering;
 
 namespace PrileLin.Forms
 {

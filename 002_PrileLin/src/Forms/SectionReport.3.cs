@@ -1,23 +1,20 @@
 using PrileLin.Controls;
-using PrileLin.Extensions;
 using PrileLin.Services;
 using PrileLin.Settings;
 using PrileLin.Views;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using BELMETO.Models;
-using PdfSharp;
-using PdfSharp.Charting;
-using PdfSharp.Drawing;
+using PdfSharpCore;
+using PdfSharpCore.Drawing;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using TextAlignment = PrileLin.Models.TextAlignment;
-using Unit = PdfSharp.Drawing.XUnit;
+using Unit = PdfSharpCore.Drawing.XUnit;
 
 namespace PrileLin.Forms
 {
@@ -90,10 +87,10 @@ namespace PrileLin.Forms
                 pictureBox.BackColor = colorDialog.Color;
             }
             // Only the red, green and blue channels are copied to the MigraDoc colour.
-            settings.StringFont.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(colorString.BackColor.R, colorString.BackColor.G, colorString.BackColor.B);
-            settings.ScaleFont.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(colorScale.BackColor.R, colorScale.BackColor.G, colorScale.BackColor.B);
-            settings.DataFont.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(colorData.BackColor.R, colorData.BackColor.G, colorData.BackColor.B);
-            settings.TitleBlockFont.Color = MigraDoc.DocumentObjectModel.Color.FromRgb(colorTitleBlock.BackColor.R, colorTitleBlock.BackColor.G, colorTitleBlock.BackColor.B);
+            settings.StringFont.Color = new MigraDocCore.DocumentObjectModel.Color(colorString.BackColor.R, colorString.BackColor.G, colorString.BackColor.B);
+            settings.ScaleFont.Color = new MigraDocCore.DocumentObjectModel.Color(colorScale.BackColor.R, colorScale.BackColor.G, colorScale.BackColor.B);
+            settings.DataFont.Color = new MigraDocCore.DocumentObjectModel.Color(colorData.BackColor.R, colorData.BackColor.G, colorData.BackColor.B);
+            settings.TitleBlockFont.Color = new MigraDocCore.DocumentObjectModel.Color(colorTitleBlock.BackColor.R, colorTitleBlock.BackColor.G, colorTitleBlock.BackColor.B);
             RedrawDocument();
         }
 

@@ -5,17 +5,17 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using BELMETO.Models;
-using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Forms;
+using PdfSharpCore;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Forms;
 using Point = System.Drawing.Point;
-using Color = MigraDoc.DocumentObjectModel.Color;
+using Color = MigraDocCore.DocumentObjectModel.Color;
 using Font = System.Drawing.Font;
-using Image = MigraDoc.DocumentObjectModel.Shapes.Image;
-using Orientation = MigraDoc.DocumentObjectModel.Orientation;
+using Image = MigraDocCore.DocumentObjectModel.Shapes.Image;
+using Orientation = MigraDocCore.DocumentObjectModel.Orientation;
 
 namespace PrileLin.Forms
 {
@@ -428,17 +428,16 @@ namespace PrileLin.Forms
             RedrawDocument();
         }
 
-        private string GetByteStringFromBitmap(Bitmap image)
+        private byte[] GetBytesFromBitmap(Bitmap image)
         {
-            // The bitmap is saved as BMP and returned as a "base64:" string, which MigraDoc
-            // accepts in place of an image file name.
+            // The bitmap is saved as BMP; the bytes are handed to MigraDoc as an image source.
             byte[] bytes;
             using (var stream = new MemoryStream())
             {
                 image.Save(stream, ImageFormat.Bmp);
                 bytes = stream.ToArray();
             }
-            return "base64:" + Convert.ToBase64String(bytes);
+            return bytes;
         }
 
         /// <summary>
@@ -768,33 +767,33 @@ namespace PrileLin.Forms
                 if (textStyle.ShowDialog() == DialogResult.OK)
                 {
                     Font currFont = TextStyles["String"];
-                    settings.StringFont = new MigraDoc.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
+                    settings.StringFont = new MigraDocCore.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
                     {
-                        Color = Color.FromRgb(colorString.BackColor.R, colorString.BackColor.G, colorString.BackColor.B),
+                        Color = new Color(colorString.BackColor.R, colorString.BackColor.G, colorString.BackColor.B),
                         Bold = currFont.Bold,
                         Italic = currFont.Italic,
                     };
 
                     currFont = TextStyles["Scale"];
-                    settings.ScaleFont = new MigraDoc.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
+                    settings.ScaleFont = new MigraDocCore.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
                     {
-                        Color = Color.FromRgb(colorScale.BackColor.R, colorScale.BackColor.G, colorScale.BackColor.B),
+                        Color = new Color(colorScale.BackColor.R, colorScale.BackColor.G, colorScale.BackColor.B),
                         Bold = currFont.Bold,
                         Italic = currFont.Italic,
                     };
 
                     currFont = TextStyles["Data"];
-                    settings.DataFont = new MigraDoc.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
+                    settings.DataFont = new MigraDocCore.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
                     {
-                        Color = Color.FromRgb(colorData.BackColor.R, colorData.BackColor.G, colorData.BackColor.B),
+                        Color = new Color(colorData.BackColor.R, colorData.BackColor.G, colorData.BackColor.B),
                         Bold = currFont.Bold,
                         Italic = currFont.Italic,
                     };
 
                     currFont = TextStyles["Title Block"];
-                    settings.TitleBlockFont = new MigraDoc.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
+                    settings.TitleBlockFont = new MigraDocCore.DocumentObjectModel.Font(currFont.FontFamily.ToString(), new Unit(currFont.SizeInPoints))
                     {
-                        Color = Color.FromRgb(colorTitleBlock.BackColor.R, colorTitleBlock.BackColor.G, colorTitleBlock.BackColor.B),
+                        Color = new Color(colorTitleBlock.BackColor.R, colorTitleBlock.BackColor.G, colorTitleBlock.BackColor.B),
                         Bold = currFont.Bold,
                         Italic = currFont.Italic,
                     };

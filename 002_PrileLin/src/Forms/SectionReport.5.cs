@@ -2,13 +2,13 @@ using PrileLin.Controls;
 using PrileLin.Services;
 using PrileLin.Settings;
 using PrileLin.Views;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using BELMETO;
 using BELMETO.Models;
-using PdfSharp.Drawing;
+using PdfSharpCore.Drawing;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -58,7 +58,7 @@ namespace PrileLin.Forms
 
             // GetPageSize returns portrait dimensions, so landscape swaps them. The page width
             // comes from the format height and the usable width subtracts the side margins.
-            if (document.DefaultPageSetup.Orientation == MigraDoc.DocumentObjectModel.Orientation.Portrait)
+            if (document.DefaultPageSetup.Orientation == MigraDocCore.DocumentObjectModel.Orientation.Portrait)
             {
                 width = width_total - (document.DefaultPageSetup.LeftMargin + document.DefaultPageSetup.RightMargin);
                 height = height_total - (document.DefaultPageSetup.TopMargin + document.DefaultPageSetup.BottomMargin);
@@ -97,10 +97,10 @@ namespace PrileLin.Forms
         private void SetHeaderAndFooter(ref Document document, XGraphics gfx, float width, float fHeight, double leftMargin, double topMargin, double botMargin)
         {
             // Header and footer go in separate sections. Each section starts a new page, so
-            // GetRenderInfos(1) finds the header image and GetRenderInfos(2) finds the footer
-            // table.
+            // GetRenderInfoFromPage(1) finds the header image and GetRenderInfoFromPage(2) finds
+            // the footer table.
             document.AddSection();
-            MigraDoc.DocumentObjectModel.Shapes.Image image = this.CreateHeaderForReport();
+            MigraDocCore.DocumentObjectModel.Shapes.Image image = this.CreateHeaderForReport();
             document.LastSection.Add(image);
 
             document.AddSection();
@@ -120,10 +120,10 @@ namespace PrileLin.Forms
 
             if (this.checkShowHeader.Checked)
             {
-                ImageRenderInfo info = docRenderer.FormattedDocument.GetRenderInfos(1).First() as ImageRenderInfo;
+                RenderInfo info = docRenderer.GetRenderInfoFromPage(1).First();
                 // The header is centred horizontally and placed 2mm below the top margin.
                 docRenderer.RenderObject(gfx, (gfx.PageSize.Width / 2.0) - (info.LayoutInfo.ContentArea.Width / 2.0),
-                    topMargin + PdfSharp.Drawing.XUnit.FromMillimeter(2),
+                    topMargin + PdfSharpCore.Drawing.XUnit.FromMillimeter(2),
                     info.LayoutInfo.ContentArea.Width,
                     image);
 
@@ -132,7 +132,7 @@ namespace PrileLin.Forms
 
             if (this.checkShowFooter.Checked)
             {
-                TableRenderInfo info = docRenderer.FormattedDocument.GetRenderInfos(2).First() as TableRenderInfo;
+                RenderInfo info = docRenderer.GetRenderInfoFromPage(2).First();
                 // The footer's bottom edge rests on the bottom margin.
                 docRenderer.RenderObject(gfx, leftMargin, gfx.PageSize.Height - info.LayoutInfo.ContentArea.Height - botMargin,
                     width, footer);
@@ -144,22 +144,22 @@ namespace PrileLin.Forms
         // Sets up fonts/brushes for rendering strings
         private void SetupFontsAndBrushes()
         {
-            this.stringFont = new XFont(this.TextStyles["String"]);
+            this.stringFont = new XFont(this.TextStyles["String"].Name, this.TextStyles["String"].Size, (XFontStyle)this.TextStyles["String"].Style);
             // The colour swatches' back colours set the text colours. Alpha is dropped, so the
             // brushes are always opaque.
             this.stringBrush = new XSolidBrush(XColor.FromArgb(this.colorString.BackColor.R, this.colorString.BackColor.G, this.colorString.BackColor.B));
-            this.scaleFont = new XFont(this.TextStyles["Scale"]);
+            this.scaleFont = new XFont(this.TextStyles["Scale"].Name, this.TextStyles["Scale"].Size, (XFontStyle)this.TextStyles["Scale"].Style);
             this.scaleBrush = new XSolidBrush(XColor.FromArgb(this.colorScale.BackColor.R, this.colorScale.BackColor.G, this.colorScale.BackColor.B));
-            this.dataFont = new XFont(this.TextStyles["Data"]);
+            this.dataFont = new XFont(this.TextStyles["Data"].Name, this.TextStyles["Data"].Size, (XFontStyle)this.TextStyles["Data"].Style);
             this.dataBrush = new XSolidBrush(XColor.FromArgb(this.colorData.BackColor.R, this.colorData.BackColor.G, this.colorData.BackColor.B));
-            this.titleFont = new XFont(this.TextStyles["Title Block"]);
+            this.titleFont = new XFont(this.TextStyles["Title Block"].Name, this.TextStyles["Title Block"].Size, (XFontStyle)this.TextStyles["Title Block"].Style);
             this.titleBrush = new XSolidBrush(XColor.FromArgb(this.colorTitleBlock.BackColor.R, this.colorTitleBlock.BackColor.G, this.colorTitleBlock.BackColor.B));
         }
 
         // Draws a line loop given a set of points
         private void DrawPlotLineLoop(List<Point2D> linePoints, double minX, double minY, double ppmX, double ppmY,
             double height, PointF plotTopLeft,
-            PdfSharp.Drawing.XGraphics gfx, PdfSharp.Drawing.XPen pen)
+            PdfSharpCore.Drawing.XGraphics gfx, PdfSharpCore.Drawing.XPen pen)
         {
             // Joins each point to the next one. The closing segment below then joins the last
             // point back to the first.
@@ -191,7 +191,7 @@ namespace PrileLin.Forms
         // Line points must have its first element and the 2nd element comprise the start and end points of the line
         private void DrawPlotLines(List<Point2D> linePoints, double minX, double minY, double ppmX, double ppmY,
             double height, PointF plotTopLeft,
-            PdfSharp.Drawing.XGraphics gfx, PdfSharp.Drawing.XPen pen)
+            PdfSharpCore.Drawing.XGraphics gfx, PdfSharpCore.Drawing.XPen pen)
         {
             // Points are taken as independent start and end pairs. A trailing odd point is never
             // drawn.
@@ -207,7 +207,7 @@ namespace PrileLin.Forms
         }
 
         // Draws a plot given a cross section
-        private void DrawPlots(PdfSharp.Drawing.XGraphics gfx, PointF topLeft, PointF botRight, ReportType type)
+        private void DrawPlots(PdfSharpCore.Drawing.XGraphics gfx, PointF topLeft, PointF botRight, ReportType type)
         {
             int plotCounter = 0;
             int plotsAcross = (int)this.numericPlotsAcross.Value;
@@ -263,7 +263,7 @@ namespace PrileLin.Forms
             }
         }
 
-        private void DrawPlot(PdfSharp.Drawing.XGraphics gfx, PointF plotTopLeft, PointF plotBotRight, int count, ReportType type)
+        private void DrawPlot(PdfSharpCore.Drawing.XGraphics gfx, PointF plotTopLeft, PointF plotBotRight, int count, ReportType type)
         {
             PointF plotTopRight = new PointF(plotBotRight.X, plotTopLeft.Y);
             PointF plotBotLeft = new PointF(plotTopLeft.X, plotBotRight.Y);
@@ -597,10 +597,10 @@ namespace PrileLin.Forms
             }
         }
 
-        private void DrawSection(PdfSharp.Drawing.XGraphics gfx, float plotWidth, float plotHeight, CrossSection section,
+        private void DrawSection(PdfSharpCore.Drawing.XGraphics gfx, float plotWidth, float plotHeight, CrossSection section,
             PointF plotTopLeft, PointF plotTopRight, PointF plotBotLeft, PointF plotBotRight)
         {
-            PdfSharp.Drawing.XPen p = new PdfSharp.Drawing.XPen(XColors.Black, 1.0);
+            PdfSharpCore.Drawing.XPen p = new PdfSharpCore.Drawing.XPen(XColors.Black, 1.0);
             Bounds bSection;
 
             bSection = this.GetScaledBounds(section.CurScaleX, section.CurScaleY, section.SectionBounds);

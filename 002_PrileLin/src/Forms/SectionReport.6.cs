@@ -3,17 +3,18 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using Document = MigraDoc.DocumentObjectModel.Document;
-using Font = MigraDoc.DocumentObjectModel.Font;
-using Image = MigraDoc.DocumentObjectModel.Shapes.Image;
-using Table = MigraDoc.DocumentObjectModel.Tables.Table;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using Document = MigraDocCore.DocumentObjectModel.Document;
+using Font = MigraDocCore.DocumentObjectModel.Font;
+using Image = MigraDocCore.DocumentObjectModel.Shapes.Image;
+using Table = MigraDocCore.DocumentObjectModel.Tables.Table;
+using ImageSource = MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource;
 
 using PrileLin.Controls;
 using PrileLin.Forms;
@@ -269,7 +270,7 @@ namespace PrileLin.Forms
             SetHeaderAndFooter(ref sectionDoc, gfx, plotWidth, footerWidth, totalMarginTop, maxDrawingHeight, maxDrawingWidth);
 
             //Plots
-            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharp.Drawing.XUnit.FromMillimeter(4)));
+            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharpCore.Drawing.XUnit.FromMillimeter(4)));
             // The plot area's left edge reuses totalMarginTop. Its top starts below the header
             // plus a 4 mm gap, and its bottom stops above the footer.
             PointF plotAreaBotRight = new PointF((float)(totalMarginTop + plotWidth), (float)(maxDrawingHeight + plotHeight - footerHeight));
@@ -304,7 +305,7 @@ namespace PrileLin.Forms
             SetHeaderAndFooter(ref sectionDoc, gfx, plotWidth, footerWidth, totalMarginTop, maxDrawingHeight, maxDrawingWidth);
 
             //Plots
-            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharp.Drawing.XUnit.FromMillimeter(4)));
+            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharpCore.Drawing.XUnit.FromMillimeter(4)));
             PointF plotAreaBotRight = new PointF((float)(totalMarginTop + plotWidth), (float)(maxDrawingHeight + plotHeight - footerHeight));
 
             SetupFontsAndBrushes();
@@ -335,7 +336,7 @@ namespace PrileLin.Forms
             SetHeaderAndFooter(ref sectionDoc, gfx, plotWidth, footerWidth, totalMarginTop, maxDrawingHeight, maxDrawingWidth);
 
             //Plots
-            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharp.Drawing.XUnit.FromMillimeter(4)));
+            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharpCore.Drawing.XUnit.FromMillimeter(4)));
             PointF plotAreaBotRight = new PointF((float)(totalMarginTop + plotWidth), (float)(maxDrawingHeight + plotHeight - footerHeight));
 
             SetupFontsAndBrushes();
@@ -366,7 +367,7 @@ namespace PrileLin.Forms
             SetHeaderAndFooter(ref sectionDoc, gfx, plotWidth, footerWidth, totalMarginTop, maxDrawingHeight, maxDrawingWidth);
 
             //Plots
-            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharp.Drawing.XUnit.FromMillimeter(4)));
+            PointF plotAreaTopLeft = new PointF((float)totalMarginTop, (float)(maxDrawingHeight + headerHeight + PdfSharpCore.Drawing.XUnit.FromMillimeter(4)));
             PointF plotAreaBotRight = new PointF((float)(totalMarginTop + plotWidth), (float)(maxDrawingHeight + plotHeight - footerHeight));
 
             SetupFontsAndBrushes();
@@ -383,20 +384,21 @@ namespace PrileLin.Forms
             Image image = new Image();
             try
             {
-                string src = "";
+                ImageSource.IImageSource src;
 
                 if (settings.HeaderLogoPath == "" || !File.Exists(settings.HeaderLogoPath))
                 {
-                    src = GetByteStringFromBitmap(PrileLin.Properties.Resources.LogoPlaceholder);
+                    byte[] placeholder = GetBytesFromBitmap(PrileLin.Properties.Resources.LogoPlaceholder);
+                    src = ImageSource.FromBinary("LogoPlaceholder", () => placeholder);
                 }
                 else
                 {
-                    src = settings.HeaderLogoPath;
+                    src = ImageSource.FromFile(settings.HeaderLogoPath);
                 }
 
-                image = new Image(src);
+                image = new Image { Source = src };
 
-                if (settings.Orientation == PageOrientation.Portrait)
+                if (settings.Orientation == ReportOrientation.Portrait)
                 {
                     // The logo is 8% of the A4 side that runs vertically in this orientation. In
                     // portrait that is 0.08 × 842 pt ≈ 67 pt. Width follows from the locked aspect
@@ -450,15 +452,16 @@ namespace PrileLin.Forms
             table.Rows[1][1].MergeDown = 3;
             table.Rows[1][2].MergeDown = 3;
 
-            string src = "";
+            ImageSource.IImageSource src;
 
             if (!File.Exists(settings.FooterLogoPath))
             {
-                src = GetByteStringFromBitmap(PrileLin.Properties.Resources.LogoPlaceholder);
+                byte[] placeholder = GetBytesFromBitmap(PrileLin.Properties.Resources.LogoPlaceholder);
+                src = ImageSource.FromBinary("LogoPlaceholder", () => placeholder);
             }
             else
             {
-                src = settings.FooterLogoPath;
+                src = ImageSource.FromFile(settings.FooterLogoPath);
             }
 
             table.Rows[0][1].Format.Alignment = ParagraphAlignment.Center;
@@ -473,7 +476,8 @@ namespace PrileLin.Forms
 
             table.Rows[1][1].Format.Alignment = ParagraphAlignment.Center;
             table.Rows[1][1].VerticalAlignment = VerticalAlignment.Center;
-            logo = table.Rows[1][1].AddParagraph().AddImage(GetByteStringFromBitmap(PrileLin.Properties.Resources.BELMETOLogo));
+            byte[] companyLogo = GetBytesFromBitmap(PrileLin.Properties.Resources.BELMETOLogo);
+            logo = table.Rows[1][1].AddParagraph().AddImage(ImageSource.FromBinary("BELMETOLogo", () => companyLogo));
             // The fitting box is four thin rows tall because this cell spans rows 1–4.
             SetImageSize((float)table.Rows[1].Height * 4, table.Rows[1][1].Column.Width, PrileLin.Properties.Resources.BELMETOLogo.Height, PrileLin.Properties.Resources.BELMETOLogo.Width, ref logo);
             logo.WrapFormat = new WrapFormat()
@@ -495,7 +499,7 @@ namespace PrileLin.Forms
             paragraph = table.Rows[0][0].AddParagraph();
             // Strips a "[FontFamily: Name=...]" wrapper from the stored font name so that only the
             // family name reaches MigraDoc. The same strip is repeated for every title block cell.
-            paragraph.Format.Font = new MigraDoc.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic };
+            paragraph.Format.Font = new MigraDocCore.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic };
             if (checkTitleBlock.Checked)
             {
                 paragraph.AddText("Notes: ");
@@ -515,7 +519,7 @@ namespace PrileLin.Forms
             table.Rows[0][3].Format.Alignment = ParagraphAlignment.Left;
             table.Rows[0][3].VerticalAlignment = VerticalAlignment.Top;
             paragraph = table.Rows[0][3].AddParagraph();
-            paragraph.Format.Font = new MigraDoc.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic };
+            paragraph.Format.Font = new MigraDocCore.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic };
             // The project line needs both a project path and the title block option.
             if (ApplicationSettings.Window.ProjectPath != null && checkTitleBlock.Checked)
             {
@@ -539,7 +543,7 @@ namespace PrileLin.Forms
             table.Rows[1][3].Format.Alignment = ParagraphAlignment.Left;
             table.Rows[1][3].VerticalAlignment = VerticalAlignment.Center;
             paragraph = table.Rows[1][3].AddParagraph();
-            paragraph.Format = new ParagraphFormat { Font = new MigraDoc.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
+            paragraph.Format = new ParagraphFormat { Font = new MigraDocCore.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
             if (checkTitleBlock.Checked)
             {
                 paragraph.AddText("Date:   " + DateTime.Now.ToShortDateString());
@@ -548,7 +552,7 @@ namespace PrileLin.Forms
             table.Rows[2][3].Format.Alignment = ParagraphAlignment.Left;
             table.Rows[2][3].VerticalAlignment = VerticalAlignment.Center;
             paragraph = table.Rows[2][3].AddParagraph();
-            paragraph.Format = new ParagraphFormat { Font = new MigraDoc.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
+            paragraph.Format = new ParagraphFormat { Font = new MigraDocCore.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
             if (checkTitleBlock.Checked)
             {
                 // The scale line takes the entry text as typed, with no check.
@@ -558,7 +562,7 @@ namespace PrileLin.Forms
             table.Rows[3][3].Format.Alignment = ParagraphAlignment.Left;
             table.Rows[3][3].VerticalAlignment = VerticalAlignment.Center;
             paragraph = table.Rows[3][3].AddParagraph();
-            paragraph.Format = new ParagraphFormat { Font = new MigraDoc.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
+            paragraph.Format = new ParagraphFormat { Font = new MigraDocCore.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
             if (checkTitleBlock.Checked)
             {
                paragraph.AddText("Operator:   operator");
@@ -567,7 +571,7 @@ namespace PrileLin.Forms
             table.Rows[4][3].Format.Alignment = ParagraphAlignment.Left;
             table.Rows[4][3].VerticalAlignment = VerticalAlignment.Center;
             paragraph = table.Rows[4][3].AddParagraph();
-            paragraph.Format = new ParagraphFormat { Font = new MigraDoc.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
+            paragraph.Format = new ParagraphFormat { Font = new MigraDocCore.DocumentObjectModel.Font(settings.TitleBlockFont.Name.Replace("[FontFamily: Name=", "").Replace("]", ""), settings.TitleBlockFont.Size) { Color = settings.TitleBlockFont.Color, Bold = settings.TitleBlockFont.Bold, Italic = settings.TitleBlockFont.Italic } };
             if (checkTitleBlock.Checked)
             {
                 paragraph.AddText("Drawing No. " + drawingNumber);

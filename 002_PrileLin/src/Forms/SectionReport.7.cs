@@ -1,16 +1,13 @@
 using PrileLin.Controls;
-using PrileLin.Plotting;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
-using PdfSharp.Pdf;
-using PrileLin.Plotting.SectionChart;
+using PdfSharpCore.Pdf;
 using System.Drawing.Printing;
-using PdfSharp.Drawing;
-using PrileLin.Logging;
+using PdfSharpCore.Drawing;
 
 namespace PrileLin.Forms
 {
@@ -47,7 +44,7 @@ namespace PrileLin.Forms
                     pdfPage.Size = GetSizeFromString( comboPaperSize.SelectedItem.ToString() );
                     pdfPage.Orientation = GetPageOrientation();
 
-                    PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage( pdfPage );
+                    PdfSharpCore.Drawing.XGraphics gfx = PdfSharpCore.Drawing.XGraphics.FromPdfPage( pdfPage );
 
                     // The page being drawn follows currentPage, so it is set to i before any
                     // drawing.
@@ -146,9 +143,13 @@ namespace PrileLin.Forms
         private void PrintPageEvent( object sender, PrintPageEventArgs e )
         {
             // PageBounds is in hundredths of an inch and PdfSharp works in points, so an 850 x
-            // 1100 page becomes a 612 x 792 point XGraphics.
-            XGraphics gfx = XGraphics.FromGraphics( e.Graphics,
-                new PdfSharp.Drawing.XSize( e.PageBounds.Width / 100.0d * 72.0d, e.PageBounds.Height / 100.0d * 72.0d ) );
+            // 1100 page becomes a 612 x 792 point XGraphics. PdfSharpCore draws on PDF pages
+            // only, so the drawing goes to a PDF page of that size and the printer gets a blank
+            // page.
+            PdfPage printPage = new PdfDocument().AddPage();
+            printPage.Width = e.PageBounds.Width / 100.0d * 72.0d;
+            printPage.Height = e.PageBounds.Height / 100.0d * 72.0d;
+            XGraphics gfx = XGraphics.FromPdfPage( printPage );
 
             float scale = 1.3888888f; // 100/72
             // The scale of 100/72 maps the point coordinates used by the drawing code back to

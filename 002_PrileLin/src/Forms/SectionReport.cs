@@ -4,18 +4,16 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
-using System.Windows;
 using System.Windows.Forms;
 using BELMETO;
 using BELMETO.Models;
-using PdfSharp.Drawing;
-using PdfSharp.Forms;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Forms;
 
 using PrileLin.Settings;
 using PrileLin.Services;
 using PrileLin.Controls;
 using PrileLin.Views;
-using PrileLin.MessageService;
 
 namespace PrileLin.Forms {
     public partial class SectionReport : Form, ISetup {
@@ -154,8 +152,8 @@ namespace PrileLin.Forms {
         private double unCappedZoom = 10;
         private int currentPage = 1;
         private int maxPage = 1;
-        private PdfSharp.Drawing.XUnit headerHeight;
-        private PdfSharp.Drawing.XUnit footerHeight;
+        private PdfSharpCore.Drawing.XUnit headerHeight;
+        private PdfSharpCore.Drawing.XUnit footerHeight;
 
         // PictureBoxVariables
         private List<string> PictureBoxNotes = new List<string>();
@@ -249,7 +247,12 @@ namespace PrileLin.Forms {
 
             settings = ApplicationSettings.Report.Copy();
 
-            ReportViewer.PageSize = PdfSharp.PageSizeConverter.ToSize(PdfSharp.PageSize.A4);
+            // MigraDocCore reads the header and footer images through an image source
+            // implementation, which is set once.
+            if (MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl == null)
+                MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
+
+            ReportViewer.PageSize = PdfSharpCore.PageSizeConverter.ToSize(PdfSharpCore.PageSize.A4);
 
             this.panel1.Controls.Add(this.ReportViewer);
             // Handlers are attached to the viewer's children and grandchildren, so wheel and drag

@@ -11,7 +11,13 @@ namespace PrileLin.Services {
     }
 
     public enum ReportType {
-        Section, PointCloudSection, PointCloudTunnelSection, TunnelSection   
+        Section, PointCloudSection, PointCloudTunnelSection, TunnelSection,
+
+        // Names the plot code uses for the same reports: a point-cloud section is drawn as a
+        // section, the two tunnel reports as a tunnel section.
+        SectionTemplate = PointCloudSection,
+        Tunnel = TunnelSection,
+        TunnelTemplate = PointCloudTunnelSection
     }
 
     public enum ShowReportType {

@@ -1,9 +1,9 @@
 using IniParser;
 using IniParser.Model;
 using IniParser.Parser;
-using MigraDoc.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel;
 using BELMETO.Models;
-using PdfSharp.Drawing;
+using PdfSharpCore.Drawing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -573,7 +573,7 @@ namespace PrileLin.Settings
                     {
                         Bold = (spl[2] == "1"),
                         Italic = (spl[3] == "1"),
-                        Color = Color.FromRgb(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
+                        Color = new Color(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
                     };
                 }
                 else { StringFont = new Font("Arial", 8d) { Color = Colors.Black }; }
@@ -595,7 +595,7 @@ namespace PrileLin.Settings
                     {
                         Bold = (spl[2] == "1"),
                         Italic = (spl[3] == "1"),
-                        Color = Color.FromRgb(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
+                        Color = new Color(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
                     };
                 }
                 else { ScaleFont = new Font("Arial", 10d) { Color = Colors.Black }; }
@@ -617,7 +617,7 @@ namespace PrileLin.Settings
                     {
                         Bold = (spl[2] == "1"),
                         Italic = (spl[3] == "1"),
-                        Color = Color.FromRgb(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
+                        Color = new Color(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
                     };
                 }
                 else { DataFont = new Font("Arial", 4d) { Color = Colors.Black }; }
@@ -639,7 +639,7 @@ namespace PrileLin.Settings
                     {
                         Bold = (spl[2] == "1"),
                         Italic = (spl[3] == "1"),
-                        Color = Color.FromRgb(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
+                        Color = new Color(Convert.ToByte(spl[4]), Convert.ToByte(spl[5]), Convert.ToByte(spl[6]))
                     };
                 }
                 else { TitleBlockFont = new Font("Arial", 6d) { Color = Colors.Black }; }

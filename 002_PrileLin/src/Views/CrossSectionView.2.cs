@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
-using BELMETO.Classes;
-using BELMETO.Enums;
 using PrileLin.Forms;
 using PrileLin.Modes;
 using PrileLin.Services;

@@ -2,8 +2,6 @@ using PrileLin.Controls;
 using PrileLin.Forms;
 using PrileLin.Modes;
 using PrileLin.Properties;
-using BELMETO.AlignMaths;
-using BELMETO.Graphics;
 using BELMETO.Maths;
 using BELMETO.Models;
 using SharpGL;

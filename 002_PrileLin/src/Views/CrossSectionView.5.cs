@@ -1,16 +1,8 @@
 using PrileLin.Controls;
-using PrileLin.Converters;
-using PrileLin.Entities;
-using PrileLin.Extensions;
 using PrileLin.Forms;
 using PrileLin.Services;
-using PrileLin.Tbm;
-using BELMETO.Interop;
 using BELMETO.Maths;
 using BELMETO.Models;
-using BELMETO.Models.Reports;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -271,7 +263,7 @@ namespace PrileLin.Views
                 {
                     // Overbreak and underbreak are totals of polygon areas, split by IsOverBreak.
                     // Two overbreak polygons of 0.4 and 0.15 give 0.55.
-                    double clearanceArea = Geometry.CalcAreaOfAPolygon(clearance.Points);
+                    double clearanceArea = BELMETO.Maths.Geometry.CalcAreaOfAPolygon(clearance.Points);
                     if (clearance.IsOverBreak)
                     {
                         overbreak += clearanceArea;
@@ -833,7 +825,7 @@ namespace PrileLin.Views
             }
             // The selected result keys and the result type are passed through.
             // PrintOverbreakResults differs only in these two arguments.
-            using (SectionResults view = new SectionResults(this, ApplicationSettings.Report.SelectedWriggleResults, (int)Geometry.GeometryResultType.PillarWiggleResults))
+            using (SectionResults view = new SectionResults(this, ApplicationSettings.Report.SelectedWriggleResults, (int)BELMETO.Maths.Geometry.GeometryResultType.PillarWiggleResults))
             {
                 view.ShowDialog();
             }
@@ -854,7 +846,7 @@ namespace PrileLin.Views
                                 MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            using (SectionResults view = new SectionResults(this, ApplicationSettings.Report.SelectedOverbreakResults, (int)Geometry.GeometryResultType.OverbreakResults))
+            using (SectionResults view = new SectionResults(this, ApplicationSettings.Report.SelectedOverbreakResults, (int)BELMETO.Maths.Geometry.GeometryResultType.OverbreakResults))
             {
                 view.ShowDialog();
             }

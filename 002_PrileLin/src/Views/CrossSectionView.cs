@@ -3,14 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using PrileLin.Analysis;
-using PrileLin.Commands;
 using PrileLin.Controls;
-using PrileLin.Execution;
 using PrileLin.Modes;
-using PrileLin.Rendering.Cameras;
-using PrileLin.Rendering.Meshes;
-using BELMETO.Commands;
 using BELMETO.Models;
 
 namespace PrileLin.Views

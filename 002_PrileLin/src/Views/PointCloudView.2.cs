@@ -8,11 +8,8 @@ using PrileLin.Controls;
 using PrileLin.Forms;
 using PrileLin.Modes;
 using BELMETO.Export;
-using BELMETO.Helpers;
-using BELMETO.IO;
 using BELMETO.Models;
 using BELMETO.Services;
-using BELMETO.WorkerPools;
 using static System.Diagnostics.Process;
 
 namespace PrileLin.Views

@@ -2,8 +2,6 @@ using PrileLin.Controls;
 using PrileLin.Forms;
 using PrileLin.Modes;
 using PrileLin.Services;
-using PrileLin.UI;
-using BELMETO.Enums;
 using BELMETO.Maths;
 using BELMETO.Models;
 using System;

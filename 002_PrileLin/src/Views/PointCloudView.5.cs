@@ -8,7 +8,6 @@ using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using BELMETO.Maths;
 using BELMETO.Services;
-using PdfFile = MigraDoc.DocumentObjectModel.Document;
 using System.ComponentModel;
 using System.Linq;
 using System.Collections.Generic;
@@ -246,7 +245,7 @@ namespace PrileLin.Views
                 double L = 0;
                 // The bearing is recomputed from the left and right centre points, so it matches
                 // the bounds actually generated, whichever branch built them.
-                Trig.RPC(section.SectionCenterLeft.X, section.SectionCenterLeft.Y, section.SectionCenterRight.X, section.SectionCenterRight.Y, out B, out L);
+                Trig.RPC(section.SectionCenterLeft.X, section.SectionCenterLeft.Y, section.SectionCenterRight.X, section.SectionCenterRight.Y, ref B, ref L);
                 section.Bearing = B;
 
                 var m = s.ModelBounds.Center;

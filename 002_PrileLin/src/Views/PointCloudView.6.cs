@@ -12,8 +12,6 @@ using BELMETO.Import;
 using BELMETO.Maths;
 using BELMETO.Models;
 using BELMETO.Services.OldFileVersions;
-using BELMETO.Settings;
-using BELMETO.View;
 using System.Threading;
 using PrileLin.Settings;
 

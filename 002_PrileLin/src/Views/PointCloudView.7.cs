@@ -1,16 +1,10 @@
 using PrileLin.Controls;
 using PrileLin.Forms;
-using PrileLin.Keyboard;
 using PrileLin.Modes;
-using PrileLin.Scenes;
 using BELMETO.Maths;
 using BELMETO.Models;
-using BELMETO.Models.Abstract;
-using BELMETO.Models.OctreeStructures;
 using BELMETO.Models.Rendering;
 using BELMETO.Services;
-using BELMETO.Surveying.Files;
-using BELMETO.Utilities;
 using System;
 using System.Collections.Generic;
 using System.IO;

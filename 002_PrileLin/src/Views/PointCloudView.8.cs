@@ -2,13 +2,7 @@ namespace PrileLin.Views
 {
     using PrileLin.Controls;
     using PrileLin.Modes;
-    using PrileLin.Modes.Home;
-    using PrileLin.Modes.InterfaceMode.CreationMode;
-    using PrileLin.Modes.InterfaceMode.SelectMode;
-    using PrileLin.Modes.Interface;
-    using PrileLin.Modes.MovementMode;
     using BELMETO.Models;
-    using BELMETO.Views;
     using System;
     using System.Windows.Forms;
 

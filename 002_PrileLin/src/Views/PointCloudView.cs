@@ -1,13 +1,9 @@
 using PrileLin.Controls;
 using PrileLin.Forms;
-using PrileLin.Models;
 using PrileLin.Modes;
 using PrileLin.Properties;
-using MigraDoc.DocumentObjectModel.Tables;
 using BELMETO;
-using BELMETO.Forms;
 using BELMETO.Models;
-using BELMETO.Modes;
 using SharpGL;
 using System;
 using System.IO;
@@ -17,7 +13,6 @@ using System.Drawing;
 using System.Timers;
 using System.Windows.Forms;
 using Timer = System.Threading.Timer;
-using PrileLin.Dialogs;
 
 namespace PrileLin.Views
 {

@@ -1,7 +1,5 @@
 using PrileLin.Controls;
-using PrileLin.Events;
 using PrileLin.Forms;
-using PrileLin.Models;
 using PrileLin.Services;
 using PrileLin.Views;
 using Microsoft.Win32;
@@ -14,12 +12,10 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Media;
 using System.Xml.Linq;
 using SharpGL;
 using System.Collections.Concurrent;
 using System.IO;
-using PrileLin.Presenters;
 
 namespace PrileLin.Views
 {

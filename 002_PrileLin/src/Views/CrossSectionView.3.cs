@@ -203,7 +203,7 @@ namespace PrileLin.Views
             // The licence is checked first, so no other message shows without it.
             if (!Program.GetTunnel())
             {
-                PrileLin.Forms.BELMETOMessageBox.Show(Program.Language.TunnelingLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language.TunnelingLicence, Program.Language.InvalidLicence, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -211,13 +211,13 @@ namespace PrileLin.Views
             // and stops before the report is opened.
             if (CrossSectionList.Count < 2)
             {
-                PrileLin.Forms.BELMETOMessageBox.Show(Program.Language["MB_0158"], Program.Language["MB_0159"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0158"], Program.Language["MB_0159"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
             if (Program.FileController.CurrentAlignment == null)
             {
-                PrileLin.Forms.BELMETOMessageBox.Show(Program.Language["MB_0160"], Program.Language["MB_0159"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(Program.Language["MB_0160"], Program.Language["MB_0159"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 

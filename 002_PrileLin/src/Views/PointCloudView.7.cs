@@ -3,6 +3,7 @@ using PrileLin.Forms;
 using PrileLin.Modes;
 using BELMETO.Maths;
 using BELMETO.Models;
+using BELMETO.Models.OctreeStructures;
 using BELMETO.Models.Rendering;
 using BELMETO.Services;
 using System;

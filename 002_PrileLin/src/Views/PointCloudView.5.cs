@@ -212,7 +212,7 @@ namespace PrileLin.Views
 
                                 // Chainage is set only when the section centre can be placed on
                                 // the horizontal alignment; otherwise it keeps its default.
-                                if (Program.FileController.CurrentAlignment.Horizontal.GetChainageAndOffset(section.SectionCenter, out v5))
+                                if (Program.FileController.CurrentAlignment.Horizontal.GetChainageAndOffset(section.SectionCenter, ref v5))
                                 {
                                     section.Alignment = Program.FileController.CurrentAlignment.StringName;
                                     section.Chainage = v5.chainage;

@@ -216,7 +216,7 @@ namespace PrileLin.Views
                     var camPos = s.ModelBounds.Center;
                     var quad = new float[] { };
                     var edges = new float[] { };
-                    section.ClippingBox.SetBoundsBorders(ref quad, ref edges, camPos.X, camPos.Y, 0, 1.0f, 0.953f, 0.0588f);
+                    section.ClippingBox.SetBoundsBorders(out quad, out edges, camPos.X, camPos.Y, 0, 1.0f, 0.953f, 0.0588f);
 
                     if (WorkerPool.SectionWorker.CancellationPending)
                     {

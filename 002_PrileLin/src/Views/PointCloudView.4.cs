@@ -845,8 +845,8 @@ namespace PrileLin.Views
         /// </summary>
         public void RedrawDriveThrough()
         {
-            // This only applies in tunnel control mode.
-            if (CurrentControlMode != null && CurrentControlMode.Mode == ControlModes.Tunnel)
+            // This only applies in drive-through control mode.
+            if (CurrentControlMode != null && CurrentControlMode.Mode == ControlModes.DriveThrough)
             {
                 PCScene current = GetCurrentScene();
                 current.UpdateDriveThrough(current.CurCH);

@@ -1,16 +1,11 @@
 using PrileLin.Controls;
 using PrileLin.Forms;
-using PrileLin.Keyboard;
 using PrileLin.Modes;
-using PrileLin.Scenes;
 using BELMETO.Maths;
 using BELMETO.Models;
-using BELMETO.Models.Abstract;
 using BELMETO.Models.OctreeStructures;
 using BELMETO.Models.Rendering;
 using BELMETO.Services;
-using BELMETO.Surveying.Files;
-using BELMETO.Utilities;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -221,7 +216,7 @@ namespace PrileLin.Views
                     var camPos = s.ModelBounds.Center;
                     var quad = new float[] { };
                     var edges = new float[] { };
-                    section.ClippingBox.SetBoundsBorders(ref quad, ref edges, camPos.X, camPos.Y, 0, 1.0f, 0.953f, 0.0588f);
+                    section.ClippingBox.SetBoundsBorders(out quad, out edges, camPos.X, camPos.Y, 0, 1.0f, 0.953f, 0.0588f);
 
                     if (WorkerPool.SectionWorker.CancellationPending)
                     {

@@ -65,4 +65,12 @@ namespace BELMETO.Models
         PointCloud,
         DTM
     }
+
+    /// <summary>
+    /// How the ASCII import dialog was left.
+    /// </summary>
+    public enum AsciiImport
+    {
+        CANCEL
+    }
 }

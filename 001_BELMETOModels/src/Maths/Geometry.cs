@@ -10,6 +10,15 @@ namespace BELMETO.Maths
     public static class Geometry
     {
         /// <summary>
+        /// The kinds of tunnel results listed per section.
+        /// </summary>
+        public enum GeometryResultType
+        {
+            PillarWiggleResults,
+            OverbreakResults
+        }
+
+        /// <summary>
         /// True when the point lies inside the polygon (even-odd rule).
         /// </summary>
         public static bool InPoly2D(IList<Point2D> polygon, double x, double y)
@@ -65,6 +74,181 @@ namespace BELMETO.Maths
             {
                 yield return new Point3D(point.X, point.Y, z);
             }
+        }
+    
+
+        /// <summary>
+        /// The circle nearest the points in the least-squares sense, the sum of the squared
+        /// distances of the points from it being least: the algebraic fit (Kasa) gives the start,
+        /// then Gauss-Newton steps on the distances. With fixedCentreY the centre is held at that
+        /// height. False, with the outputs 0, when the points give no circle: fewer than three (two
+        /// with the height held), or all on one line.
+        /// </summary>
+        public static bool FitCircle(IList<Point2D> points, out double centreX, out double centreY, out double radius, double? fixedCentreY = null)
+        {
+            centreX = centreY = radius = 0;
+            bool held = fixedCentreY.HasValue;
+            int n = points.Count;
+            if (n < (held ? 2 : 3))
+            {
+                return false;
+            }
+            // Worked about the mean point, which keeps the sums small for map coordinates.
+            double mx = 0, my = 0;
+            foreach (Point2D p in points)
+            {
+                mx += p.X;
+                my += p.Y;
+            }
+            mx /= n;
+            my /= n;
+            double suu = 0, suv = 0, svv = 0, suw = 0, svw = 0, sw = 0;
+            foreach (Point2D p in points)
+            {
+                double u = p.X - mx, v = p.Y - my, w = u * u + v * v;
+                suu += u * u;
+                suv += u * v;
+                svv += v * v;
+                suw += u * w;
+                svw += v * w;
+                sw += w;
+            }
+            // Kasa: x² + y² + Dx + Ey + F = 0 by linear least squares (the sums of u and v are 0).
+            double a, b, r2;
+            if (held)
+            {
+                b = fixedCentreY.Value - my;
+                double e = -2 * b;
+                if (suu <= 0)
+                {
+                    return false;
+                }
+                double d = -(suw + e * suv) / suu;
+                double f = -sw / n;
+                a = -d / 2;
+                r2 = a * a + b * b - f;
+            }
+            else
+            {
+                double[] solution = Solve(new double[,] { { suu, suv, 0 }, { suv, svv, 0 }, { 0, 0, n } }, new[] { -suw, -svw, -sw });
+                if (solution == null)
+                {
+                    return false;
+                }
+                a = -solution[0] / 2;
+                b = -solution[1] / 2;
+                r2 = a * a + b * b - solution[2];
+            }
+            if (!(r2 > 0))
+            {
+                return false;
+            }
+            double r = Math.Sqrt(r2);
+            // Gauss-Newton on the distances d(i) - r, for a, b, r (or a, r with the height held).
+            for (int iteration = 0; iteration < 100; iteration++)
+            {
+                int m = held ? 2 : 3;
+                double[,] normal = new double[m, m];
+                double[] right = new double[m];
+                foreach (Point2D p in points)
+                {
+                    double u = p.X - mx - a, v = p.Y - my - b;
+                    double distance = Math.Sqrt(u * u + v * v);
+                    if (distance == 0)
+                    {
+                        continue;
+                    }
+                    double[] row = held ? new[] { -u / distance, -1.0 } : new[] { -u / distance, -v / distance, -1.0 };
+                    double residual = distance - r;
+                    for (int i = 0; i < m; i++)
+                    {
+                        right[i] -= row[i] * residual;
+                        for (int j = 0; j < m; j++)
+                        {
+                            normal[i, j] += row[i] * row[j];
+                        }
+                    }
+                }
+                double[] step = Solve(normal, right);
+                if (step == null)
+                {
+                    break;
+                }
+                a += step[0];
+                if (!held)
+                {
+                    b += step[1];
+                }
+                r += step[m - 1];
+                if (Math.Abs(step[0]) + Math.Abs(step[m - 1]) + (held ? 0 : Math.Abs(step[1])) < 1e-12 * (1 + r))
+                {
+                    break;
+                }
+            }
+            centreX = a + mx;
+            centreY = b + my;
+            radius = Math.Abs(r);
+            return true;
+        }
+
+        /// <summary>
+        /// Solves the square linear system by Gaussian elimination with partial pivoting; null
+        /// when it has no single solution.
+        /// </summary>
+        internal static double[] Solve(double[,] matrix, double[] values)
+        {
+            int n = values.Length;
+            double[,] m = (double[,])matrix.Clone();
+            double[] v = (double[])values.Clone();
+            double largest = 0;
+            foreach (double element in m)
+            {
+                largest = Math.Max(largest, Math.Abs(element));
+            }
+            for (int column = 0; column < n; column++)
+            {
+                int pivot = column;
+                for (int row = column + 1; row < n; row++)
+                {
+                    if (Math.Abs(m[row, column]) > Math.Abs(m[pivot, column]))
+                    {
+                        pivot = row;
+                    }
+                }
+                if (!(Math.Abs(m[pivot, column]) > 1e-12 * largest))
+                {
+                    return null;
+                }
+                for (int k = 0; k < n; k++)
+                {
+                    double swap = m[column, k];
+                    m[column, k] = m[pivot, k];
+                    m[pivot, k] = swap;
+                }
+                double swapValue = v[column];
+                v[column] = v[pivot];
+                v[pivot] = swapValue;
+                for (int row = column + 1; row < n; row++)
+                {
+                    double factor = m[row, column] / m[column, column];
+                    for (int k = column; k < n; k++)
+                    {
+                        m[row, k] -= factor * m[column, k];
+                    }
+                    v[row] -= factor * v[column];
+                }
+            }
+            double[] x = new double[n];
+            for (int row = n - 1; row >= 0; row--)
+            {
+                double sum = v[row];
+                for (int k = row + 1; k < n; k++)
+                {
+                    sum -= m[row, k] * x[k];
+                }
+                x[row] = sum / m[row, row];
+            }
+            return x;
         }
     }
 }

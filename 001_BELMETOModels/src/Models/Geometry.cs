@@ -144,6 +144,19 @@ namespace BELMETO.Models
             return Update(point.X, point.Y, point.Z);
         }
 
+        /// <summary>
+        /// Grows the box in plan only, to hold the point.
+        /// </summary>
+        public bool Update(Point2D point)
+        {
+            bool grown = false;
+            if (point.X < Min.X) { Min.X = point.X; grown = true; }
+            if (point.Y < Min.Y) { Min.Y = point.Y; grown = true; }
+            if (point.X > Max.X) { Max.X = point.X; grown = true; }
+            if (point.Y > Max.Y) { Max.Y = point.Y; grown = true; }
+            return grown;
+        }
+
         public bool Update(Bounds other)
         {
             if (other == null || !other.IsValid)

@@ -6,8 +6,9 @@ namespace BELMETO.Models
 {
     /// <summary>
     /// Cross sections through the octree below this node: the points inside the section's
-    /// clipping box go to its OriginalPoints. Each query returns false only when the worker is
-    /// cancelled (args.Cancel is then set).
+    /// clipping box go to its OriginalPoints, in section coordinates (CrossSection.AddPoints).
+    /// Each query returns false only when the worker is cancelled (args.Cancel is then set), and
+    /// then adds no points.
     /// </summary>
     public partial class OctreeNode
     {
@@ -15,7 +16,13 @@ namespace BELMETO.Models
         {
             double distance = double.MaxValue;
             CloudPoint closest = null;
-            return CollectSectionPoints(section.ClippingBox, null, null, null, ref distance, ref closest, section.OriginalPoints, worker, args);
+            List<SectionPoint> points = new List<SectionPoint>();
+            if (!CollectSectionPoints(section.ClippingBox, null, null, null, ref distance, ref closest, points, worker, args))
+            {
+                return false;
+            }
+            section.AddPoints(points);
+            return true;
         }
 
         /// <summary>
@@ -42,7 +49,7 @@ namespace BELMETO.Models
                     return alignment.Horizontal.GetChainageAndOffset(new Point2D(p.X, p.Y), ref vector) && Math.Abs(vector.chainage - chainage) <= halfSweep;
                 });
             }
-            section.OriginalPoints.AddRange(points);
+            section.AddPoints(points);
             return true;
         }
 
@@ -53,12 +60,17 @@ namespace BELMETO.Models
         public bool GetSectionWithClosest(Ray ray, ref CrossSection section, ref double distance, ref BackgroundWorker worker, DoWorkEventArgs args)
         {
             CloudPoint closest = null;
-            bool done = CollectSectionPoints(section.ClippingBox, null, null, ray, ref distance, ref closest, section.OriginalPoints, worker, args);
+            List<SectionPoint> points = new List<SectionPoint>();
+            if (!CollectSectionPoints(section.ClippingBox, null, null, ray, ref distance, ref closest, points, worker, args))
+            {
+                return false;
+            }
+            section.AddPoints(points);
             if (closest != null)
             {
                 section.ClosestPoint = closest;
             }
-            return done;
+            return true;
         }
 
         /// <summary>
@@ -69,19 +81,30 @@ namespace BELMETO.Models
         {
             double distance = double.MaxValue;
             CloudPoint closest = null;
-            return CollectSectionPoints(section.ClippingBox, selectionZones, deselectionZones, null, ref distance, ref closest, section.OriginalPoints, worker, args);
+            List<SectionPoint> points = new List<SectionPoint>();
+            if (!CollectSectionPoints(section.ClippingBox, selectionZones, deselectionZones, null, ref distance, ref closest, points, worker, args))
+            {
+                return false;
+            }
+            section.AddPoints(points);
+            return true;
         }
 
         public bool GetSectionFromSelectionWithClosest(Ray ray, ref CrossSection section, List<ZonePolygon> selectionZones, List<ZonePolygon> deselectionZones,
             ref double distance, ref BackgroundWorker worker, DoWorkEventArgs args)
         {
             CloudPoint closest = null;
-            bool done = CollectSectionPoints(section.ClippingBox, selectionZones, deselectionZones, ray, ref distance, ref closest, section.OriginalPoints, worker, args);
+            List<SectionPoint> points = new List<SectionPoint>();
+            if (!CollectSectionPoints(section.ClippingBox, selectionZones, deselectionZones, ray, ref distance, ref closest, points, worker, args))
+            {
+                return false;
+            }
+            section.AddPoints(points);
             if (closest != null)
             {
                 section.ClosestPoint = closest;
             }
-            return done;
+            return true;
         }
     }
 }

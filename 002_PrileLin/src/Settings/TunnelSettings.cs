@@ -1,5 +1,6 @@
 using System.Drawing;
 using BELMETO.Models;
+using BELMETO.Settings;
 using BELMETO.Utilities;
 using IniParser.Model;
 
@@ -8,7 +9,7 @@ namespace PrileLin.Settings
     /// <summary>
     /// Tunnel shape, best-fit and over/underbreak options, stored in a single "Tunnel" section.
     /// </summary>
-    public class TunnelSettings
+    public class TunnelSettings : ITunnelSettings
     {
         /// <summary>
         /// Rail gauge; the project's [rail] gauge replaces the saved value at start.

@@ -250,5 +250,68 @@ namespace BELMETO.Maths
             }
             return x;
         }
+
+        /// <summary>
+        /// Points of a sphere as a grid: row i runs round the sphere at latitude i (from the top
+        /// pole down), column j at longitude j; the last column repeats the first.
+        /// </summary>
+        public static Point3D[,] GenerateSphereMap(double x, double y, double z, double radius, int segments)
+        {
+            Point3D[,] map = new Point3D[segments + 1, segments + 1];
+            for (int i = 0; i <= segments; i++)
+            {
+                double latitude = Math.PI * i / segments;
+                for (int j = 0; j <= segments; j++)
+                {
+                    double longitude = 2 * Math.PI * j / segments;
+                    map[i, j] = new Point3D(
+                        x + radius * Math.Sin(latitude) * Math.Cos(longitude),
+                        y + radius * Math.Sin(latitude) * Math.Sin(longitude),
+                        z + radius * Math.Cos(latitude));
+                }
+            }
+            return map;
+        }
+
+        /// <summary>
+        /// Triangles of each cell of a sphere map, as X, Y, Z vertices less the offsets, with one
+        /// R, G, B, A colour per vertex shaded by how much the triangle faces up. The winding
+        /// can be reversed for culling from inside.
+        /// </summary>
+        public static void CalcShadedTransparentTriangles(Point3D[,] map, ref float[] vertices, ref float[] colours, float r, float g, float b, float a, double offsetX, double offsetY, bool reverseWinding)
+        {
+            List<float> v = new List<float>();
+            List<float> c = new List<float>();
+            for (int i = 0; i < map.GetLength(0) - 1; i++)
+            {
+                for (int j = 0; j < map.GetLength(1) - 1; j++)
+                {
+                    Point3D[][] cell =
+                    {
+                        new[] { map[i, j], map[i + 1, j], map[i + 1, j + 1] },
+                        new[] { map[i, j], map[i + 1, j + 1], map[i, j + 1] }
+                    };
+                    foreach (Point3D[] triangle in cell)
+                    {
+                        if (reverseWinding)
+                        {
+                            Array.Reverse(triangle);
+                        }
+                        double ux = triangle[1].X - triangle[0].X, uy = triangle[1].Y - triangle[0].Y, uz = triangle[1].Z - triangle[0].Z;
+                        double wx = triangle[2].X - triangle[0].X, wy = triangle[2].Y - triangle[0].Y, wz = triangle[2].Z - triangle[0].Z;
+                        double nz = ux * wy - uy * wx;
+                        double length = Math.Sqrt(Math.Pow(uy * wz - uz * wy, 2) + Math.Pow(uz * wx - ux * wz, 2) + nz * nz);
+                        float shade = length > 0 ? (float)(0.6 + 0.4 * Math.Abs(nz) / length) : 1f;
+                        foreach (Point3D point in triangle)
+                        {
+                            v.AddRange(new[] { (float)(point.X - offsetX), (float)(point.Y - offsetY), (float)point.Z });
+                            c.AddRange(new[] { r * shade, g * shade, b * shade, a });
+                        }
+                    }
+                }
+            }
+            vertices = v.ToArray();
+            colours = c.ToArray();
+        }
     }
 }

@@ -10,4 +10,22 @@ namespace BELMETO.Models
         public const int Points = 1;
         public const int None = 2;
     }
+
+    /// <summary>
+    /// The report's names for the BestFitMethod codes.
+    /// </summary>
+    public enum BestFitOption
+    {
+        CircleFitting = BestFitMethod.Circle,
+        PointFitting = BestFitMethod.Points
+    }
+
+    /// <summary>
+    /// The section results' names for the BestFitMethod codes.
+    /// </summary>
+    public enum TunnelingBestFitMethod
+    {
+        CircularAxisStation = BestFitMethod.Circle,
+        BestFitShape = BestFitMethod.Points
+    }
 }

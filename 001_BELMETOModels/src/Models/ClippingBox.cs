@@ -210,7 +210,7 @@ namespace BELMETO.Models
         /// when the mouse did not move, the face is unknown, the ray runs along the normal, or
         /// the box would become thinner than 1 cm.
         /// </summary>
-        public bool ExtrudeClippingBox(int dx, int dy, ref Point3D lastCameraPos, ref Point3D lastIntersection, Ray ray, int face)
+        public bool ExtrudeClippingBox(double dx, double dy, ref Point3D lastCameraPos, ref Point3D lastIntersection, Ray ray, int face)
         {
             if ((dx == 0 && dy == 0) || face < 1 || face > 6 || Panels.Count != 6)
             {

@@ -15,6 +15,7 @@ namespace BELMETO.Models
         public int R { get; set; }
         public int G { get; set; }
         public int B { get; set; }
+        public double Width { get; set; }
 
         public Feature Copy()
         {
@@ -97,7 +98,6 @@ namespace BELMETO.Models
     public class LineFeature : Feature
     {
         public BreakLineType BreakLineType { get; set; }
-        public double Width { get; set; }
     }
 
     /// <summary>

@@ -18,6 +18,11 @@ namespace BELMETO.Models
         public int ID { get; private set; }
 
         /// <summary>
+        /// Code of the line whose vertex this line was started from.
+        /// </summary>
+        public string startLabel;
+
+        /// <summary>
         /// The code that starts the line in an export (with "/ST" added): the line's own code.
         /// </summary>
         public string StartLineCode

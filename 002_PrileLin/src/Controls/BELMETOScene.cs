@@ -1148,7 +1148,7 @@ namespace PrileLin.Controls
         {
             SightLine(screenX, screenY, out vec3 start, out vec3 end);
             float dz = end.z - start.z;
-            float level = (driveThrough || streetView) ? eye.z - ApplicationSettings.PointCloud.DriveThroughVerticalOffset : target.z;
+            float level = (driveThrough || streetView) ? eye.z - (float)ApplicationSettings.PointCloud.DriveThroughVerticalOffset : target.z;
 
             if (Math.Abs(dz) > 1e-9f)
             {

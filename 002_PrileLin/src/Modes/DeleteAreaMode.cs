@@ -121,10 +121,10 @@ namespace PrileLin.Modes
                 // The corners walk the rectangle's edge. For example, clicks at (0,0) then (10,5)
                 // give (0,0), (0,5), (10,5), (10,0). Clicking the corners in the other order only
                 // reverses the winding.
-                box.Points.Add(new Point2D(startPt.X, startPt.Y));
-                box.Points.Add(new Point2D(startPt.X, endPt.Y));
-                box.Points.Add(new Point2D(endPt.X, endPt.Y));
-                box.Points.Add(new Point2D(endPt.X, startPt.Y));
+                box.Points.Add(new Point3D(startPt.X, startPt.Y, 0));
+                box.Points.Add(new Point3D(startPt.X, endPt.Y, 0));
+                box.Points.Add(new Point3D(endPt.X, endPt.Y, 0));
+                box.Points.Add(new Point3D(endPt.X, startPt.Y, 0));
 
                 // The Z range spans the whole model, so every height within the rectangle's
                 // footprint is deleted.

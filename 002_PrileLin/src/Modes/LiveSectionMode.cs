@@ -493,7 +493,7 @@ namespace PrileLin.Modes
                         var tempVertices = new float[] { };
                         var tempIndices = new float[] { };
                         var centerPos = Scene.ModelBounds.Center;
-                        cross.ClippingBox.SetBoundsBorders(ref tempVertices, ref tempIndices, centerPos.X, centerPos.Y, 0, 1f, 243f / 255f, 15f / 255f);
+                        cross.ClippingBox.SetBoundsBorders(out tempVertices, out tempIndices, centerPos.X, centerPos.Y, 0, 1f, 243f / 255f, 15f / 255f);
                     }
                 }
             }

@@ -954,31 +954,31 @@ namespace PrileLin.Views
             // indices.
             if (e.Index == 0)
             {
-                this.ApplicationSettings.DTM.ShowLineFeatures = newValue;
+                ApplicationSettings.DTM.ShowLineFeatures = newValue;
             }
             else if (e.Index == 1)
             {
-                this.ApplicationSettings.DTM.ShowBreakLines = newValue;
+                ApplicationSettings.DTM.ShowBreakLines = newValue;
             }
             else if (e.Index == 2)
             {
-                this.ApplicationSettings.DTM.ShowPoints = newValue;
+                ApplicationSettings.DTM.ShowPoints = newValue;
             }
             else if (e.Index == 3)
             {
-                this.ApplicationSettings.DTM.ShowContourableTriangles = newValue;
+                ApplicationSettings.DTM.ShowContourableTriangles = newValue;
             }
             else if (e.Index == 4)
             {
-                this.ApplicationSettings.DTM.ShowNonContourableTriangles = newValue;
+                ApplicationSettings.DTM.ShowNonContourableTriangles = newValue;
             }
             else if (e.Index == 5)
             {
-                this.ApplicationSettings.DTM.ShowSurfaces = newValue;
+                ApplicationSettings.DTM.ShowSurfaces = newValue;
             }
             else if (e.Index == 6)
             {
-                this.ApplicationSettings.DTM.ShowString = newValue;
+                ApplicationSettings.DTM.ShowString = newValue;
             }
             // Every toggle redraws the scene, including indices that match no setting.
             dtmScene.DoRender();

@@ -71,7 +71,6 @@ namespace SharpGL
         public void LineWidth(float width) { }
         public void PointSize(float size) { }
         public void DrawArrays(uint mode, int first, int count) { }
-        public uint GetError() { return 0; }
 
         // Shaders and programs.
         public uint CreateShader(uint type) { return NewName(); }
@@ -98,7 +97,6 @@ namespace SharpGL
 
         /// <summary>Each name gets its own location, the same one on every call.</summary>
         public int GetUniformLocation(uint program, string name) { return Location(name); }
-        public int GetAttribLocation(uint program, string name) { return Location(name); }
 
         public void Uniform1(int location, float v0) { }
         public void Uniform2(int location, float v0, float v1) { }

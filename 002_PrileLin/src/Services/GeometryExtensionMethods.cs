@@ -365,7 +365,7 @@ namespace PrileLin.Services
             }
 
             dtm.Name = Path.GetFileName(fileFull);
-            dtm.FilePath = fileName;
+            dtm.FilePath = fileFull;
             dtm.SaveRequired = false;
 
             BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -378,10 +378,11 @@ namespace PrileLin.Services
             if (dtm == null) return false;
 
             // The save dialog is shown when FilePath is null, does not end in .gpf in any letter
-            // case, or its folder no longer exists; otherwise the file is written in place.
+            // case, or its folder no longer exists, and the result is that of the Save As (false
+            // when it is cancelled); otherwise the file is written in place.
             if(dtm.FilePath == null || !dtm.FilePath.ToUpper().EndsWith(".GPF") || !Directory.Exists(Path.GetDirectoryName(dtm.FilePath)))
             {
-                dtm.ExportToGPF();
+                return dtm.ExportToGPF();
             }
             else
             {

@@ -375,7 +375,14 @@ namespace PrileLin.Views
 
         public bool CloseFile()
         {
+            // Closing stops when the model stays loaded: its unsaved changes were kept (Cancel,
+            // or a save that did not happen).
+            DTM closing = dtmScene.ForegroundModel;
             dtmScene.CloseScene();
+            if (closing != null && dtmScene.ForegroundModel == closing)
+            {
+                return false;
+            }
 
             // The background drop-down is cleared only when no background models remain.
             if (((BackgroundModels == null) || (BackgroundModels.Count <= 0)))
@@ -982,9 +989,10 @@ namespace PrileLin.Views
             }
 
             string clipboardText = Clipboard.GetText();
-            // Lines are split on CRLF only. The empty piece after a final CRLF is dropped below,
-            // but an empty line in the middle still writes one empty value.
-            var lines = clipboardText.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            // Lines are split on CRLF or LF (the grid's own copy ends its lines with the
+            // platform's newline). The empty piece after a final newline is dropped below, but an
+            // empty line in the middle still writes one empty value.
+            var lines = clipboardText.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.None);
 
             var pointFeaturesList = new List<PointFeatureCollection>();
             var featuresList = new List<LineFeatureCollection>();

@@ -37,12 +37,12 @@ namespace PrileLin.Views
             List<LineFeatureCollection> linesToRedraw = new List<LineFeatureCollection>();
             List<TriangleSurface> surfacesToRedraw = new List<TriangleSurface>();
 
-            // Cells are visited from the end of SelectedCells. The first cell met in each column
-            // supplies the value, and every later selected cell in that column is overwritten with
-            // it. Two selected rows in one column give one source and one target.
-            for (int i = dataGridPoints.SelectedCells.Count - 1; i >= 0; i--)
+            // Cells are visited from the top row down (the order of SelectedCells differs between
+            // platforms). The first cell met in each column supplies the value, and every later
+            // selected cell in that column is overwritten with it. Two selected rows in one column
+            // give one source and one target.
+            foreach (DataGridViewCell cell in dataGridPoints.SelectedCells.Cast<DataGridViewCell>().OrderBy(c => c.RowIndex))
             {
-                DataGridViewCell cell = dataGridPoints.SelectedCells[i];
 
                 // A row or column index of -1 marks a header cell, which holds no point data.
                 if (cell.ColumnIndex == -1 || cell.RowIndex == -1)

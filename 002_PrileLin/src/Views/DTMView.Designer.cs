@@ -183,6 +183,7 @@ namespace PrileLin.Views
             // 
             this.buttonZoomExtents.Location = new System.Drawing.Point(4, 4);
             this.buttonZoomExtents.Name = "buttonZoomExtents";
+            this.buttonZoomExtents.CheckOnClick = false;
             this.buttonZoomExtents.Size = new System.Drawing.Size(76, 26);
             this.buttonZoomExtents.Text = "Extents";
             this.buttonZoomExtents.Click += new System.EventHandler(this.buttonZoomExtents_Click);
@@ -239,6 +240,7 @@ namespace PrileLin.Views
             // 
             this.buttonDeleteSelected.Location = new System.Drawing.Point(4, 214);
             this.buttonDeleteSelected.Name = "buttonDeleteSelected";
+            this.buttonDeleteSelected.CheckOnClick = false;
             this.buttonDeleteSelected.Size = new System.Drawing.Size(76, 26);
             this.buttonDeleteSelected.Text = "Delete";
             this.buttonDeleteSelected.Click += new System.EventHandler(this.buttonDeleteSelected_Click);
@@ -247,6 +249,7 @@ namespace PrileLin.Views
             // 
             this.buttonExportSelected.Location = new System.Drawing.Point(4, 244);
             this.buttonExportSelected.Name = "buttonExportSelected";
+            this.buttonExportSelected.CheckOnClick = false;
             this.buttonExportSelected.Size = new System.Drawing.Size(76, 26);
             this.buttonExportSelected.Text = "Export";
             this.buttonExportSelected.Click += new System.EventHandler(this.buttonExportSelected_Click);
@@ -255,6 +258,7 @@ namespace PrileLin.Views
             // 
             this.buttonTriangulate.Location = new System.Drawing.Point(4, 274);
             this.buttonTriangulate.Name = "buttonTriangulate";
+            this.buttonTriangulate.CheckOnClick = false;
             this.buttonTriangulate.Size = new System.Drawing.Size(76, 26);
             this.buttonTriangulate.Text = "Triangulate";
             this.buttonTriangulate.Click += new System.EventHandler(this.buttonTriangulate_Click);
@@ -263,6 +267,7 @@ namespace PrileLin.Views
             // 
             this.QVolButton.Location = new System.Drawing.Point(4, 304);
             this.QVolButton.Name = "QVolButton";
+            this.QVolButton.CheckOnClick = false;
             this.QVolButton.Size = new System.Drawing.Size(76, 26);
             this.QVolButton.Text = "Volume";
             this.QVolButton.Click += new System.EventHandler(this.QVolButton_Click);
@@ -279,6 +284,7 @@ namespace PrileLin.Views
             // 
             this.PileButton.Location = new System.Drawing.Point(4, 364);
             this.PileButton.Name = "PileButton";
+            this.PileButton.CheckOnClick = false;
             this.PileButton.Size = new System.Drawing.Size(76, 26);
             this.PileButton.Text = "Pile";
             this.PileButton.Click += new System.EventHandler(this.PileButton_Click);
@@ -287,6 +293,7 @@ namespace PrileLin.Views
             // 
             this.AlignmentButton.Location = new System.Drawing.Point(4, 394);
             this.AlignmentButton.Name = "AlignmentButton";
+            this.AlignmentButton.CheckOnClick = false;
             this.AlignmentButton.Size = new System.Drawing.Size(76, 26);
             this.AlignmentButton.Text = "Alignment";
             this.AlignmentButton.Click += new System.EventHandler(this.AlignmentButton_Click);

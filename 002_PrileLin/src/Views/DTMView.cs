@@ -198,7 +198,7 @@ namespace PrileLin.Views
             this.showList.SetItemChecked(3, ApplicationSettings.DTM.ShowContourableTriangles);
             this.showList.SetItemChecked(4, ApplicationSettings.DTM.ShowNonContourableTriangles);
             this.showList.SetItemChecked(5, ApplicationSettings.DTM.ShowSurfaces);
-            this.showList.SetItemChecked(5, ApplicationSettings.DTM.ShowString);
+            this.showList.SetItemChecked(6, ApplicationSettings.DTM.ShowString);
 
             // The model info panel starts hidden, whatever state the designer left it in.
             this.splitContainer2.Panel2Collapsed = true;
@@ -538,9 +538,11 @@ namespace PrileLin.Views
         {
             if (this.dtmScene.ForegroundModel != null)
             {
-                // Sorts the model's own point list in place. The grid reads its rows from that
-                // list, so repainting is enough and the row count does not change.
+                // Sorts the model's own point list: the sorted list becomes the point list. The
+                // grid reads its rows from that list, and its edits change the point of the row
+                // they are made in, so repainting is enough and the row count does not change.
                 this.dtmScene.ForegroundModel.SortPoints(property);
+                this.dtmScene.ForegroundModel.Points = this.dtmScene.ForegroundModel.SortedPoints;
                 this.dataGridPoints.Invalidate();
             }
         }
@@ -740,10 +742,10 @@ namespace PrileLin.Views
             // render items would stay loaded next to the new model's items.
             this.dtmScene.UnloadModelFromScene(oldModel);
             this.dtmScene.ForegroundModel = dtm;
-            // Selected points belong to the old model. Clearing and nulling the list, and
-            // unloading its render item, stops them from showing up on the new model.
+            // Selected points belong to the old model. Clearing the list, starting an empty one
+            // and unloading its render item stops them from showing up on the new model.
             this.dtmScene.SelectedPointsList?.Clear();
-            this.dtmScene.SelectedPointsList = null;
+            this.dtmScene.SelectedPointsList = new HashSet<DTMPoint>();
             this.dtmScene.UnloadRenderItem(RenderItemType.SelectedPoints);
             this.dtmScene.DoRender();
             if (oldModel != null)

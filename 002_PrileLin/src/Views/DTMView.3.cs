@@ -43,7 +43,6 @@ namespace PrileLin.Views
             // give one source and one target.
             foreach (DataGridViewCell cell in dataGridPoints.SelectedCells.Cast<DataGridViewCell>().OrderBy(c => c.RowIndex))
             {
-
                 // A row or column index of -1 marks a header cell, which holds no point data.
                 if (cell.ColumnIndex == -1 || cell.RowIndex == -1)
                 {

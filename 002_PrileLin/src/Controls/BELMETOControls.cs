@@ -24,8 +24,25 @@ namespace PrileLin.Controls
     {
     }
 
+    /// <summary>
+    /// A tree view that draws its own nodes when its owner sets an owner-draw mode: each node's
+    /// row in the tree's colours, the selected row highlighted, the text indented by its level.
+    /// </summary>
     public class BELMETOTreeView : TreeView
     {
+        protected override void OnDrawNode(DrawTreeNodeEventArgs e)
+        {
+            bool selected = (e.State & TreeNodeStates.Selected) != 0;
+            Rectangle row = new Rectangle(0, e.Bounds.Y, ClientSize.Width, e.Bounds.Height);
+            using (var brush = new SolidBrush(selected ? SystemColors.Highlight : BackColor))
+            {
+                e.Graphics.FillRectangle(brush, row);
+            }
+            Rectangle text = new Rectangle(4 + e.Node.Level * Indent, row.Y, row.Width, row.Height);
+            TextRenderer.DrawText(e.Graphics, e.Node.Text, Font, text, selected ? SystemColors.HighlightText : ForeColor,
+                TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+            base.OnDrawNode(e);
+        }
     }
 
     public class BELMETOTextBox : TextBox

@@ -65,8 +65,9 @@ namespace PrileLin.Forms
         }
 
         /// <summary>
-        /// Tunnel mode shows a flat list without Name keys. It returns without clearing the tree
-        /// when tunnel support is off. At least three nodes are always added, so Nodes[0] exists.
+        /// Tunnel mode shows a flat list, with the Name keys of All mode that validation finds its
+        /// pages by. It returns without clearing the tree when tunnel support is off. At least
+        /// three nodes are always added, so Nodes[0] exists.
         /// </summary>
         private void SetupTunnelNodes()
         {
@@ -76,24 +77,25 @@ namespace PrileLin.Forms
             this.treeViewPages.Nodes.Clear();  
 
             if(parentView != null && parentView.Geometry != null && parentView.Geometry.ShapeControl != null)
-                this.treeViewPages.Nodes.Add(new TreeNode(shapeControlPage.Text) { Tag = shapeControlPage.Name });
+                this.treeViewPages.Nodes.Add(new TreeNode(shapeControlPage.Text) { Tag = shapeControlPage.Name, Name = "tunnelShapeControl" });
 
-            this.treeViewPages.Nodes.Add(new TreeNode(bestFitPage.Text) { Tag = bestFitPage.Name });
-            this.treeViewPages.Nodes.Add(new TreeNode(overUnderbreakPage.Text) { Tag = overUnderbreakPage.Name });
-            this.treeViewPages.Nodes.Add(new TreeNode(shapeDisplayPage.Text) { Tag = shapeDisplayPage.Name });
+            this.treeViewPages.Nodes.Add(new TreeNode(bestFitPage.Text) { Tag = bestFitPage.Name, Name = "tunnelBestFit" });
+            this.treeViewPages.Nodes.Add(new TreeNode(overUnderbreakPage.Text) { Tag = overUnderbreakPage.Name, Name = "tunnelOverUnderBreak" });
+            this.treeViewPages.Nodes.Add(new TreeNode(shapeDisplayPage.Text) { Tag = shapeDisplayPage.Name, Name = "tunnelShapeDisplay" });
 
             this.treeViewPages.SelectedNode = this.treeViewPages.Nodes[0];
         }
 
         /// <summary>
-        /// Section mode shows a flat list of the three section pages and opens on the first.
+        /// Section mode shows a flat list of the three section pages, with the Name keys of All
+        /// mode that validation finds its pages by, and opens on the first.
         /// </summary>
         private void SetupSectionNodes()
         {
             this.treeViewPages.Nodes.Clear();
-            this.treeViewPages.Nodes.Add(new TreeNode(sectionBoundsPage.Text) { Tag = sectionBoundsPage.Name });
-            this.treeViewPages.Nodes.Add(new TreeNode(sectionDisplayPage.Text) { Tag = sectionDisplayPage.Name });
-            this.treeViewPages.Nodes.Add(new TreeNode(sectionPointsPage.Text) { Tag = sectionPointsPage.Name });
+            this.treeViewPages.Nodes.Add(new TreeNode(sectionBoundsPage.Text) { Tag = sectionBoundsPage.Name, Name = "sectionBounds" });
+            this.treeViewPages.Nodes.Add(new TreeNode(sectionDisplayPage.Text) { Tag = sectionDisplayPage.Name, Name = "sectionDisplay" });
+            this.treeViewPages.Nodes.Add(new TreeNode(sectionPointsPage.Text) { Tag = sectionPointsPage.Name, Name = "sectionPoints" });
 
             this.treeViewPages.SelectedNode = this.treeViewPages.Nodes[0];
         }

@@ -320,7 +320,7 @@ namespace PrileLin.Forms
             if (!double.TryParse(entryMinimumIntensity.Text, out double min))
             {
                 BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, Program.Language["DS_0051"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
+                treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudIntensity", true)[0];
                 entryMinimumIntensity.Focus();
                 return false;
             }
@@ -329,7 +329,7 @@ namespace PrileLin.Forms
                 if (min < 0)
                 {
                     BELMETOMessageBox.Show(string.Format(Program.Language["MB_0154"], Program.Language["DS_0051"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
+                    treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudIntensity", true)[0];
                     entryMinimumIntensity.Focus();
                     return false;
                 }
@@ -338,7 +338,7 @@ namespace PrileLin.Forms
             if (!double.TryParse(entryMaximumIntensity.Text, out double max))
             {
                 BELMETOMessageBox.Show(string.Format(Program.Language.NotANumber, Program.Language["DS_0052"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
+                treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudIntensity", true)[0];
                 entryMaximumIntensity.Focus();
                 return false;
             }
@@ -347,7 +347,7 @@ namespace PrileLin.Forms
                 if (max < 0)
                 {
                     BELMETOMessageBox.Show(string.Format(Program.Language["MB_0154"], Program.Language["DS_0052"]), Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
+                    treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudIntensity", true)[0];
                     entryMaximumIntensity.Focus();
                     return false;
                 }
@@ -355,7 +355,7 @@ namespace PrileLin.Forms
                 if (max <= min)
                 {
                     BELMETOMessageBox.Show(Program.Language["MB_0213"], Program.Language.InvalidInput, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    treeViewPages.SelectedNode = treeViewPages.Nodes.Find("generalIntensity", true)[0];
+                    treeViewPages.SelectedNode = treeViewPages.Nodes.Find("pointCloudIntensity", true)[0];
                     entryMaximumIntensity.Focus();
                     return false;
                 }

@@ -394,21 +394,15 @@ namespace PrileLin
         /// <param name="newAlignment"></param>
         public void UpdateAlignment(Alignment newAlignment)
         {
-            // A null alignment is ignored, so the current one stays rendered.
-            if (newAlignment == null)
-            {
-                return;
-            }
-
             // Only one alignment is shown at a time: the previous model is deleted before the new
-            // one is rendered.
+            // one is rendered. A null alignment clears the current one, and the views show none.
             if (CurrentAlignment != null)
             {
                 CurrentAlignment.DeleteModel();
             }
 
             CurrentAlignment = newAlignment;
-            CurrentAlignment.RenderModel();
+            CurrentAlignment?.RenderModel();
 
             // A container holding several views gets its alignment label updated once.
             List<ViewContainer> parentsQueued = new List<ViewContainer>();
@@ -1117,10 +1111,9 @@ namespace PrileLin
             // which FileOpen reports as a failed open.
             List<Datasource> models = new List<Datasource>();
 
-            // The extension is the file name minus its name without extension, upper-cased:
-            // Tunnel.pc gives .PC. A path without a recognised extension matches no branch and
-            // returns an empty list.
-            string fileExtension = Path.GetFileName(filePath).Replace(Path.GetFileNameWithoutExtension(filePath), "").ToUpper();
+            // The extension upper-cased: Tunnel.pc gives .PC. A path without a recognised
+            // extension matches no branch and returns an empty list.
+            string fileExtension = Path.GetExtension(filePath).ToUpper();
             List<DTM> importedDtms = new List<DTM>();
 
             if (fileExtension == ".GPF")

@@ -158,8 +158,31 @@ namespace PrileLin.Views
             }
         }
 
+        /// <summary>
+        /// Before the window closes, each view with unsaved changes asks to save them, as opening
+        /// a file over them does: Yes saves, No drops them, Cancel keeps the window open.
+        /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
+            foreach (TabPage page in TabControlMain.TabPages)
+            {
+                string fileName = "";
+                if (e.Cancel || !(page.Tag is IFileControl fileControl) || !fileControl.CanSave(ref fileName))
+                {
+                    continue;
+                }
+
+                DialogResult answer = BELMETOMessageBox.Show(string.Format(Program.Language["MB_0229"], fileName), Program.Language["MB_0227"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                if (answer == DialogResult.Yes)
+                {
+                    fileControl.SaveModel();
+                }
+                else if (answer == DialogResult.Cancel)
+                {
+                    e.Cancel = true;
+                }
+            }
+
             base.OnFormClosing(e);
 
             if (!e.Cancel)

@@ -784,8 +784,8 @@ namespace PrileLin.Views
         #region // Default features file.
 
         /// <summary>
-        /// Lets the user choose a features file and rebuilds the feature settings from it. A
-        /// cancelled dialog or an unchanged path returns without rebuilding.
+        /// Lets the user choose a features file, keeps its path and rebuilds the feature settings
+        /// from it. A cancelled dialog or an unchanged path returns without rebuilding.
         /// </summary>
         public void OpenFeaturesFile()
         {
@@ -813,6 +813,7 @@ namespace PrileLin.Views
                 lastLineFeature = ApplicationSettings.Feature.LastLineFeature.Copy();
             }
 
+            ApplicationSettings.Window.FeaturesPath = featuresDialog.FeaturesPath;
             ApplicationSettings.Feature = new Settings.FeatureSettings(ApplicationSettings.Window.FeaturesPath);
 
             if (lastPointFeature != null)
@@ -1227,10 +1228,11 @@ namespace PrileLin.Views
 
                 toolStripItem.Click += (s, args) =>
                 {
-                    // A missing file shows a message and returns before FileOpen is called.
+                    // A missing file shows a message and returns before FileOpen is called; Yes
+                    // takes it off the recent list.
                     if (!File.Exists(file))
                     {
-                        if (BELMETOMessageBox.Show(Program.Language["MB_0026"], Program.Language.FileNotFound, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error)
+                        if (BELMETOMessageBox.Show(Program.Language["MB_0026"], Program.Language.FileNotFound, MessageBoxButtons.YesNo, MessageBoxIcon.Error)
                             == DialogResult.Yes)
                         {
                             if (ApplicationSettings.Window.RecentFiles.Contains(file))
@@ -2067,7 +2069,9 @@ namespace PrileLin.Views
 
             object selected = comboBox.SelectedItem;
 
-            if (selected == null || selected.ToString() == Program.Language.NONE)
+            // Both "none" entries clear it: NONE, which SetupText puts in, and the bracketed
+            // MW_0056 entry that heads the list GetAlignments builds.
+            if (selected == null || selected.ToString() == Program.Language.NONE || selected.ToString() == "<" + Program.Language["MW_0056"].ToUpper() + ">")
             {
                 Program.FileController.UpdateAlignment(null);
                 return;

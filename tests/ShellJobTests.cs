@@ -274,6 +274,12 @@ namespace PrileLin.Tests
                 Program.Permissions[3] = false;
             }
 
+            // The interpolation dialog of the shape-control page shows the sweep in degrees.
+            using (ShapeInterpolationSettings interpolation = new ShapeInterpolationSettings(0, 0, new ShapeControl().Angle))
+            {
+                Assert.Equal("5", ((TextBox)Field(interpolation, "entrySweepAngle")).Text);
+            }
+
             // Reset takes the defaults into the page after a Yes; Cancel keeps the settings held.
             ApplicationSettings.PointCloud.IntensityConverter.MinIntensity = 5;
             using (DefaultDisplaySettings dialog = new DefaultDisplaySettings(SettingsMode.All, window.CurrentView))

@@ -35,8 +35,8 @@ namespace BELMETO.Models
     /// Which tunnel shape applies where along the alignment: the shapes by name (their file name)
     /// and the rows that name them from a chainage on. The first row's shapes also apply before
     /// its chainage (a single row at 1e20 applies everywhere). A morph is made along rays from
-    /// X, Y (in the shapes' own frame) every Angle degrees (5 unless set), between the outlines'
-    /// farthest points on each ray.
+    /// X, Y (in the shapes' own frame) every Angle radians, as the options dialog holds it (5
+    /// degrees unless set), between the outlines' farthest points on each ray.
     /// </summary>
     public class ShapeControl
     {
@@ -54,7 +54,7 @@ namespace BELMETO.Models
 
         public double X { get; set; }
         public double Y { get; set; }
-        public double Angle { get; set; } = 5;
+        public double Angle { get; set; } = 5 * Math.PI / 180;
         public string LayerName { get; set; } = "";
         public Dictionary<string, Shape> Shapes { get; set; } = new Dictionary<string, Shape>();
 
@@ -209,7 +209,7 @@ namespace BELMETO.Models
             morph.config.CenterOffsetY = from.config.CenterOffsetY + (to.config.CenterOffsetY - from.config.CenterOffsetY) * fraction;
             List<Point2D> fromOutline = from.ExplodeShape(0, 0, MorphStep);
             List<Point2D> toOutline = to.ExplodeShape(0, 0, MorphStep);
-            int rays = Math.Max(3, (int)Math.Ceiling(360 / (Angle > 0 ? Angle : 5) - 1e-9));
+            int rays = Math.Max(3, (int)Math.Ceiling(2 * Math.PI / (Angle > 0 ? Angle : 5 * Math.PI / 180) - 1e-9));
             List<Point2D> points = new List<Point2D>();
             for (int i = 0; i < rays; i++)
             {

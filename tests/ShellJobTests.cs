@@ -316,6 +316,11 @@ namespace PrileLin.Tests
             Assert.False(ApplicationSettings.PointCloud.OriShowPointCloud);
             Assert.True(ApplicationSettings.PointCloud.OriShowLines);
 
+            // Import > LandXML on the point-cloud strip asks for the file for a terrain view.
+            respond = form => form.DialogResult = DialogResult.Cancel;
+            Call(window, "FileImportLandXML");
+            Assert.Equal("MB_0117", captions.Last());
+
             // Opening the GPF again asks to reload it; Yes reads it anew into the view showing it.
             reply = DialogResult.Yes;
             Open(FileTypes.All, gpf);

@@ -133,6 +133,28 @@ namespace PrileLin.Views
             return view;
         }
 
+        /// <summary>
+        /// LandXML and MX GENIO files hold terrain models: from a point-cloud view their import
+        /// goes through the first terrain view (a new one when there is none), which opens the
+        /// file as File > Open does.
+        /// </summary>
+        internal override void FileImportLandXML()
+        {
+            TerrainView().ImportLandXML();
+        }
+
+        internal override void FileImportGENIO()
+        {
+            TerrainView().ImportGENIO();
+        }
+
+        private IDTMView TerrainView()
+        {
+            return CurrentView as IDTMView
+                ?? TabControlMain.TabPages.Cast<TabPage>().Select(page => page.Tag).OfType<IDTMView>().FirstOrDefault()
+                ?? (IDTMView)CreateNewDTMView();
+        }
+
         private void SetCurrentView(View view)
         {
             CurrentView = view;

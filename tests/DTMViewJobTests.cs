@@ -54,6 +54,8 @@ namespace PrileLin.Tests
 
         public void Dispose()
         {
+            // The edits are dropped: closing would otherwise ask to save them.
+            Program.FileController.CurrentFiles.ForEach(file => file.SaveRequired = false);
             Program.MainForm.Close();
             Directory.Delete(folder, true);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using BELMETO.Models;
 using BELMETO.Models.Rendering;
 using PrileLin.Controls;
 using SharpGL;
@@ -181,27 +182,17 @@ namespace PrileLin.Views
         }
 
         /// <summary>
-        /// Before the window closes, each view with unsaved changes asks to save them, as opening
-        /// a file over them does: Yes saves, No drops them, Cancel keeps the window open.
+        /// Before the window closes, each loaded file with unsaved changes is unloaded as File >
+        /// Close does, which asks to save it: Cancel keeps the window open.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            foreach (TabPage page in TabControlMain.TabPages)
+            foreach (Datasource file in Program.FileController.CurrentFiles.ToList())
             {
-                string fileName = "";
-                if (e.Cancel || !(page.Tag is IFileControl fileControl) || !fileControl.CanSave(ref fileName))
-                {
-                    continue;
-                }
-
-                DialogResult answer = BELMETOMessageBox.Show(string.Format(Program.Language["MB_0229"], fileName), Program.Language["MB_0227"], MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-                if (answer == DialogResult.Yes)
-                {
-                    fileControl.SaveModel();
-                }
-                else if (answer == DialogResult.Cancel)
+                if (file.SaveRequired && !Program.FileController.UnloadFile(file))
                 {
                     e.Cancel = true;
+                    break;
                 }
             }
 

@@ -394,21 +394,15 @@ namespace PrileLin
         /// <param name="newAlignment"></param>
         public void UpdateAlignment(Alignment newAlignment)
         {
-            // A null alignment is ignored, so the current one stays rendered.
-            if (newAlignment == null)
-            {
-                return;
-            }
-
             // Only one alignment is shown at a time: the previous model is deleted before the new
-            // one is rendered.
+            // one is rendered. A null alignment clears it, so that none is current.
             if (CurrentAlignment != null)
             {
                 CurrentAlignment.DeleteModel();
             }
 
             CurrentAlignment = newAlignment;
-            CurrentAlignment.RenderModel();
+            CurrentAlignment?.RenderModel();
 
             // A container holding several views gets its alignment label updated once.
             List<ViewContainer> parentsQueued = new List<ViewContainer>();

@@ -122,19 +122,20 @@ namespace PrileLin.Forms
             {
                 DTMPoint point = new DTMPoint();
 
-                for (int col = 0; col < dataGridView.Columns.GetColumnCount(DataGridViewElementStates.Visible); col ++)
+                // No column is ever hidden, so all are read (Mono counts none as Visible here).
+                for (int col = 0; col < dataGridView.Columns.Count; col ++)
                 {
                     string header = dataGridView.Columns[col].HeaderText;
 
-                    // Headers are matched against fixed text here, while ParseData and the context
-                    // menu set headers from the language strings.
+                    // Headers are matched against the same strings that ParseData and the context
+                    // menu set them from.
                     switch (header)
                     {
-                        case "Point ID":
+                        case string h when h == pointIDString:
                             point.PointID = dataGridView.Rows[row].Cells[col].Value.ToString();
                             break;
 
-                        case "Easting":
+                        case string h when h == eastingString:
                             double X = 0.0;
                             if (double.TryParse(dataGridView.Rows[row].Cells[col].Value.ToString(), out X))
                             {
@@ -142,7 +143,7 @@ namespace PrileLin.Forms
                             }
                             break;
 
-                        case "Northing":
+                        case string h when h == northingString:
                             double Y = 0.0;
                             if (double.TryParse(dataGridView.Rows[row].Cells[col].Value.ToString(), out Y))
                             {
@@ -150,7 +151,7 @@ namespace PrileLin.Forms
                             }
                             break;
 
-                        case "Level":
+                        case string h when h == levelString:
                             double Z = 0.0;
                             if (double.TryParse(dataGridView.Rows[row].Cells[col].Value.ToString(), out Z))
                             {

@@ -58,9 +58,9 @@ namespace PrileLin.Forms
                             }
 
                         }
-                        // Machine (arbitrary) coordinates are the source and survey (control)
-                        // coordinates the target. TransformCoordinate therefore maps machine-frame
-                        // values into survey coordinates.
+                        // Survey (arbitrary) coordinates are the target and machine template
+                        // (control) coordinates the source. TransformCoordinate therefore maps
+                        // machine-frame values into survey coordinates.
                         ThisTransformation.AddControlPoint(m.ArbitraryX, m.ArbitraryY, m.ArbitraryZ, m.ControlX, m.ControlY, m.ControlZ);
                     }
                     else
@@ -112,11 +112,10 @@ namespace PrileLin.Forms
 
                 }
 
-                // Roll is omega divided by ShieldRadius, then scaled by 1000 into mm/m. A zero
-                // ShieldRadius gives an infinite or NaN label. Pitch is phi × 1000, so phi =
-                // 0.0025 shows "2.5 mm/m".
-                RollResultLabel.Text = (ThisTransformation.ResultOmega() / Machine.ShieldRadius * 1000).ToString("0.0") + " mm/m";
-                PitchResultLabel.Text = (ThisTransformation.ResultPhi() * 1000).ToString("0.0") + " mm/m";
+                // Roll is phi, the turn about the machine axis, and pitch is omega, the inclination
+                // of the axis, each × 1000 in mm/m, so phi = 0.0025 shows a roll of "2.5 mm/m".
+                RollResultLabel.Text = (ThisTransformation.ResultPhi() * 1000).ToString("0.0") + " mm/m";
+                PitchResultLabel.Text = (ThisTransformation.ResultOmega() * 1000).ToString("0.0") + " mm/m";
                 YawResultLabel.Text = (ThisTransformation.ResultKappa()).ToString("0.0") + " mm/m";
                 ScaleResultLabel.Text = (ThisTransformation.ResultScale()).ToString("0.000000");
                 OmegaResultLabel.Text = (ThisTransformation.ResultOmega()).ToString("0.000000");
@@ -191,7 +190,7 @@ namespace PrileLin.Forms
                     //Head chainage offshore from rear chainage  
                     HeadTunChain = RearTunChain + Math.Abs(RearTunChain - HeadTunChain);
                     HeadTunnelCHLabel.Text = HeadTunChain.ToString("0.000");
-                    RollResultLabel.Text = (ThisTransformation.ResultOmega() / Machine.ShieldRadius * 1000).ToString("0.0") + " mm/m";
+                    RollResultLabel.Text = (ThisTransformation.ResultPhi() * 1000).ToString("0.0") + " mm/m";
                 }
 
                 //Draw separate residuals grid

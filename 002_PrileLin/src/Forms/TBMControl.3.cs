@@ -177,7 +177,8 @@ namespace PrileLin.Forms
                 loadBitmap.Dispose();
 
                 smallFont = new Font(ft4, ft4.Style);
-                string[] workingDir = ApplicationSettings.Window.ProjectPath.Split(Path.DirectorySeparatorChar);
+                // Without a project the contract name is empty.
+                string[] workingDir = (ApplicationSettings.Window.ProjectPath ?? "").Split(Path.DirectorySeparatorChar);
                 SizeF textSize = e.Graphics.MeasureString("Calculation  Date: " + SurveyList.Text, smallFont);
 
                 // The date and source lines both use the date text's width for their x position,

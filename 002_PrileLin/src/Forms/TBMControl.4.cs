@@ -199,8 +199,10 @@ namespace PrileLin.Forms
 
             if (newFile != "" && newFile != null)
             {
-                // Opens the saved PDF with whatever program the system associates with it.
-                Process.Start(newFile);
+                // Opens the saved PDF with whatever program the system associates with it. With
+                // none, the report stays saved and the reason is shown.
+                try { Process.Start(newFile); }
+                catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
 
                 if (File.Exists(newFile))
                 {
@@ -308,7 +310,8 @@ namespace PrileLin.Forms
 
             object selected = stringList.SelectedItem;
 
-            if (selected == null || selected.ToString() == Program.Language.NONE)
+            // NONE, or the placeholder that GetAlignments puts first.
+            if (selected == null || selected.ToString() == Program.Language.NONE || selected.ToString() == "<" + Program.Language["MW_0056"].ToUpper() + ">")
             {
                 Program.FileController.UpdateAlignment(null);
                 return;
@@ -747,39 +750,46 @@ namespace PrileLin.Forms
 
         /// <summary>
         /// These menu items open the remembered folders in Explorer, falling back to My Documents.
+        /// Where Explorer cannot be started (it is Windows only), the reason is shown.
         /// </summary>
         private void MNU_MachineDIR_Click(object sender, EventArgs e)
         {
             string s = BELMETO.Models.RegistryHelper.GetSetting("TBM Control", "template directory", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
-            Process.Start("explorer", s);
+            try { Process.Start("explorer", s); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
 
         private void MNU_AlignmentDIR_Click(object sender, EventArgs e)
         {
             string s = BELMETO.Models.RegistryHelper.GetSetting("TBM Control", "string path", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
-            Process.Start("explorer", s);
+            try { Process.Start("explorer", s); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
         private void MNU_SurveyDIR_Click(object sender, EventArgs e)
         {
             string s = BELMETO.Models.RegistryHelper.GetSetting("TBM Control", "data path", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
-            Process.Start("explorer", s);
+            try { Process.Start("explorer", s); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
 
         private void MNU_ImportDIR_Click(object sender, EventArgs e)
         {
             string s = BELMETO.Models.RegistryHelper.GetSetting("TBM Control", "coord path", Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments));
-            Process.Start("explorer", s);
+            try { Process.Start("explorer", s); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
 
         /// <summary>
-        /// Does nothing when the installation folder is unset or missing.
+        /// Does nothing when the installation folder is unset or missing. Where Explorer cannot be
+        /// started, the reason is shown.
         /// </summary>
         private void viewManualToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (ApplicationSettings.Window.InstallationPath == null || !Directory.Exists(ApplicationSettings.Window.InstallationPath))
             { return; }
 
-            Process.Start("explorer", ApplicationSettings.Window.InstallationPath + "\\TBM_Checker Manual.pdf");
+            try { Process.Start("explorer", ApplicationSettings.Window.InstallationPath + "\\TBM_Checker Manual.pdf"); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
 
         private void splitter_Panel1_Resize(object sender, EventArgs e)

@@ -21,11 +21,14 @@ namespace PrileLin.Forms
             if (FileName != "" && System.IO.File.Exists(FileName))
             {
                 Coordinates     = new TBMDTM();
-                Coordinates     = SurveyFileReader.ImportNRGGPF(FileName);
+                // A .pdf file holds polar observations, which the polar reader reduces to
+                // coordinates; any other file is read as a coordinate (.gpf) file.
+                Coordinates     = System.IO.Path.GetExtension(FileName).ToUpper() == ".PDF" ? SurveyFileReader.ImportNRGPDF(FileName) : SurveyFileReader.ImportNRGGPF(FileName);
             }
 
-            // Returns true even when no file was read; Coordinates then keeps its previous value.
-            return true;
+            // False when the reader could not read the file (Coordinates is then null); true
+            // otherwise, even when no file was read and Coordinates keeps its previous value.
+            return Coordinates != null;
         }
     }
 }

@@ -20,8 +20,27 @@ namespace PrileLin.Controls
     {
     }
 
+    /// <summary>
+    /// List box whose owner-drawn items follow the theme as BELMETOComboBox's do: the text in the
+    /// theme's colour on the list's background, selected items in the highlight colours.
+    /// </summary>
     public class BELMETOListBox : ListBox
     {
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            if (e.Index < 0 || e.Index >= Items.Count)
+            {
+                return;
+            }
+            bool selected = (e.State & DrawItemState.Selected) != 0;
+            using (SolidBrush back = new SolidBrush(selected ? SystemColors.Highlight : BackColor))
+            {
+                e.Graphics.FillRectangle(back, e.Bounds);
+            }
+            Brush text = selected ? SystemBrushes.HighlightText : ApplicationSettings.Window.Theme == GUITheme.Light ? Brushes.Black : Brushes.White;
+            e.Graphics.DrawString(Items[e.Index].ToString(), Font, text, e.Bounds);
+            base.OnDrawItem(e);
+        }
     }
 
     public class BELMETOTreeView : TreeView

@@ -27,6 +27,9 @@ namespace PrileLin.Controls
     {
         public BELMETOToolStripToggleButton() : base(new BELMETOToggleButton())
         {
+            // The views listen to the item's MouseDown; Mono's ToolStripControlHost does not pass
+            // the hosted button's MouseDown on, so it is raised here.
+            Control.MouseDown += (sender, e) => OnMouseDown(e);
         }
 
         public BELMETOToggleButton BELMETOToggleButtonControl

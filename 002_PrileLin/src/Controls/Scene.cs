@@ -88,7 +88,7 @@ namespace PrileLin.Controls
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public Line TempLine { get; set; }
+        public Line TempLine { get; set; } = new Line();
 
         public Dictionary<string, List<object>> PointBuffers = new Dictionary<string, List<object>>();
         public Dictionary<string, List<object>> LineToolBuffers = new Dictionary<string, List<object>>();

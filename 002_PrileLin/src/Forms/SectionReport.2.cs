@@ -21,7 +21,7 @@ namespace PrileLin.Forms
             // single RedrawDocument call at the end.
             loaded = false;
 
-            comboPaperSize.SelectedItem = settings.PaperSize.ToString();
+            comboPaperSize.SelectedIndex = GetIndexFromPaperSize(settings.PaperSize);
 
             if (settings.Orientation == ReportOrientation.Landscape)
                 radioLandscape.Checked = true;
@@ -211,7 +211,7 @@ namespace PrileLin.Forms
         {
             loaded = false;
 
-            comboPaperSize.SelectedItem = settings.PaperSize.ToString();
+            comboPaperSize.SelectedIndex = GetIndexFromPaperSize(settings.PaperSize);
 
             if (settings.Orientation == ReportOrientation.Landscape)
                 radioLandscape.Checked = true;
@@ -268,7 +268,7 @@ namespace PrileLin.Forms
         {
             loaded = false;
 
-            comboPaperSize.SelectedItem = settings.PaperSize.ToString();
+            comboPaperSize.SelectedIndex = GetIndexFromPaperSize(settings.PaperSize);
 
             if (settings.Orientation == ReportOrientation.Landscape)
                 radioLandscape.Checked = true;

@@ -369,7 +369,7 @@ namespace PrileLin.Forms
                 case "inch":
                     settings.LeftMargin = Unit.FromInch(value);
                     break;
-                case "point":
+                case "points":
                     settings.LeftMargin = Unit.FromPoint(value);
                     break;
             }
@@ -405,7 +405,7 @@ namespace PrileLin.Forms
                 case "inch":
                     settings.RightMargin = Unit.FromInch(value);
                     break;
-                case "point":
+                case "points":
                     settings.RightMargin = Unit.FromPoint(value);
                     break;
             }
@@ -441,7 +441,7 @@ namespace PrileLin.Forms
                 case "inch":
                     settings.TopMargin = Unit.FromInch(value);
                     break;
-                case "point":
+                case "points":
                     settings.TopMargin = Unit.FromPoint(value);
                     break;
             }
@@ -477,7 +477,7 @@ namespace PrileLin.Forms
                 case "inch":
                     settings.BottomMargin = Unit.FromInch(value);
                     break;
-                case "point":
+                case "points":
                     settings.BottomMargin = Unit.FromPoint(value);
                     break;
             }

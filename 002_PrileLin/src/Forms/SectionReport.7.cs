@@ -32,7 +32,7 @@ namespace PrileLin.Forms
             {
                 Cursor = Cursors.WaitCursor;
 
-                PdfDocument pdfDocument = new PdfDocument( saveFileDialog.FileName );
+                PdfDocument pdfDocument = new PdfDocument();
 
                 // Pages run from 1 to maxPage inclusive. If maxPage is below 1, no pages are
                 // added.
@@ -71,8 +71,9 @@ namespace PrileLin.Forms
                     }
                 }
                 
-                // Close writes the document to the file name passed to the constructor.
-                pdfDocument.Close();
+                // Save writes the document to the chosen file (PdfSharpCore has no constructor that
+                // takes the file name).
+                pdfDocument.Save( saveFileDialog.FileName );
                 Cursor = Cursors.Default;
 
                 if ( BELMETOMessageBox.Show( Program.Language["MB_0086"], Program.Language.Success, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes )

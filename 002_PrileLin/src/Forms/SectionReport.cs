@@ -496,7 +496,7 @@ namespace PrileLin.Forms {
             loaded = false;
 
             // setup the default PageLayout settings box
-            comboPaperSize.SelectedItem = settings.PaperSize.ToString();
+            comboPaperSize.SelectedIndex = GetIndexFromPaperSize(settings.PaperSize);
             if (settings.Orientation == ReportOrientation.Landscape) {
                 radioLandscape.Checked = true;
             } else {

@@ -266,6 +266,7 @@ namespace PrileLin.Views
         {
             // Pick point is the starting mode, and the view begins fitted to the section.
             buttonPickPoint.Checked = true;
+            CurrentInterfaceMode = new SectionPickPointMode(this);
             SectionScene.Reset();
             SectionScene.DoRender();
         }
@@ -604,6 +605,7 @@ namespace PrileLin.Views
             {
                 UncheckModeButtons();
                 buttonPickPoint.Checked = true;
+                CurrentInterfaceMode = new SectionPickPointMode(this);
             }
         }
 
@@ -618,6 +620,7 @@ namespace PrileLin.Views
             {
                 UncheckMovementButtons();
                 buttonZoomWindow.Checked = true;
+                CurrentMovementMode = new SectionZoomWindowMode(this);
             }
             else
             {
@@ -659,6 +662,7 @@ namespace PrileLin.Views
             {
                 UncheckMovementButtons();
                 buttonPan.Checked = true;
+                CurrentMovementMode = new SectionPanMode(this);
             }
             else
             {
@@ -683,6 +687,7 @@ namespace PrileLin.Views
 
                 buttonPointToPoint.Checked = true;
                 (SectionScene.ParentView as IPointCloudView)?.OpenCogoOutput();
+                CurrentInterfaceMode = new SectionPointToPointMode(this);
             }
             else
             {
@@ -705,6 +710,7 @@ namespace PrileLin.Views
                 buttonPickPoint.Checked = false;
 
                 buttonDeleteArea.Checked = true;
+                CurrentInterfaceMode = new SectionAreaMode(this, InterfaceModes.DeleteArea);
             }
             else
             {
@@ -725,6 +731,7 @@ namespace PrileLin.Views
                 buttonPickPoint.Checked = false;
 
                 buttonSelectArea.Checked = true;
+                CurrentInterfaceMode = new SectionAreaMode(this, InterfaceModes.SelectArea);
             }
             else
             {
@@ -745,6 +752,7 @@ namespace PrileLin.Views
                 buttonPickPoint.Checked = false;
 
                 buttonDeselectArea.Checked = true;
+                CurrentInterfaceMode = new SectionAreaMode(this, InterfaceModes.SelectArea);
             }
             else
             {
@@ -1067,9 +1075,10 @@ namespace PrileLin.Views
                         foreach (var Point in Section.OriginalPoints)
                         {
                             // Each row holds the layer name, then Y before X, then an empty field,
-                            // then the section chainage plus the point's Z. For example, chainage
-                            // 100.0 and Z 2.5 give 102.5 in the last field.
-                            Writer.WriteLine("\"" + LongSectionName + "\"," + Point.Y + "," + Point.X + ",\"\"," + (Section.Chainage + Point.Z));
+                            // then the point's chainage: the section's less the point's Z, which
+                            // is positive back along the alignment. For example, chainage 100.0
+                            // and Z 2.5 give 97.5 in the last field.
+                            Writer.WriteLine("\"" + LongSectionName + "\"," + Point.Y + "," + Point.X + ",\"\"," + (Section.Chainage - Point.Z));
                         }
                     }
                     Writer.Close();

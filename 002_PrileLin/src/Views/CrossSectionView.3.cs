@@ -73,9 +73,9 @@ namespace PrileLin.Views
             if (SectionScene.CurrentSection.DesignOffsets.Count > e.RowIndex)
             {
                 offset = ApplicationSettings.Window.GetDecimalString(SectionScene.CurrentSection.DesignOffsets[e.RowIndex]);
-                // Actual chainage is the section chainage plus the point's Z. For example, 120.000
-                // plus 0.250 gives 120.250.
-                actualChainage = ApplicationSettings.Window.GetDecimalString(SectionScene.CurrentSection.Chainage + point.Z);
+                // Actual chainage is the section chainage less the point's Z, which is positive
+                // back along the alignment. For example, 120.000 less 0.250 gives 119.750.
+                actualChainage = ApplicationSettings.Window.GetDecimalString(SectionScene.CurrentSection.Chainage - point.Z);
             }
 
             switch (e.ColumnIndex)
@@ -479,6 +479,10 @@ namespace PrileLin.Views
                     buttonPointToPoint.Checked = false;
                     break;
             }
+
+            // Picking points is the mode the view falls back to.
+            CurrentInterfaceMode = new SectionPickPointMode(this);
+            buttonPickPoint.Checked = true;
         }
 
         /// <summary>

@@ -57,6 +57,7 @@ namespace PrileLin.Controls
         private float panStartX, panStartY;
 
         private Bounds modelBounds = new Bounds();
+        private Line tempLine = new Line();
         private Bounds maxBounds = new Bounds();
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -87,8 +88,16 @@ namespace PrileLin.Controls
             get { return maxBounds.IsValid ? maxBounds : modelBounds; }
         }
 
+        /// <summary>
+        /// The line a mode is drawing. The modes read its points at any time, so it is never null:
+        /// the designer files assign null, which gives an empty line.
+        /// </summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public Line TempLine { get; set; } = new Line();
+        public Line TempLine
+        {
+            get { return tempLine; }
+            set { tempLine = value ?? new Line(); }
+        }
 
         public Dictionary<string, List<object>> PointBuffers = new Dictionary<string, List<object>>();
         public Dictionary<string, List<object>> LineToolBuffers = new Dictionary<string, List<object>>();

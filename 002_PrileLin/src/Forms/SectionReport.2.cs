@@ -577,7 +577,7 @@ namespace PrileLin.Forms
             ApplicationSettings.Report = settings.Copy();
 
             // Refresh tunnel best fit method for trigger if setting are changed
-            ApplicationSettings.Tunnel.BestFitMethod = radioBestFitCircle.Checked ? (int)BestFitOption.CircleFitting : (int)BestFitOption.PointFitting;
+            ApplicationSettings.Tunnel.BestFitMethod = radioBestFitCircle.Checked ? (int)BestFitOption.CircleFitting : radioBestFitPoints.Checked ? (int)BestFitOption.PointFitting : BestFitMethod.None;
 
             DialogResult = DialogResult.OK;
             SectionView.SetupMode();

@@ -746,6 +746,9 @@ namespace PrileLin.Forms
                         }
                     }
 
+                    // The scale boxes (and the title block that prints them) follow the new scales
+                    // of the page's first section.
+                    GetFirstScaleForPage();
                     RedrawDocument();
                 }
             }

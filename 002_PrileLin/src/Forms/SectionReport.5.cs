@@ -279,8 +279,9 @@ namespace PrileLin.Forms
             gfx.DrawLine(pen, plotBotLeft, plotTopLeft);
 
             // The frame is already drawn, so an empty or out-of-range slot still shows an empty
-            // box on the page.
-            if (count >= this.crossSections.Count || count < 0 || this.comboChainage.Items.Count > 0 && count >= this.comboChainage.Items.Count) return;
+            // box on the page. With chainages listed, a slot past the chosen ones (all of them
+            // when none is chosen) stays empty.
+            if (count >= this.crossSections.Count || count < 0 || this.listBoxChainages.Items.Count > 0 && count >= this.comboChainage.Items.Count) return;
 
             int chainageId = 0;
             // When chainages are listed, the combo entry at this plot's index is looked up in the

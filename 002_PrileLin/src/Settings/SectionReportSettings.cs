@@ -1017,9 +1017,9 @@ namespace PrileLin.Settings
         }
 
         /// <summary>
-        /// Builds one type per comma-separated item. Only the upper-case names listed are
-        /// recognised, and anything else, including an empty item, becomes None, so the count
-        /// always equals the number of items.
+        /// Builds one type per comma-separated item. The names listed are recognised in any case,
+        /// and anything else, including an empty item, becomes None, so the count always equals
+        /// the number of items.
         /// </summary>
         private void GetNoteTypes(KeyDataCollection section)
         {
@@ -1031,7 +1031,8 @@ namespace PrileLin.Settings
                     NoteTypes = new List<Services.NoteType>();
                     foreach (var nt in spl)
                     {
-                        switch (nt)
+                        // Save writes the names as NoteType.ToString gives them ("OriginEast").
+                        switch (nt.ToUpperInvariant())
                         {
                             case "NONE":
                                 NoteTypes.Add(Services.NoteType.None);

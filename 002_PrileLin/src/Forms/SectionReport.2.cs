@@ -21,7 +21,7 @@ namespace PrileLin.Forms
             // single RedrawDocument call at the end.
             loaded = false;
 
-            comboPaperSize.SelectedItem = settings.PaperSize.ToString();
+            comboPaperSize.SelectedIndex = GetIndexFromPaperSize(settings.PaperSize);
 
             if (settings.Orientation == ReportOrientation.Landscape)
                 radioLandscape.Checked = true;
@@ -211,7 +211,7 @@ namespace PrileLin.Forms
         {
             loaded = false;
 
-            comboPaperSize.SelectedItem = settings.PaperSize.ToString();
+            comboPaperSize.SelectedIndex = GetIndexFromPaperSize(settings.PaperSize);
 
             if (settings.Orientation == ReportOrientation.Landscape)
                 radioLandscape.Checked = true;
@@ -268,7 +268,7 @@ namespace PrileLin.Forms
         {
             loaded = false;
 
-            comboPaperSize.SelectedItem = settings.PaperSize.ToString();
+            comboPaperSize.SelectedIndex = GetIndexFromPaperSize(settings.PaperSize);
 
             if (settings.Orientation == ReportOrientation.Landscape)
                 radioLandscape.Checked = true;
@@ -577,7 +577,7 @@ namespace PrileLin.Forms
             ApplicationSettings.Report = settings.Copy();
 
             // Refresh tunnel best fit method for trigger if setting are changed
-            ApplicationSettings.Tunnel.BestFitMethod = radioBestFitCircle.Checked ? (int)BestFitOption.CircleFitting : (int)BestFitOption.PointFitting;
+            ApplicationSettings.Tunnel.BestFitMethod = radioBestFitCircle.Checked ? (int)BestFitOption.CircleFitting : radioBestFitPoints.Checked ? (int)BestFitOption.PointFitting : BestFitMethod.None;
 
             DialogResult = DialogResult.OK;
             SectionView.SetupMode();

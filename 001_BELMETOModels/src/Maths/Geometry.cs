@@ -54,11 +54,12 @@ namespace BELMETO.Maths
         }
 
         /// <summary>
-        /// Points of a circle in the plane, the first repeated at the end.
+        /// The segments points of a circle in the plane, a segment apart (the callers size their
+        /// arrays for that many).
         /// </summary>
         public static IEnumerable<Point2D> GenerateCircle(double x, double y, double radius, int segments)
         {
-            for (int i = 0; i <= segments; i++)
+            for (int i = 0; i < segments; i++)
             {
                 double angle = 2 * Math.PI * i / segments;
                 yield return new Point2D(x + radius * Math.Sin(angle), y + radius * Math.Cos(angle));
@@ -66,7 +67,7 @@ namespace BELMETO.Maths
         }
 
         /// <summary>
-        /// Points of a horizontal circle at level z, the first repeated at the end.
+        /// The segments points of a horizontal circle at level z.
         /// </summary>
         public static IEnumerable<Point3D> GenerateCircle(double x, double y, double z, double radius, int segments)
         {

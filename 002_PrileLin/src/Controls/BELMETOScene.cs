@@ -691,8 +691,9 @@ namespace PrileLin.Controls
             }
             else
             {
-                // At the distance zoom from the camera the view is zoom units wide over Width pixels.
-                UpdatePointClouds(zoom, Math.Max(Width, 1), new Point3D(eye.x + origin.X, eye.y + origin.Y, eye.z));
+                // At unit distance from the camera the view is 2 * HalfViewWidth units wide over
+                // Width pixels (Bounds.CalcSpacingFromDistance takes the width at unit distance).
+                UpdatePointClouds(2 * HalfViewWidth, Math.Max(Width, 1), new Point3D(eye.x + origin.X, eye.y + origin.Y, eye.z));
             }
         }
 

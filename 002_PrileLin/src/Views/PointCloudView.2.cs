@@ -342,11 +342,13 @@ namespace PrileLin.Views
 
 			backupTimer?.Dispose();
 
-			if (File.Exists(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonDocuments) + "\\BELMETO Surveys\\PrileLinBkp.backup"))
+			// The autosave backup of this project goes with it.
+			if (File.Exists(ApplicationSettings.Window.BackupPath))
 			{
-				File.Delete(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonDocuments) + "\\BELMETO Surveys\\PrileLinBkp.backup");
+				File.Delete(ApplicationSettings.Window.BackupPath);
 			}
 			ApplicationSettings.Window.CloudPath = null;
+			ApplicationSettings.Window.UserDataFile = "";
 			var file = CurrentOctree;
 			// Cleared before RemoveFile so the view no longer refers to the octree being removed.
 			CurrentOctree = null;

@@ -277,6 +277,10 @@ namespace PrileLin.Views
                                 return;
                             }
 
+                            // Both scenes show the restored octree, as LoadForegroundModel sets them.
+                            originalDataControl.ForegroundModel = CurrentOctree;
+                            selectedDataControl.ForegroundModel = CurrentOctree;
+
                             // set overall clipping box
                             B = CurrentOctree.TightBounds;
 
@@ -525,8 +529,10 @@ namespace PrileLin.Views
                     originalDataControl.DoRender();
                     selectedDataControl.DoRender();
 
-                    // The in-memory data now matches the file just read.
+                    // The in-memory data now matches the file just read, which a plain Save then
+                    // writes to.
                     SavedUserData = true;
+                    ApplicationSettings.Window.UserDataFile = dialog.FileName;
                 }
             }
             catch (Exception)
@@ -638,8 +644,9 @@ namespace PrileLin.Views
 
                 writer.Close();
                 // This is set only after Close succeeds. Any failure lands in the catch and leaves
-                // the data marked unsaved.
+                // the data marked unsaved. The file becomes the one a plain Save writes to.
                 SavedUserData = true;
+                ApplicationSettings.Window.UserDataFile = path;
 
                 BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"],
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -967,7 +974,7 @@ namespace PrileLin.Views
                         return;
                     }
 
-                    FindSelectedPoints(selectedBounds, CurrentOctree.Root, ref minZ, ref maxZ, ref numPoints, ref WorkerPool.FilterWorker, ref args);
+                    FindSelectedPoints(selectedBounds, CurrentOctree.Root, ref minZ, ref maxZ, ref numPoints, ref WorkerPool.FilterWorker, ref args, null, true);
                 };
 
                 WorkerPool.FilterWorkerCompleted = (sender, args) =>

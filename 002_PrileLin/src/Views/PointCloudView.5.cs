@@ -914,8 +914,27 @@ namespace PrileLin.Views
 
         #region SelectPoint
 
+        /// <summary>
+        /// Pick point: the cloud point nearest the pick ray (in the selection scene, among the
+        /// selected points) goes to the data tab and the point information window.
+        /// </summary>
         public void SelectClosestPoint(MouseEventArgs e)
         {
+            if (CurrentOctree == null)
+                return;
+
+            double x = 0, y = 0, z = 0;
+            byte red = 0, green = 0, blue = 0;
+            ushort intensity = 0;
+            PCScene scene = GetCurrentScene();
+            Ray ray = scene.GetRayFromScreenPoint(e.X, e.Y);
+
+            bool found = scene.Type == SceneType.SELECTION
+                ? OctreeInterop.FindClosePointFromSelection(ray, scene.FilteredPoints, scene.SelectedPoints, Geometry.SelectionZones, Geometry.DeselectionZones, CurrentOctree, ref x, ref y, ref z, ref red, ref green, ref blue, ref intensity)
+                : OctreeInterop.FindClosestPoint(ray, CurrentOctree, ref x, ref y, ref z, ref red, ref green, ref blue, ref intensity);
+
+            if (found)
+                UpdateCurrentPoint(x, y, z, red, green, blue, false, "", true);
         }
 
         #endregion

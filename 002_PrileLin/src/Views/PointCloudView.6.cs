@@ -328,6 +328,9 @@ namespace PrileLin.Views
                         if (Program.MainForm.IsClosed)
                             return;
 
+                        // Both scenes show the opened octree, as LoadForegroundModel sets them.
+                        originalDataControl.ForegroundModel = CurrentOctree;
+                        selectedDataControl.ForegroundModel = CurrentOctree;
                         B = CurrentOctree.TightBounds;
                         originalDataControl.PointsCount = CurrentOctree.NumAccepted;
 
@@ -881,9 +884,9 @@ namespace PrileLin.Views
                 if (Geometry.Lines.Count <= 0 && Geometry.Points.Count <= 0 && Geometry.SelectionZones.Count <= 0 && Geometry.DeselectionZones.Count <= 0 && File.Exists(ApplicationSettings.Window.BackupPath))
                     File.Delete(ApplicationSettings.Window.BackupPath);
                 
-                // The backup is written to a temporary file first, so BackupPath never holds a
-                // half-written backup.
-                string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Contoso Mapping\\PrileLinBkp.temp";
+                // The backup is written to a temporary file beside it first, so BackupPath never
+                // holds a half-written backup.
+                string tempPath = Path.ChangeExtension(ApplicationSettings.Window.BackupPath, ".temp");
                 // The backup records the octree's file path, which ties it to this project.
                 BinWriter writer = new BinWriter(tempPath, CurrentOctree.FilePath);
 

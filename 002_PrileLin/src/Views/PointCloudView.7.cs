@@ -583,10 +583,11 @@ namespace PrileLin.Views
                 Geometry.SelectionZones.Add(zp);
                 SavedUserData = false;
 
+                // Both lists stay null until a point is picked or a filter has run.
                 selectedDataControl.UnloadRenderItem(RenderItemType.SelectedPoints);
-                selectedDataControl.SelectedPoints.Clear();
+                selectedDataControl.SelectedPoints?.Clear();
                 selectedDataControl.UnloadRenderItem(RenderItemType.FilteredPoints);
-                selectedDataControl.FilteredPoints.Clear();
+                selectedDataControl.FilteredPoints?.Clear();
 
                 // Handlers are removed before SetUpSelectedData adds them again. Skipping
                 // SetDownSelectedData would attach each handler twice.
@@ -620,9 +621,9 @@ namespace PrileLin.Views
                 }
 
                 selectedDataControl.UnloadRenderItem(RenderItemType.SelectedPoints);
-                selectedDataControl.SelectedPoints.Clear();
+                selectedDataControl.SelectedPoints?.Clear();
                 selectedDataControl.UnloadRenderItem(RenderItemType.FilteredPoints);
-                selectedDataControl.FilteredPoints.Clear();
+                selectedDataControl.FilteredPoints?.Clear();
                 selectedDataControl.UnloadModelFromScene(CurrentOctree);
 
                 selectedDataControl.PointsCount = 0;

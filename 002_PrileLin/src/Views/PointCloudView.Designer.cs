@@ -536,17 +536,16 @@ namespace PrileLin.Views
             this.TabDataPage.Text = "Data";
             // 
             // propertyMainScene
+            // (Mono's PropertyGrid has no CategorySplitterColor, DisabledItemForeColor,
+            // SelectedItemWithFocusBackColor or ViewBorderColor: those keep their defaults.)
             // 
             this.propertyMainScene.BackColor = global::PrileLin.Properties.Settings.Default.BackgroundColor;
             this.propertyMainScene.CategoryForeColor = global::PrileLin.Properties.Settings.Default.TextColor;
-            this.propertyMainScene.CategorySplitterColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(104)))), ((int)(((byte)(104)))));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("ViewBackColor", global::PrileLin.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("ViewForeColor", global::PrileLin.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("DisabledItemForeColor", global::PrileLin.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("BackColor", global::PrileLin.Properties.Settings.Default, "BackgroundColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("CategoryForeColor", global::PrileLin.Properties.Settings.Default, "TextColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             this.propertyMainScene.DataBindings.Add(new System.Windows.Forms.Binding("LineColor", global::PrileLin.Properties.Settings.Default, "LineColor", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-            this.propertyMainScene.DisabledItemForeColor = global::PrileLin.Properties.Settings.Default.TextColor;
             this.propertyMainScene.Dock = System.Windows.Forms.DockStyle.Fill;
             this.propertyMainScene.HelpBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(223)))), ((int)(((byte)(223)))), ((int)(((byte)(223)))));
             this.propertyMainScene.HelpVisible = false;
@@ -555,12 +554,10 @@ namespace PrileLin.Views
             this.propertyMainScene.Margin = new System.Windows.Forms.Padding(0);
             this.propertyMainScene.Name = "propertyMainScene";
             this.propertyMainScene.PropertySort = System.Windows.Forms.PropertySort.Categorized;
-            this.propertyMainScene.SelectedItemWithFocusBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(132)))), ((int)(((byte)(132)))), ((int)(((byte)(132)))));
             this.propertyMainScene.Size = new System.Drawing.Size(226, 672);
             this.propertyMainScene.TabIndex = 1;
             this.propertyMainScene.ToolbarVisible = false;
             this.propertyMainScene.ViewBackColor = global::PrileLin.Properties.Settings.Default.BackgroundColor;
-            this.propertyMainScene.ViewBorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(104)))), ((int)(((byte)(104)))), ((int)(((byte)(104)))));
             this.propertyMainScene.ViewForeColor = global::PrileLin.Properties.Settings.Default.TextColor;
             // 
             // TabCoGoPage

@@ -58,6 +58,7 @@ namespace PrileLin.Controls
 
         private Bounds modelBounds = new Bounds();
         private Bounds maxBounds = new Bounds();
+        private Line tempLine = new Line();
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public View ParentView { get; set; }
@@ -87,8 +88,16 @@ namespace PrileLin.Controls
             get { return maxBounds.IsValid ? maxBounds : modelBounds; }
         }
 
+        /// <summary>
+        /// The line a mode is drawing. The modes read its points at any time, so it is never null:
+        /// null (as the view designers set it) gives an empty line.
+        /// </summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public Line TempLine { get; set; }
+        public Line TempLine
+        {
+            get { return tempLine; }
+            set { tempLine = value ?? new Line(); }
+        }
 
         public Dictionary<string, List<object>> PointBuffers = new Dictionary<string, List<object>>();
         public Dictionary<string, List<object>> LineToolBuffers = new Dictionary<string, List<object>>();

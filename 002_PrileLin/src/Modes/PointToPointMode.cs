@@ -111,9 +111,8 @@ namespace PrileLin.Modes
         private void AddLinePoint(MouseEventArgs e)
         {
 
-            // Clears a finished pair so this click becomes the first point of a new one. A scene
-            // starts with no temp line; AddLinePoint then makes one.
-            if (Scene.TempLine != null && Scene.TempLine.Points.Count >= 2)
+            // Clears a finished pair so this click becomes the first point of a new one.
+            if (Scene.TempLine.Points.Count >= 2)
             {
                 Scene.TempLine.Points = new List<Point3D>();
             }

@@ -50,19 +50,21 @@ namespace PrileLin.Views
             }
 
             // The filtered list is replaced and its render item unloaded. Every selection zone is
-            // marked unfiltered, and the model is unloaded before the clouds are rebuilt so they
-            // are loaded again without the filter. The workspace is flagged as unsaved.
+            // marked unfiltered, and the model is unloaded before the selection is redrawn, so the
+            // zones' points are loaded and counted again without the filter. The workspace is
+            // flagged as unsaved.
             selectedDataControl.FilteredPoints = new List<BELMETO.Models.CloudPoint>();
             selectedDataControl.UnloadRenderItem(BELMETO.Models.Rendering.RenderItemType.FilteredPoints);
+            BELMETO.Models.Bounds zoneBounds = new BELMETO.Models.Bounds();
             foreach (var zone in Geometry.SelectionZones)
             {
                 zone.Filtered = false;
+                zoneBounds.Update(zone.Bounds);
             }
 
             selectedDataControl.UnloadModelFromScene(CurrentOctree);
             this.SavedUserData = false;
-            selectedDataControl.UpdatePointClouds();
-            selectedDataControl.DoRender();
+            RedrawSelection(zoneBounds);
         }
         private void AddPoint()
         {

@@ -513,11 +513,8 @@ namespace PrileLin.Views
             }
 
             List<double> chainages = new List<double>();
+            // The list holds the alignment names only, every one offered in the dialog.
             List<string> alignmentList = Helpers.GetAlignmentList(ApplicationSettings.Window.ProjectPath + "/Alignment Strings/");
-
-            // The first entry of the returned list is left out of the dialog. The list must not be
-            // empty, or this throws.
-            alignmentList.RemoveAt(0);
 
             // Existing chainages are handed to the dialog; sections without a chainage (1e20) are
             // left out.

@@ -630,6 +630,10 @@ namespace PrileLin.Views
                 settings.selectedPoints = 0;
                 propertyMainScene.Refresh();
 
+                // The zones go too, or the next redraw and the export would select their points
+                // again.
+                Geometry.SelectionZones.Clear();
+                Geometry.DeselectionZones.Clear();
                 selectedDataControl.SelectionPolygon = new ZonePolygon();
 
                 selectedDataControl.UpdatePointClouds();

@@ -246,7 +246,7 @@ namespace PrileLin.Views
             }
 
             //Let the user select files to use
-            var open = new System.Windows.Forms.OpenFileDialog { Multiselect = true, Title = Program.Language["MB_01177"] };
+            var open = new System.Windows.Forms.OpenFileDialog { Multiselect = true, Title = Program.Language["MB_0117"] };
             switch (fileFormat)
             {
                 case PointCloudFileFormat.ASCII:
@@ -452,8 +452,9 @@ namespace PrileLin.Views
                         if (Directory.Exists(workDir + "temp")) { Directory.Delete(workDir + "temp", true); }
 
                         // After the main form has closed, only file cleanup runs; the open project
-                        // is left as it is.
+                        // is left as it is. Otherwise the merge's status-bar progress ends here.
                         if (Program.MainForm.IsClosed) { return; }
+                        Program.MainForm.EndProgressBar();
 
                         if (e.Cancelled)
                         {
@@ -520,8 +521,11 @@ namespace PrileLin.Views
                             Directory.Move(workDir, oldWorkDir);
 
                             // CurrentOctree is only replaced once both directories are in place.
-                            // Everything from here on works against the merged data.
+                            // Everything from here on, the scenes included, works against the
+                            // merged data.
                             CurrentOctree = newOctree;
+                            originalDataControl.ForegroundModel = CurrentOctree;
+                            selectedDataControl.ForegroundModel = CurrentOctree;
 
 
                             //Update the bounds and redraw the main window

@@ -299,7 +299,7 @@ namespace PrileLin.Tests
             Start();
             WriteLas(Path.Combine(folder, "second.las"), Tunnel(500, 100, 120, 6));
             dialogs.Enqueue(Path.Combine(folder, "second.las"));
-            view.ImportPointCloud(PointCloudFileFormat.ALL);
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuPCImportPointCloud").PerformClick();
             Assert.Contains(Application.OpenForms.Cast<Form>(), f => f is BELMETOProgressBar && f.Visible);
             Wait(() => view.CurrentOctree.Name == "second.nrgpc");
             Settle();
@@ -487,7 +487,7 @@ namespace PrileLin.Tests
             Wait(() => view.CurrentOctree.Name == "tunnel.nrgpc");
             WriteLas(Path.Combine(folder, "second.las"), Tunnel(500, 100, 120, 6));
             dialogs.Enqueue(Path.Combine(folder, "second.las"));
-            view.MergePointCloud(PointCloudFileFormat.ALL);
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuPCMergePointCloud").PerformClick();
             Wait(() => view.CurrentOctree.NumAccepted == 2500);
             Settle();
 
@@ -497,6 +497,13 @@ namespace PrileLin.Tests
             Assert.Empty(Directory.GetFileSystemEntries(folder, "tunneltemp*").Concat(Directory.GetFileSystemEntries(folder, "tunnelold*")));
             Assert.Same(view.CurrentOctree, original.ForegroundModel);
             Assert.False(Field<ToolStripProgressBar>(Program.MainForm, "StatusProgressBar").Visible);
+
+            // After three projects one right click still reaches the scene's mode once: it ends
+            // the polygon mode and picks no point.
+            Run("SelectByPolygon");
+            Click(original, MouseButtons.Right, 50, 0);
+            Assert.Equal(PrileLin.Modes.InterfaceModes.PickPoint, view.CurrentInterfaceMode.Mode);
+            Assert.Empty(Application.OpenForms.OfType<PrileLin.Forms.PointInfoForm>());
         }
 
         [Fact]

@@ -372,6 +372,8 @@ namespace PrileLin.Views
 				CloseCurrentInterfaceMode(SceneType.ORIGINAL, CurrentInterfaceMode.Mode);
 			}
 
+			// The original scene's mouse handlers go too: the next project attaches them again.
+			SetDownOriginalDataScene();
 			originalDataControl.CloseScene();
 			selectedDataControl.CloseScene();
 			ClearSection(crossSectionDataControl);

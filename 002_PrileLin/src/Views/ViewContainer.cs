@@ -2488,7 +2488,6 @@ namespace PrileLin.Views
             // 
             // MenuPCImportPointCloud
             // 
-            this.MenuPCImportPointCloud.Enabled = false;
             this.MenuPCImportPointCloud.Name = "MenuPCImportPointCloud";
             this.MenuPCImportPointCloud.Size = new System.Drawing.Size(137, 22);
             this.MenuPCImportPointCloud.Text = "Point Cloud";
@@ -2504,7 +2503,6 @@ namespace PrileLin.Views
             // 
             // MenuPCMergePointCloud
             // 
-            this.MenuPCMergePointCloud.Enabled = false;
             this.MenuPCMergePointCloud.Name = "MenuPCMergePointCloud";
             this.MenuPCMergePointCloud.Size = new System.Drawing.Size(137, 22);
             this.MenuPCMergePointCloud.Text = "Point Cloud";

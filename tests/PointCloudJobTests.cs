@@ -561,6 +561,9 @@ namespace PrileLin.Tests
         {
             Start();
             AddUserData();
+            Dialog("buttonOk", ("checkBox3DDistance", true), ("entry3DDistance", "2"));
+            Run("AddFilter");
+            int filtered = selected.FilteredPoints.Count;
             string file = Path.Combine(folder, "user.pcdat");
             dialogs.Enqueue(file);
             view.SaveUserData(true);
@@ -574,7 +577,8 @@ namespace PrileLin.Tests
             view.LoadUserData();
             Settle();
             Assert.Equal((1, 1, 1, 3, true), (view.Geometry.Points.Count, view.Geometry.Lines.Count, view.Geometry.SelectionZones.Count, view.Geometry.Lines[0].Points.Count, view.Geometry.Lines[0].IsPoly));
-            Assert.Equal(Points(view.CurrentOctree).Count(p => view.Geometry.SelectionZones[0].InPoly2D(p.X, p.Y)), selected.PointsCount);
+            Assert.Equal(filtered, selected.FilteredPoints.Count);
+            Assert.Equal(filtered, selected.PointsCount);
 
             // A plain Save writes the file last loaded or saved, keeping the old one as .backup.
             forms.Clear();

@@ -1030,7 +1030,9 @@ namespace PrileLin.Views
                                 selectedDataControl.RedrawSelectedPoints(false);
                             }
 
-                            selectedDataControl.PointsCount = numPoints;
+                            // The zones' points join the filtered and picked points counted before
+                            // the worker started.
+                            selectedDataControl.PointsCount += numPoints;
                             settings.selectedPoints = selectedDataControl.PointsCount;
                             propertyMainScene.Refresh();
 

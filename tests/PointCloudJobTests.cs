@@ -288,6 +288,11 @@ namespace PrileLin.Tests
             return nodes.SelectMany(n => n.LoadIntoStore()).ToList();
         }
 
+        private static void Near(IEnumerable<double> expected, IEnumerable<double> actual, double tolerance = 1e-3)
+        {
+            Assert.All(expected.Zip(actual, (e, a) => Math.Abs(e - a)), d => Assert.InRange(d, 0, tolerance));
+        }
+
         private List<OctreeNode> Loaded(PCScene scene)
         {
             return view.CurrentOctree.SceneNodes.TryGetValue(scene, out List<OctreeNode> nodes) ? nodes : new List<OctreeNode>();
@@ -634,16 +639,9 @@ namespace PrileLin.Tests
             CloudPoint corner = original.GetPointFromScreenPoint(0, 0);
             double pixel = original.ProjectedZoom / original.ClientSize.Width;
             Assert.True(File.Exists(Path.Combine(folder, "view.png")));
-            Assert.Equal(new[] { pixel, 0, 0, -pixel, corner.X, corner.Y }, world, new ToleranceComparer(1e-6));
+            Near(new[] { pixel, 0, 0, -pixel, corner.X, corner.Y }, world, 1e-6);
         }
 
-        private class ToleranceComparer : IEqualityComparer<double>
-        {
-            private readonly double tolerance;
-            public ToleranceComparer(double tolerance) { this.tolerance = tolerance; }
-            public bool Equals(double a, double b) { return Math.Abs(a - b) <= tolerance; }
-            public int GetHashCode(double value) { return 0; }
-        }
 
         [Fact]
         public void LevelOfDetailLoadsTheNodesFinerThanAPixelInViewAndByDistanceIn3D()
@@ -834,7 +832,7 @@ namespace PrileLin.Tests
             Mouse(original, "Move", MouseButtons.Left, 140, 120);
             Mouse(original, "Up", MouseButtons.Left, 140, 120);
             CloudPoint moved = original.GetPointFromScreenPoint(140, 120);
-            Assert.Equal((under.X, under.Y), (moved.X, moved.Y), new TupleComparer(1e-3));
+            Near(new[] { under.X, under.Y }, new[] { moved.X, moved.Y });
 
             press("buttonRotate");
             Mouse(original, "Down", MouseButtons.Left, 100, 100);
@@ -845,13 +843,6 @@ namespace PrileLin.Tests
             Assert.Equal(PrileLin.Modes.InterfaceModes.PickPoint, view.CurrentInterfaceMode.Mode);
         }
 
-        private class TupleComparer : IEqualityComparer<(double, double)>
-        {
-            private readonly double tolerance;
-            public TupleComparer(double tolerance) { this.tolerance = tolerance; }
-            public bool Equals((double, double) a, (double, double) b) { return Math.Abs(a.Item1 - b.Item1) <= tolerance && Math.Abs(a.Item2 - b.Item2) <= tolerance; }
-            public int GetHashCode((double, double) value) { return 0; }
-        }
 
         private void LoadTunnelAlignment()
         {
@@ -882,7 +873,7 @@ namespace PrileLin.Tests
             Assert.Equal(1, original.CurCH);
             GoTo(60, 0);
             Assert.Equal(60, original.CurCH);
-            Assert.Equal(At(60, ApplicationSettings.PointCloud.DriveThroughHorizontalOffset), eye().Take(2), new ToleranceComparer(1e-3));
+            Near(At(60, ApplicationSettings.PointCloud.DriveThroughHorizontalOffset), eye());
             Assert.Contains(Loaded(original), n => n.Level >= 2 && n.Bounds.CalcSpacingFromDistance(1, original.Width, new Point3D(eye()[0], eye()[1], eye()[2])) == 0);
             Run("UncheckLastControlMode");
             Assert.True(original.Is2D);
@@ -890,12 +881,12 @@ namespace PrileLin.Tests
 
             Run("StreetView");
             GoTo(30, 1);
-            Assert.Equal(At(30, 1).Concat(new[] { Z0 + ApplicationSettings.PointCloud.DriveThroughVerticalOffset }), eye(), new ToleranceComparer(1e-3));
+            Near(At(30, 1).Concat(new[] { Z0 + ApplicationSettings.PointCloud.DriveThroughVerticalOffset }), eye());
             Run("UncheckLastControlMode");
 
             GoTo(80, 0);
             CloudPoint centre = original.GetPointFromScreenPoint(original.Width / 2, original.Height / 2);
-            Assert.Equal(At(80, 0), new[] { centre.X, centre.Y }, new ToleranceComparer(1e-3));
+            Near(At(80, 0), new[] { centre.X, centre.Y });
         }
 
         [Fact]

@@ -334,9 +334,11 @@ namespace PrileLin.Tests
         public void AsciiImportReadsTheColumnsSetInTheDialog()
         {
             Start();
+            // In a folder of its own name, which the temporary binary file must leave as it is.
             List<CloudPoint> portal = Tunnel(300, 100, 110, 7);
-            File.WriteAllLines(Path.Combine(folder, "portal.xyz"), portal.Select(p => string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3} {4} {5} {6}", p.X, p.Y, p.Z, p.R, p.G, p.B, p.Intensity)));
-            dialogs.Enqueue(Path.Combine(folder, "portal.xyz"));
+            Directory.CreateDirectory(Path.Combine(folder, "portal"));
+            File.WriteAllLines(Path.Combine(folder, "portal", "portal.xyz"), portal.Select(p => string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3} {4} {5} {6}", p.X, p.Y, p.Z, p.R, p.G, p.B, p.Intensity)));
+            dialogs.Enqueue(Path.Combine(folder, "portal", "portal.xyz"));
             AsciiColumns((3, "r"), (4, "g"), (5, "b"), (6, "intensity"));
             view.ImportPointCloud(PointCloudFileFormat.ASCII);
             Wait(() => view.CurrentOctree.Name == "portal.nrgpc");
@@ -345,7 +347,7 @@ namespace PrileLin.Tests
             Assert.Contains(forms, f => f.StartsWith("AsciiImportDialog"));
             Assert.Equal(portal.Select(p => (p.X, p.Y, p.Z, p.R, p.G, p.B, p.Intensity)).OrderBy(p => p),
                 Points(view.CurrentOctree).Select(p => (Math.Round(p.X, 3), Math.Round(p.Y, 3), Math.Round(p.Z, 3), p.R, p.G, p.B, p.Intensity)).OrderBy(p => p));
-            Assert.Empty(Directory.GetFiles(folder, "*temp*"));
+            Assert.Empty(Directory.GetFiles(folder, "*temp*", SearchOption.AllDirectories));
 
             // .pts files hold intensities from -2048 to 2047, spread over 0 to 65535.
             File.WriteAllLines(Path.Combine(folder, "scan.pts"), new[] { "2", "500110 6000110 50 -2048", "500111 6000111 51 2047" });

@@ -565,11 +565,12 @@ namespace PrileLin.Views
                         }
 
                         string noExtension = Path.GetFileNameWithoutExtension(filepath);
-                        // For "scan.txt", noExtension is "scan" and oldExtension is ".txt".
-                        // C:\d\scan.txt then becomes C:\d\scantemp.bin.
-                        string oldExtension = Path.GetFileName(filepath).Replace(noExtension, "");
+                        // For "scan.txt", noExtension is "scan": C:\d\scan.txt becomes
+                        // C:\d\scantemp.bin. Only the file name changes, so a folder of the same
+                        // name (C:\scan\scan.txt) stays as it is.
+                        string folder = Path.GetDirectoryName(filepath);
 
-                        string noConfSrcFile = filepath.Replace(noExtension, noExtension + "temp").Replace(oldExtension, ".bin");
+                        string noConfSrcFile = Path.Combine(folder, noExtension + "temp.bin");
 
                         if (File.Exists(noConfSrcFile))
                         {
@@ -578,7 +579,7 @@ namespace PrileLin.Views
                             // The random suffix runs from 1 to 9999. It is redrawn until no file
                             // with that name exists, so an earlier temp file is never overwritten.
                             while (File.Exists(noConfSrcFile))
-                                noConfSrcFile = filepath.Replace(noExtension, noExtension + "temp" + ((int)((rnd.NextDouble() * 9999) + 1)).ToString()).Replace(oldExtension, ".bin");
+                                noConfSrcFile = Path.Combine(folder, noExtension + "temp" + ((int)((rnd.NextDouble() * 9999) + 1)).ToString() + ".bin");
                         }
 
                         // The path is registered before anything is written, so a failed

@@ -513,11 +513,8 @@ namespace PrileLin.Views
             }
 
             List<double> chainages = new List<double>();
+            // The list holds the alignment names only, every one offered in the dialog.
             List<string> alignmentList = Helpers.GetAlignmentList(ApplicationSettings.Window.ProjectPath + "/Alignment Strings/");
-
-            // The first entry of the returned list is left out of the dialog. The list must not be
-            // empty, or this throws.
-            alignmentList.RemoveAt(0);
 
             // Existing chainages are handed to the dialog; sections without a chainage (1e20) are
             // left out.
@@ -914,8 +911,27 @@ namespace PrileLin.Views
 
         #region SelectPoint
 
+        /// <summary>
+        /// Pick point: the cloud point nearest the pick ray (in the selection scene, among the
+        /// selected points) goes to the data tab and the point information window.
+        /// </summary>
         public void SelectClosestPoint(MouseEventArgs e)
         {
+            if (CurrentOctree == null)
+                return;
+
+            double x = 0, y = 0, z = 0;
+            byte red = 0, green = 0, blue = 0;
+            ushort intensity = 0;
+            PCScene scene = GetCurrentScene();
+            Ray ray = scene.GetRayFromScreenPoint(e.X, e.Y);
+
+            bool found = scene.Type == SceneType.SELECTION
+                ? OctreeInterop.FindClosePointFromSelection(ray, scene.FilteredPoints, scene.SelectedPoints, Geometry.SelectionZones, Geometry.DeselectionZones, CurrentOctree, ref x, ref y, ref z, ref red, ref green, ref blue, ref intensity)
+                : OctreeInterop.FindClosestPoint(ray, CurrentOctree, ref x, ref y, ref z, ref red, ref green, ref blue, ref intensity);
+
+            if (found)
+                UpdateCurrentPoint(x, y, z, red, green, blue, false, "", true);
         }
 
         #endregion

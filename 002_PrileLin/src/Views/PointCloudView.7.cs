@@ -583,10 +583,11 @@ namespace PrileLin.Views
                 Geometry.SelectionZones.Add(zp);
                 SavedUserData = false;
 
+                // Both lists stay null until a point is picked or a filter has run.
                 selectedDataControl.UnloadRenderItem(RenderItemType.SelectedPoints);
-                selectedDataControl.SelectedPoints.Clear();
+                selectedDataControl.SelectedPoints?.Clear();
                 selectedDataControl.UnloadRenderItem(RenderItemType.FilteredPoints);
-                selectedDataControl.FilteredPoints.Clear();
+                selectedDataControl.FilteredPoints?.Clear();
 
                 // Handlers are removed before SetUpSelectedData adds them again. Skipping
                 // SetDownSelectedData would attach each handler twice.
@@ -620,15 +621,19 @@ namespace PrileLin.Views
                 }
 
                 selectedDataControl.UnloadRenderItem(RenderItemType.SelectedPoints);
-                selectedDataControl.SelectedPoints.Clear();
+                selectedDataControl.SelectedPoints?.Clear();
                 selectedDataControl.UnloadRenderItem(RenderItemType.FilteredPoints);
-                selectedDataControl.FilteredPoints.Clear();
+                selectedDataControl.FilteredPoints?.Clear();
                 selectedDataControl.UnloadModelFromScene(CurrentOctree);
 
                 selectedDataControl.PointsCount = 0;
                 settings.selectedPoints = 0;
                 propertyMainScene.Refresh();
 
+                // The zones go too, or the next redraw and the export would select their points
+                // again.
+                Geometry.SelectionZones.Clear();
+                Geometry.DeselectionZones.Clear();
                 selectedDataControl.SelectionPolygon = new ZonePolygon();
 
                 selectedDataControl.UpdatePointClouds();

@@ -536,6 +536,8 @@ namespace PrileLin.Views
             this.TabDataPage.Text = "Data";
             // 
             // propertyMainScene
+            // (Mono's PropertyGrid has no CategorySplitterColor, DisabledItemForeColor,
+            // SelectedItemWithFocusBackColor or ViewBorderColor: those keep their defaults.)
             // 
             // Mono's PropertyGrid lacks the colours added in .NET 4.5 (CategorySplitterColor,
             // DisabledItemForeColor, SelectedItemWithFocusBackColor, ViewBorderColor): they are

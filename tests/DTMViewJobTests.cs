@@ -97,7 +97,12 @@ namespace PrileLin.Tests
         }
 
         /// <summary>Clicks a control of the view: a toggle button changes state, then its Click runs.</summary>
-        private void Press(string control) => Call(Get<Control>(view, control), "OnClick", EventArgs.Empty);
+        /// <summary>A left click: the press (a toggle button turns over on it), then the click.</summary>
+        private void Press(string control)
+        {
+            Call(Get<Control>(view, control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            Call(Get<Control>(view, control), "OnClick", EventArgs.Empty);
+        }
 
         private ToolStripMenuItem MenuItem(string name) => Get<ToolStripMenuItem>(Program.MainForm, name);
 

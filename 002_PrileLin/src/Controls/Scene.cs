@@ -59,7 +59,6 @@ namespace PrileLin.Controls
         private Bounds modelBounds = new Bounds();
         private Line tempLine = new Line();
         private Bounds maxBounds = new Bounds();
-        private Line tempLine = new Line();
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public View ParentView { get; set; }

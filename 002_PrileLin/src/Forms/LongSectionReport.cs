@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PrileLin.Controls;
@@ -103,29 +101,10 @@ namespace PrileLin.Forms
             FillGrid(offset);
         }
 
-        /// <summary>One header line with the column titles, then one line per section.</summary>
+        /// <summary>Saves the grid as the section results do.</summary>
         private void buttonSave_Click(object sender, EventArgs e)
         {
-            using (SaveFileDialog dlg = new SaveFileDialog())
-            {
-                dlg.Filter = "Comma Separated Values (*.csv)|*.csv";
-                dlg.InitialDirectory = ApplicationSettings.Window.ExportPath ?? ApplicationSettings.Window.ProjectPath ?? "";
-                if (dlg.ShowDialog() != DialogResult.OK)
-                {
-                    return;
-                }
-
-                var lines = new List<string>
-                {
-                    string.Join(",", gridLevels.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText))
-                };
-                foreach (DataGridViewRow row in gridLevels.Rows)
-                {
-                    lines.Add(string.Join(",", row.Cells.Cast<DataGridViewCell>().Select(cell => Convert.ToString(cell.Value, CultureInfo.CurrentCulture))));
-                }
-                File.WriteAllLines(dlg.FileName, lines);
-            }
-            BELMETOMessageBox.Show(Program.Language["MB_0043"], Program.Language["MB_0044"], MessageBoxButtons.OK);
+            SectionResults.SaveGridAsCsv(gridLevels);
         }
 
         private void buttonClose_Click(object sender, EventArgs e)

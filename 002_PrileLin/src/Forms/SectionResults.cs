@@ -135,8 +135,16 @@ namespace PrileLin.Forms
             FillGrid();
         }
 
-        /// <summary>One header line with the column titles, then one line per section.</summary>
         private void buttonSave_Click(object sender, EventArgs e)
+        {
+            SaveGridAsCsv(gridResults);
+        }
+
+        /// <summary>
+        /// Asks for a file and writes the grid to it: one header line with the column titles, then
+        /// one line per row. The long-section report saves its grid the same way.
+        /// </summary>
+        internal static void SaveGridAsCsv(DataGridView grid)
         {
             using (SaveFileDialog dlg = new SaveFileDialog())
             {
@@ -149,9 +157,9 @@ namespace PrileLin.Forms
 
                 var lines = new List<string>
                 {
-                    string.Join(",", gridResults.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText))
+                    string.Join(",", grid.Columns.Cast<DataGridViewColumn>().Select(column => column.HeaderText))
                 };
-                foreach (DataGridViewRow row in gridResults.Rows)
+                foreach (DataGridViewRow row in grid.Rows)
                 {
                     lines.Add(string.Join(",", row.Cells.Cast<DataGridViewCell>().Select(cell => Convert.ToString(cell.Value, CultureInfo.CurrentCulture))));
                 }

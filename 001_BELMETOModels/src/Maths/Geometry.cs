@@ -21,7 +21,7 @@ namespace BELMETO.Maths
         /// <summary>
         /// True when the point lies inside the polygon (even-odd rule).
         /// </summary>
-        public static bool InPoly2D(IList<Point2D> polygon, double x, double y)
+        public static bool InPoly2D(IReadOnlyList<Point2D> polygon, double x, double y)
         {
             bool inside = false;
             if (polygon == null)

@@ -56,21 +56,7 @@ namespace BELMETO.Models
         /// </summary>
         internal bool IsInside(double x, double y, double z)
         {
-            if (!Bounds.IsInside(x, y, z))
-            {
-                return false;
-            }
-            bool inside = false;
-            for (int i = 0, j = Points.Count - 1; i < Points.Count; j = i++)
-            {
-                Point3D a = Points[i];
-                Point3D b = Points[j];
-                if ((a.Y > y) != (b.Y > y) && x < (b.X - a.X) * (y - a.Y) / (b.Y - a.Y) + a.X)
-                {
-                    inside = !inside;
-                }
-            }
-            return inside;
+            return Bounds.IsInside(x, y, z) && Maths.Geometry.InPoly2D(Points, x, y);
         }
 
         public ClippingBox Copy()

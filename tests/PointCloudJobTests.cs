@@ -119,8 +119,9 @@ namespace PrileLin.Tests
         }
 
         /// <summary>
-        /// Starts the main window as Main builds it, in the project folder, and opens the tunnel
-        /// (converted to tunnel.nrgpc) through the file controller into a point-cloud view.
+        /// Starts the main window as Main builds it, in the project folder, with its terrain view,
+        /// and imports the tunnel scan from that view's File > Import > Point Cloud: it is
+        /// converted to tunnel.nrgpc and opens in a new point-cloud view.
         /// </summary>
         private void Start()
         {
@@ -136,12 +137,11 @@ namespace PrileLin.Tests
             timer.Tick += (s, e) => AnswerDialogs();
             timer.Start();
 
-            string project = Path.Combine(folder, "tunnel.nrgpc");
-            DoWorkEventArgs args = new DoWorkEventArgs(null);
-            new Converter(Path.Combine(folder, "tunnel") + Path.DirectorySeparatorChar, "tunnel.nrgpc", project, new List<string> { Path.Combine(folder, "tunnel.las") })
-                .Convert(new BackgroundWorker { WorkerSupportsCancellation = true }, ref args);
-            Program.FileController.FileOpen(Program.MainForm.CurrentView, FileTypes.PointCloud, project);
+            dialogs.Enqueue(Path.Combine(folder, "tunnel.las"));
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuDTMImportPointCloud").PerformClick();
             Wait(() => Program.MainForm.CurrentView is PointCloudView v && v.CurrentOctree != null);
+            Settle();
+            messages.Clear();
             view = (PointCloudView)Program.MainForm.CurrentView;
             original = Field<PCScene>(view, "originalDataControl");
             selected = Field<PCScene>(view, "selectedDataControl");
@@ -302,6 +302,7 @@ namespace PrileLin.Tests
         public void LasImportConvertsIntoAProjectThatBothScenesShow()
         {
             Start();
+            Assert.Equal((2000, "tunnel.nrgpc"), (view.CurrentOctree.NumAccepted, view.CurrentOctree.Name));
             WriteLas(Path.Combine(folder, "second.las"), Tunnel(500, 100, 120, 6));
             dialogs.Enqueue(Path.Combine(folder, "second.las"));
             Field<ToolStripMenuItem>(Program.MainForm, "MenuPCImportPointCloud").PerformClick();

@@ -137,23 +137,28 @@ namespace PrileLin.Views
         /// <summary>
         /// LandXML and MX GENIO files hold terrain models: from a point-cloud view their import
         /// goes through the first terrain view (a new one when there is none), which opens the
-        /// file as File > Open does.
+        /// file as File > Open does. Point clouds likewise go through the first point-cloud view.
         /// </summary>
         internal override void FileImportLandXML()
         {
-            TerrainView().ImportLandXML();
+            FirstView<IDTMView>(CreateNewDTMView).ImportLandXML();
         }
 
         internal override void FileImportGENIO()
         {
-            TerrainView().ImportGENIO();
+            FirstView<IDTMView>(CreateNewDTMView).ImportGENIO();
         }
 
-        private IDTMView TerrainView()
+        internal override void FileImportPointCloud()
         {
-            return CurrentView as IDTMView
-                ?? TabControlMain.TabPages.Cast<TabPage>().Select(page => page.Tag).OfType<IDTMView>().FirstOrDefault()
-                ?? (IDTMView)CreateNewDTMView();
+            FirstView<IPointCloudView>(CreateNewPointCloudView).ImportPointCloud(PointCloudFileFormat.ALL);
+        }
+
+        private T FirstView<T>(Func<View> createNew) where T : class
+        {
+            return CurrentView as T
+                ?? TabControlMain.TabPages.Cast<TabPage>().Select(page => page.Tag).OfType<T>().FirstOrDefault()
+                ?? (T)(object)createNew();
         }
 
         private void SetCurrentView(View view)

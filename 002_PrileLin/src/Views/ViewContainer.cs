@@ -3370,7 +3370,6 @@ namespace PrileLin.Views
             // 
             // MenuDTMImportPointCloud
             // 
-            this.MenuDTMImportPointCloud.Enabled = false;
             this.MenuDTMImportPointCloud.Name = "MenuDTMImportPointCloud";
             this.MenuDTMImportPointCloud.Size = new System.Drawing.Size(134, 22);
             this.MenuDTMImportPointCloud.Text = "PointCloud";

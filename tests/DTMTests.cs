@@ -167,6 +167,8 @@ namespace PrileLin.Tests
         {
             DTM dtm = Model(P(0, 0, 1, "FN/ST"), P(1, 0, 1, "FN"), P(2, 0, 1, "FN/CLOSE"), P(3, 0, 1, "fn"),
                 P(4, 0, 1, "FN TR"), P(5, 0, 1, "KB1/-5"), P(6, 0, 1, "FX"));
+            // Reading the codes again, as a delete does, gives the same strings as reading them once.
+            dtm.InterpretFeatures();
             var strings = dtm.LineFeatures["FENCE"].FeatureItems["FN"];
             Assert.Equal(2, strings.Count);
             Assert.Equal(dtm.Points.Take(3), strings[0].Points);
@@ -200,6 +202,13 @@ namespace PrileLin.Tests
 
             dtm.SortPoints(PointProperties.Z);
             Assert.Equal(dtm.Points.Select(p => p.Z).OrderBy(z => z), dtm.SortedPoints.Select(p => p.Z));
+
+            // A corner of a single triangle leaves two neighbours, too few to re-mesh: its
+            // triangle still leaves the model, whether it goes alone or in a set.
+            dtm = Plane();
+            dtm.RemovePoint(dtm.Points.First(p => p.Triangles.Count == 1));
+            dtm.RemovePoints(new HashSet<DTMPoint> { dtm.Points.First(p => p.Triangles.Count == 1) });
+            Assert.Equal(6, dtm.Triangles.Count);
         }
 
         [Fact]

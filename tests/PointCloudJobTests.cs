@@ -744,6 +744,21 @@ namespace PrileLin.Tests
             Assert.Empty(selected.FilteredPoints);
             Assert.False(zone.Filtered);
             Assert.Equal(inZone, selected.PointsCount);
+
+            // Select all's zone lies on the extent of a grid of whole metres: after the filter is
+            // cleared, the points on its edges count as selected too.
+            WriteLas(Path.Combine(folder, "grid.las"), Enumerable.Range(0, 100).Select(i => new CloudPoint(X0 + i % 10, Y0 + i / 10, Z0, 0, 0, 0, 0)).ToList());
+            dialogs.Enqueue(Path.Combine(folder, "grid.las"));
+            answers.Enqueue(DialogResult.No);
+            Field<ToolStripMenuItem>(Program.MainForm, "MenuPCImportPointCloud").PerformClick();
+            Wait(() => view.CurrentOctree?.Name == "grid.nrgpc");
+            Settle();
+            Run("SelectAll");
+            Dialog("buttonOk", ("checkBox3DDistance", true), ("entry3DDistance", "1"));
+            Run("AddFilter");
+            answers.Enqueue(DialogResult.Yes);
+            Run("RemoveFilter");
+            Assert.Equal(100, selected.PointsCount);
         }
 
         [Fact]

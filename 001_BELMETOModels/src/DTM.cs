@@ -1869,9 +1869,26 @@ namespace BELMETO.Models
             }
 
 
+            ///
+            /// remove the old triangles, because they are overlapping the new ones
+            ///
+            for (int i = 0; i < triList.Count; i++)
+            {
+                Triangle tri = triList[i];
+                if (this.Triangles.Contains(tri))
+                {
+                    this.Triangles.Remove(tri);
+                }
+                tri = null;
+            }
+
+            // The moved point is cut loose from its old triangles before the mesh is rebuilt. Only
+            // the neighbours take part in the rebuild.
+            point.Triangles = null;
+
             TriangleNet.Geometry.Polygon polygon = new TriangleNet.Geometry.Polygon(pointsToRetriangulate.Count);
-            // Fewer than three neighbours cannot form a triangle. In that case the point keeps its
-            // Triangles list and the model is left as it is.
+            // Fewer than three neighbours cannot form a triangle. In that case the old triangles
+            // are gone and the hole is left open.
             if (pointsToRetriangulate.Count <= 2)
             {
                 /// not enough points to retriangulate
@@ -1889,10 +1906,6 @@ namespace BELMETO.Models
             {
                 polygon.Add(seg);
             }
-
-            // The moved point is cut loose from its old triangles before the mesh is rebuilt. Only
-            // the neighbours take part in the rebuild.
-            point.Triangles = null;
 
 
             // The retriangulation here is constrained by the edges of the removed triangles that
@@ -1964,19 +1977,6 @@ namespace BELMETO.Models
                         this.Triangles.Add(newTri);
                     }
                 }
-            }
-
-            ///
-            /// remove the old triangles, because they are overlapping the new ones
-            ///
-            for (int i = 0; i < triList.Count; i++)
-            {
-                Triangle tri = triList[i];
-                if (this.Triangles.Contains(tri))
-                {
-                    this.Triangles.Remove(tri);
-                }
-                tri = null;
             }
 
             // Extra vertices added by the mesher are removed again at once, each by its own
@@ -2444,6 +2444,13 @@ namespace BELMETO.Models
                     }
                 }
 
+                /// remove the old triangles, because they are overlapping the new ones; with
+                /// fewer than three neighbours left the hole stays open
+                foreach (Triangle thisTri in trianglesToRemove)
+                {
+                    this.Triangles.Remove(thisTri);
+                }
+
                 TriangleNet.Geometry.Polygon polygon = new TriangleNet.Geometry.Polygon(pointsToRetriangulate.Count);
                 if (pointsToRetriangulate.Count <= 2)
                 {
@@ -2523,12 +2530,6 @@ namespace BELMETO.Models
                     }
                 }
                 
-                /// remove the old triangles, because they are overlapping the new ones
-                foreach (Triangle thisTri in trianglesToRemove)
-                {
-                    this.Triangles.Remove(thisTri);
-                }
-
                 // Clearing pointsToRemove empties the caller's set.
                 trianglesToRemove.Clear();
                 pointsToRetriangulate.Clear();
@@ -2548,6 +2549,24 @@ namespace BELMETO.Models
             if (FeaturesDictionary == null)
             {
                 return;
+            }
+
+            // The codes are read afresh each time: the collections stay, with their render items,
+            // and lose the points and strings of the last reading.
+            foreach (PointFeatureCollection collection in PointFeatures.Values)
+            {
+                collection.Points.Clear();
+            }
+            foreach (LineFeatureCollection collection in LineFeatures.Values)
+            {
+                collection.FeatureItems.Clear();
+                collection.CADFeatureItems.Clear();
+            }
+            foreach (DTMPoint point in Points)
+            {
+                point.PointFeatures = null;
+                point.LineFeatures = null;
+                point.CADFeatures = null;
             }
 
             PointFeature pointfeature = null;

@@ -69,11 +69,12 @@ namespace BELMETO.Models
         }
 
         /// <summary>
-        /// True when the location lies inside the outline.
+        /// True when the location lies inside the outline or on one of its edges.
         /// </summary>
         public bool InPoly2D(double x, double y)
         {
-            return Maths.Geometry.InPoly2D(Points, x, y);
+            return Maths.Geometry.InPoly2D(Points, x, y) || Enumerable.Range(0, Points.Count).Any(i =>
+                Maths.Vector.FnOnLine3(Points[i].X, Points[i].Y, Points[(i + 1) % Points.Count].X, Points[(i + 1) % Points.Count].Y, x, y, 0) == 0);
         }
     }
 

@@ -487,6 +487,10 @@ namespace PrileLin.Forms
             {
                 return PageSize.A4;
             }
+            if (format == A5)
+            {
+                return PageSize.A5;
+            }
             if (format == Ledger)
             {
                 return PageSize.Ledger;

@@ -112,11 +112,12 @@ namespace PrileLin.Forms
 
                 }
 
-                // Roll is phi, the turn about the machine axis, and pitch is omega, the inclination
-                // of the axis, each × 1000 in mm/m, so phi = 0.0025 shows a roll of "2.5 mm/m".
+                // Roll is phi, the turn about the machine axis, pitch is omega, the inclination of
+                // the axis, and yaw is kappa, each × 1000 in mm/m, so phi = 0.0025 shows a roll of
+                // "2.5 mm/m".
                 RollResultLabel.Text = (ThisTransformation.ResultPhi() * 1000).ToString("0.0") + " mm/m";
                 PitchResultLabel.Text = (ThisTransformation.ResultOmega() * 1000).ToString("0.0") + " mm/m";
-                YawResultLabel.Text = (ThisTransformation.ResultKappa()).ToString("0.0") + " mm/m";
+                YawResultLabel.Text = (ThisTransformation.ResultKappa() * 1000).ToString("0.0") + " mm/m";
                 ScaleResultLabel.Text = (ThisTransformation.ResultScale()).ToString("0.000000");
                 OmegaResultLabel.Text = (ThisTransformation.ResultOmega()).ToString("0.000000");
                 PhiResultLabel.Text = (ThisTransformation.ResultPhi()).ToString("0.000000");

@@ -197,7 +197,10 @@ namespace PrileLin.Views
                         if (Directory.Exists(dir))
                         {
                             // Passing the directory as the argument opens Explorer at that folder.
-                            Process.Start("Explorer.exe", dir);
+                            // Where Explorer cannot be started (it is Windows only), the reason is
+                            // shown.
+                            try { Process.Start("Explorer.exe", dir); }
+                            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
                         }
                     };
                     menu.Items.Add(fileDirectoryMenu);

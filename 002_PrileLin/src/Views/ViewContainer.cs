@@ -1280,7 +1280,8 @@ namespace PrileLin.Views
         }
 
         /// <summary>
-        /// The folder must exist. Otherwise a warning is shown and Explorer is not started.
+        /// The folder must exist. Otherwise a warning is shown and Explorer is not started. Where
+        /// Explorer cannot be started (it is Windows only), the reason is shown.
         /// </summary>
         internal virtual void InstallationFolder()
         {
@@ -1290,7 +1291,8 @@ namespace PrileLin.Views
                 return;
             }
 
-            System.Diagnostics.Process.Start("explorer", ApplicationSettings.Window.InstallationPath);
+            try { System.Diagnostics.Process.Start("explorer", ApplicationSettings.Window.InstallationPath); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
 
         /// <summary>
@@ -1304,7 +1306,8 @@ namespace PrileLin.Views
                 return;
             }
 
-            System.Diagnostics.Process.Start("explorer", ApplicationSettings.Window.ProjectPath);
+            try { System.Diagnostics.Process.Start("explorer", ApplicationSettings.Window.ProjectPath); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
 
         /// <summary>
@@ -1318,7 +1321,8 @@ namespace PrileLin.Views
                 return;
             }
 
-            System.Diagnostics.Process.Start("explorer", ApplicationSettings.Window.SupportPath);
+            try { System.Diagnostics.Process.Start("explorer", ApplicationSettings.Window.SupportPath); }
+            catch (System.ComponentModel.Win32Exception ex) { BELMETOMessageBox.Show(ex.Message, ex.GetType().ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error); }
         }
 
         internal virtual void About()
@@ -1993,15 +1997,14 @@ namespace PrileLin.Views
         }
 
         /// <summary>
-        /// Check marks are refreshed from the view on every open. The model info item is always
-        /// shown unchecked here.
+        /// Check marks are refreshed from the view on every open.
         /// </summary>
         private void MenuDTMView_DropDownOpening(object sender, EventArgs e)
         {
             if (CurrentView is IDTMView view)
             {
                 MenuDTMEditingTable.Checked = view.ShowEditingTable;
-                MenuDTMModelInfoWindow.Checked = false;
+                MenuDTMModelInfoWindow.Checked = view.ShowModelInfoWindow;
                 MenuDTMStringList.Checked = view.ShowStringList;
             }
             else

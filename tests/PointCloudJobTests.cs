@@ -745,9 +745,9 @@ namespace PrileLin.Tests
             Assert.False(zone.Filtered);
             Assert.Equal(inZone, selected.PointsCount);
 
-            // Select all's zone lies on the extent of a grid of whole metres: after the filter is
-            // cleared, the points on its edges count as selected too.
-            WriteLas(Path.Combine(folder, "grid.las"), Enumerable.Range(0, 100).Select(i => new CloudPoint(X0 + i % 10, Y0 + i / 10, Z0, 0, 0, 0, 0)).ToList());
+            // Select all's zone lies on the extent of a grid at survey coordinates, which a float
+            // would round inside it: after the filter is cleared, the points on its edges count too.
+            WriteLas(Path.Combine(folder, "grid.las"), Enumerable.Range(0, 100).Select(i => new CloudPoint(X0 + 0.3 + 0.5 * (i % 10), Y0 + 0.3 + 0.5 * (i / 10), Z0, 0, 0, 0, 0)).ToList());
             dialogs.Enqueue(Path.Combine(folder, "grid.las"));
             answers.Enqueue(DialogResult.No);
             Field<ToolStripMenuItem>(Program.MainForm, "MenuPCImportPointCloud").PerformClick();

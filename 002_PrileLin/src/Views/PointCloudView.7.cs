@@ -573,10 +573,10 @@ namespace PrileLin.Views
                 // The zone is the rectangle of B's X and Y extent at height 0, listed corner by
                 // corner, so it covers the whole cloud in plan.
                 ZonePolygon zp = new ZonePolygon();
-                zp.Points.Add(new Point3D((float)B.Min.X, (float)B.Min.Y, 0));
-                zp.Points.Add(new Point3D((float)B.Min.X, (float)B.Max.Y, 0));
-                zp.Points.Add(new Point3D((float)B.Max.X, (float)B.Max.Y, 0));
-                zp.Points.Add(new Point3D((float)B.Max.X, (float)B.Min.Y, 0));
+                zp.Points.Add(new Point3D(B.Min.X, B.Min.Y, 0));
+                zp.Points.Add(new Point3D(B.Min.X, B.Max.Y, 0));
+                zp.Points.Add(new Point3D(B.Max.X, B.Max.Y, 0));
+                zp.Points.Add(new Point3D(B.Max.X, B.Min.Y, 0));
                 zp.CalculateBounds(B);
                 zp.SetID(0);
 

@@ -106,6 +106,7 @@ namespace PrileLin.Controls
                     // Enter.
                     FormattedText = null;
                     EditedFormattedText = null;
+                    CancelEdit();
                     EndEdit();
                     return true;
                 }

@@ -795,25 +795,19 @@ namespace PrileLin.Controls
                         // only if it is a DTM with triangles.
                         var mdl = BackgroundModels.ElementAt(active).Item1;
 
-                        if (!(mdl is DTM backDTM))
+                        if (mdl is DTM backDTM
+                            && backDTM.Triangles != null
+                            && backDTM.Triangles.Count > 0)
                         {
-                            return;
+                            // Cut and fill are measured between the selected foreground triangles and
+                            // the background DTM.
+                            var result = foreDTM.CalculateVolume(backDTM);
+                            var volText = $"Cut: {ApplicationSettings.Window.GetDecimalString(result.Cut)}\nFill:  {ApplicationSettings.Window.GetDecimalString(result.Fill)}";
+
+                            Program.MainForm.Cursor = Cursors.Default;
+
+                            _ = MessageBox.Show(volText);
                         }
-
-                        if (backDTM.Triangles == null
-                            || backDTM.Triangles.Count <= 0)
-                        {
-                            return;
-                        }
-
-                        // Cut and fill are measured between the selected foreground triangles and
-                        // the background DTM.
-                        var result = foreDTM.CalculateVolume(backDTM);
-                        var volText = $"Cut: {ApplicationSettings.Window.GetDecimalString(result.Cut)}\nFill:  {ApplicationSettings.Window.GetDecimalString(result.Fill)}";
-
-                        Program.MainForm.Cursor = Cursors.Default;
-
-                        _ = MessageBox.Show(volText);
                     }
                 }
             }

@@ -206,7 +206,7 @@ namespace PrileLin.Controls
                     if (shaderOffsetRGB != 0)
                     {
                         OpenGL.UseProgram(shaderOffsetRGB);
-                        OpenGL.UniformMatrix4(shaderTriangleBorderMatrixLoc, 1, false, worldMatrix);
+                        OpenGL.UniformMatrix4(shaderOffsetRGBMatrixLoc, 1, false, worldMatrix);
                     }
                     if (shaderClippingRGB != 0)
                     {

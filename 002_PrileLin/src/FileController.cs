@@ -1064,7 +1064,10 @@ namespace PrileLin
                                             case DialogResult.Yes:
                                                 if (currentDatasource is DTM dtm)
                                                 {
-                                                    dtm.SaveModel();
+                                                    if (!dtm.SaveModel())
+                                                    {
+                                                        break;
+                                                    }
                                                 }
                                                 filesToLoad.Add(file);
                                                 break;

@@ -695,7 +695,7 @@ namespace PrileLin.Forms
             if (shapeControl == null)
                 return;
 
-            using (ShapeInterpolationSettings form = new ShapeInterpolationSettings(shapeControl.X, shapeControl.Y, shapeControl.Angle))
+            using (ShapeInterpolationSettings form = new ShapeInterpolationSettings(this.x, this.y, this.sweepAngle))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {

@@ -91,7 +91,7 @@ namespace PrileLin.Forms
         {
             // The export takes its rows from the grid, not from the geometry's ShapeItems, so grid
             // edits are saved even if they were never applied.
-            var geometry = parentView.Geometry.ShapeControl;
+            var geometry = parentView.Geometry?.ShapeControl;
             var shapeControl = new ShapeControl()
             {
                 X = x,
@@ -99,7 +99,8 @@ namespace PrileLin.Forms
                 Angle = sweepAngle,
                 LayerName = layerName
             };
-            shapeControl.Shapes = geometry.Shapes;
+            if (geometry != null)
+                shapeControl.Shapes = geometry.Shapes;
             // With an empty layer name the user is asked for one, and the answer is also written
             // to the live geometry. Cancelling ends the export before anything is built or
             // written.
@@ -109,7 +110,8 @@ namespace PrileLin.Forms
                 if (input.ShowDialog() == DialogResult.OK)
                 {
                     shapeControl.LayerName = input.Value;
-                    geometry.LayerName = input.Value;
+                    if (geometry != null)
+                        geometry.LayerName = input.Value;
                 }
                 else
                 {
@@ -122,14 +124,14 @@ namespace PrileLin.Forms
                 {
                     // A chainage that does not parse, such as an empty inserted row or "abc", is
                     // still exported, as 1e20.
-                    if (!double.TryParse(row.Cells[colChainage.Name].Value.ToString(), out double ch))
+                    if (!double.TryParse(row.Cells[colChainage.Name].Value?.ToString(), out double ch))
                         ch = 1e20;
 
-                    string de = (string)row.Cells[colDesign.Name].Value;
-                    string dy = (string)row.Cells[colDynamic.Name].Value;
+                    string de = (string)row.Cells[colDesign.Name].Value ?? Program.Language["MW_0056"];
+                    string dy = (string)row.Cells[colDynamic.Name].Value ?? Program.Language["MW_0056"];
                     // Only the localized "yes" text counts as true. Any other cell text exports as
                     // false.
-                    bool mo = row.Cells[colMorph.Name].Value.ToString() == Program.Language["MB_YES"];
+                    bool mo = row.Cells[colMorph.Name].Value?.ToString() == Program.Language["MB_YES"];
 
                     var shapeItem = new ShapeControlItem();
                     shapeItem.Chainage = ch;

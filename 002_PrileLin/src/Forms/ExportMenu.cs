@@ -8,8 +8,8 @@ namespace PrileLin.Forms
     public partial class ExportMenu : Form
     {
         /// <summary>
-        /// The caller reads these after the dialog closes. Only the Cancel button, or Escape
-        /// through CancelButton, sets Cancelled true.
+        /// The caller reads these after the dialog closes. The Cancel button, Escape through
+        /// CancelButton, or closing through the control box leaves Cancelled true.
         /// </summary>
         public bool ExportLines;
         public bool ExportSelected;
@@ -34,6 +34,7 @@ namespace PrileLin.Forms
             SetupText();
             ExportLines = lines;
             ExportSelected = selected;
+            Cancelled = true;
             SetupExport();
         }
 

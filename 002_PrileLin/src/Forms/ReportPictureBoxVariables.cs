@@ -49,6 +49,7 @@ namespace PrileLin.Forms
             this.shapeName = shapeName;
             this.tunnelChainage = tunnelChainage;
 
+            SetupText();
             SetupNotes();
         }
 
@@ -64,35 +65,35 @@ namespace PrileLin.Forms
             // wrote. For a Comment position the TextChanged handler also copies it into
             // noteStrings.
             entryBottomLeft1.Text = Notes[0];
-            SetNoteFromNoteType(NoteTypes[0], comboBottomLeft1.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[0], 0);
 
             // Bottom left entry 2 and combobox
             entryBottomLeft2.TextChanged += entryButton_TextChanged;
             comboBottomLeft2.SelectedIndexChanged += comboButton_SelectedIndexChanged;
             comboBottomLeft2.SelectedIndex = GetIndexFromNoteType(NoteTypes[1]);
             entryBottomLeft2.Text = Notes[1];
-            SetNoteFromNoteType(NoteTypes[1], comboBottomLeft2.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[1], 1);
 
             // Middle right entry and combobox
             entryMiddleRight.TextChanged += entryButton_TextChanged;
             comboMiddleRight.SelectedIndexChanged += comboButton_SelectedIndexChanged;
             comboMiddleRight.SelectedIndex = GetIndexFromNoteType(NoteTypes[2]);
             entryMiddleRight.Text = Notes[2];
-            SetNoteFromNoteType(NoteTypes[2], comboMiddleRight.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[2], 2);
 
             // Top right entry and combobox
             entryTopRight.TextChanged += entryButton_TextChanged;
             comboTopRight.SelectedIndexChanged += comboButton_SelectedIndexChanged;
             comboTopRight.SelectedIndex = GetIndexFromNoteType(NoteTypes[3]);
             entryTopRight.Text = Notes[3];
-            SetNoteFromNoteType(NoteTypes[3], comboTopRight.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[3], 3);
 
             // Title entry and combobox
             entryTitle.TextChanged += entryButton_TextChanged;
             comboTitle.SelectedIndexChanged += comboButton_SelectedIndexChanged;
             comboTitle.SelectedIndex = GetIndexFromNoteType(NoteTypes[4]);
             entryTitle.Text = Notes[4];
-            SetNoteFromNoteType(NoteTypes[4], comboTitle.SelectedIndex);
+            SetNoteFromNoteType(NoteTypes[4], 4);
         }
         /// <summary>
         /// Sets the text of the form's controls to the required language

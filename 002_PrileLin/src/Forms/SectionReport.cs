@@ -289,10 +289,10 @@ namespace PrileLin.Forms {
 				}
 				// DisplayData keys are compared with translated text, so this lookup and the datum
 				// lookups match only if the keys were made with the same Program.Language strings.
-				if (SectionView.SectionScene.DisplayData.ContainsKey(underOverBreak)) {
+				if (SectionView.SectionScene.DisplayData.ContainsKey(underOverBreak) && comboReportType.Items.Count > 1) {
 					// Index 1 is the tunnel entry, which is added only when the shape control has
 					// at least one item and, for point clouds, when Program.GetTunnel() is true.
-					// Selecting it relies on that entry being present.
+					// It is selected only when that entry is present.
 					comboReportType.SelectedIndex = 1;
 				} else {
 					comboReportType.SelectedIndex = 0;
@@ -304,7 +304,7 @@ namespace PrileLin.Forms {
                 if(sourceGeometry != null && sourceGeometry.ShapeControl != null && sourceGeometry.ShapeControl.ShapeItems.Count >= 1) {
                     comboReportType.Items.Add(tunnelSection);
                 }
-                if(SectionView.SectionScene.DisplayData.ContainsKey(underOverBreak)) {
+                if(SectionView.SectionScene.DisplayData.ContainsKey(underOverBreak) && comboReportType.Items.Count > 1) {
                     comboReportType.SelectedIndex = 1;
                 } else {
                     comboReportType.SelectedIndex = 0;

@@ -202,7 +202,7 @@ namespace PrileLin.Forms
         {
             var currentAlignment = Program.FileController.CurrentAlignment;
             // Bounds idx and needs a background image and an alignment before anything is drawn.
-            if ((Pic != null) && (idx > -1) && (idx < CommonPoints.Count) && (currentAlignment != null))
+            if ((Pic != null) && (idx > -1) && (idx < SurveyData.Points.Count) && (currentAlignment != null))
             {
                 double head = 0;
                 if (!double.TryParse(HeadCHLabel.Text, out head)) return;

@@ -248,7 +248,7 @@ namespace PrileLin.Forms
                 else if (result == DialogResult.Yes)
                 {
                     // A failed save stops the reset so the changed observations are not lost.
-                    bool complete = ObsData.WriteData("", "", "");
+                    bool complete = ObsData.WriteData("", companyLogoPath, companyHead);
                     if (!complete)
                     {
                         return false;
@@ -266,7 +266,7 @@ namespace PrileLin.Forms
             PopulateSurveyList();
             MainTBM = new MachineGraphics();
             grid.DataSource = null;
-            grid.DataSource = SurveyData;
+            grid.DataSource = SurveyData.TransformationData;
             CreateFalseShape();
             // Recalculates against the empty data so the labels and drawing match the cleared
             // state.

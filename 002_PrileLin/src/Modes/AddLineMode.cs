@@ -19,7 +19,8 @@ namespace PrileLin.Modes
     {
         /// <summary>
         /// StartLine: the temp line began at a vertex that is not the end of its line.
-        /// ContinueLine: it began at a line's last vertex. None until ContinueLine first runs.
+        /// ContinueLine: it began at a line's last vertex. None until ContinueLine runs, and again
+        /// once a line is finished.
         /// </summary>
         private enum SubMode
         {
@@ -451,6 +452,7 @@ namespace PrileLin.Modes
 
             // Reset to an empty line so the next right click takes the snap-or-dialog path.
             Scene.TempLine = new Line();
+            this.subMode = SubMode.None;
             Scene.UnloadRenderItem(RenderItemType.TempLine);
             Scene.DoRender();
             (HelpPanel as AddLinePanel).ReloadRecents();

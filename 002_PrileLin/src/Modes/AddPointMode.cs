@@ -159,7 +159,7 @@ namespace PrileLin.Modes
                 case Keys.Z:
                     if (Scene.ParentView.Geometry.Points.Count > 0)
                     {
-                        Scene.ParentView.Geometry.Points.Last();
+                        Scene.ParentView.Geometry.Points.Remove(Scene.ParentView.Geometry.Points.Last());
                         Scene.DoRender();
                     }
                     break;

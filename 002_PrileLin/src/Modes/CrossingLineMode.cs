@@ -109,7 +109,7 @@ namespace PrileLin.Modes
             if (scene != null)
             {
                 var fmodel = scene.ForegroundModel;
-                if (fmodel?.Points?.Count <= 0)
+                if (fmodel == null || fmodel.Points?.Count <= 0)
                     return;
 
                 if (scene.SelectedPointsList == null)

@@ -264,10 +264,15 @@ namespace PrileLin.Modes
 
                 return alignment;
             }
-            catch
+            catch (Exception ex)
             {
                 // Any exception, such as one from creating the folder or writing the file, is
-                // swallowed. The method returns null and shows no message.
+                // shown to the user. The method then returns null.
+                BELMETOMessageBox.Show(
+                    ex.Message,
+                    Program.Language.Error,
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
                 return null;
             }
         }

@@ -24,8 +24,8 @@ namespace PrileLin.Settings
         }
 
         /// <summary>
-        /// When the file or its section cannot be read, nothing is assigned. The properties then
-        /// stay 0 and false rather than taking the values in GetSettingsFromDefault.
+        /// When the file or its section cannot be read, the properties take the values in
+        /// GetSettingsFromDefault.
         /// </summary>
         public ExtrudeLineSettings(string filepath)
         {
@@ -34,10 +34,14 @@ namespace PrileLin.Settings
             {
                 GetSettingsFromSection(data);
             }
+            else
+            {
+                GetSettingsFromDefault();
+            }
         }
 
         /// <summary>
-        /// A null section likewise assigns nothing, leaving 0 and false.
+        /// A null section assigns nothing, leaving 0 and false.
         /// </summary>
         public ExtrudeLineSettings(KeyDataCollection section)
         {

@@ -1062,7 +1062,7 @@ namespace PrileLin.Views
 
 			int currentChainageIndex = CrossSectionList.IndexOf(SectionScene.CurrentSection);
 
-			buttonPrevSection.Enabled = currentChainageIndex == 0;
+			buttonPrevSection.Enabled = currentChainageIndex > 0;
 			// IndexOf gives -1 when the current section is not in the list, so Next is then
 			// enabled whenever the list holds any section. With the current section at index 2 of
 			// 4, 4 > 3 enables it.

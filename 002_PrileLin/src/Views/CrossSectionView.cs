@@ -118,7 +118,7 @@ namespace PrileLin.Views
         public (string, string) Clearance => (Program.Language["DS_0024"], "Clearance");
         public (string, string) NewClearance => (Program.Language["MW_0002"] + " " + Program.Language["DS_0024"], "New Clearance");
         public (string, string) BestFitCircleClearance => (Program.Language["CS_0008"] + " " + Program.Language["DS_0024"], "Best Fit Circle Clearance");
-        public (string, string) Difference => (Program.Language["SR_0065"], "Difference");
+        public (string, string) Difference => (Program.Language["SR_0068"], "Difference");
         public (string, string) Thickness => (Program.Language["SR_0069"], "Thickness");
         public (string, string) MinClearance => (Program.Language["SR_0070"], "Min Clearance");
         public (string, string) MaxClearance => (Program.Language["SR_0071"], "Max Clearance");

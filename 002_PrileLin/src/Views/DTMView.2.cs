@@ -594,6 +594,11 @@ namespace PrileLin.Views
                 {
                     foreach (string fkey in featureCollection.FeatureItems.Keys)
                     {
+                        if (featureDict.ContainsKey(fkey))
+                        {
+                            continue;
+                        }
+
                         var lineString = featureCollection.FeatureItems[fkey];
                         if (lineString?.Count <= 0)
                         {

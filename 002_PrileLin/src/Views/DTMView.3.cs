@@ -83,7 +83,7 @@ namespace PrileLin.Views
                 }
                 else
                 {
-                    pointsChanged.Add(property, cell.Value.ToString());
+                    pointsChanged.Add(property, cell.Value?.ToString() ?? string.Empty);
                 }
             }
 
@@ -714,14 +714,14 @@ namespace PrileLin.Views
                 return;
             }
 
-            if (CanActivateMode(InterfaceModes.SelectByPolygon))
+            if (CanActivateMode(InterfaceModes.CrossingLine))
             {
                 CheckModeButton(InterfaceModes.CrossingLine, true);
                 CurrentInterfaceMode = new CrossingLineMode(dtmScene);
             }
             else
             {
-                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.SelectByPolygon.ToString(), CurrentControlMode.Mode.ToString()), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                BELMETOMessageBox.Show(string.Format(Program.Language["MB_0055"], InterfaceModes.CrossingLine.ToString(), CurrentControlMode.Mode.ToString()), Program.Language["MB_0056"], MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 CheckModeButton(InterfaceModes.CrossingLine, false);
             }
         }

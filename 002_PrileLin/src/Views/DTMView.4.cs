@@ -81,7 +81,7 @@ namespace PrileLin.Views
                     default:
                         // Other types reset to the grid default, so a row that showed a station
                         // before does not keep its colour.
-                        dataGridPoints.Rows[e.RowIndex].DefaultCellStyle = dataGridPoints.DefaultCellStyle;
+                        dataGridPoints.Rows[e.RowIndex].DefaultCellStyle = dataGridPoints.DefaultCellStyle.Clone();
                         break;
                 }
             }
@@ -644,7 +644,7 @@ namespace PrileLin.Views
 
         /// <summary>
         /// Only a single selected cell moves the point indicator. Multi-cell selections leave it
-        /// where it is. Rows are read against Points here.
+        /// where it is. Rows are read against SortedPoints here.
         /// </summary>
         private void dataGridPoints_SelectionChanged(object sender, EventArgs e)
         {
@@ -655,7 +655,7 @@ namespace PrileLin.Views
                     int selectedRow = dataGridPoints.SelectedCells[0].RowIndex;
                     if (dtmScene.ForegroundModel != null && dtmScene.ForegroundModel.Points.Count > selectedRow)
                     {
-                        var point = dtmScene.ForegroundModel.Points[selectedRow];
+                        var point = dtmScene.ForegroundModel.SortedPoints[selectedRow];
                         if (point != null && point.Type != PointType.FalsePoint)
                         {
                             // X and Y are shifted by the model offset before narrowing to float,

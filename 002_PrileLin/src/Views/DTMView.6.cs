@@ -295,7 +295,7 @@ namespace PrileLin.Views
                 // Every row is copied back, not just the clicked one, so row i must match
                 // BackgroundModels[i]. This holds only while the list is built in model order by
                 // backgroundModelSettings_Click.
-                for (int i = 0; i < dtmScene.BackgroundModels.Count; i++)
+                for (int i = 0; (i < dtmScene.BackgroundModels.Count) && (i < BMListView.Items.Count); i++)
                 {
 
                     dtmScene.BackgroundModels[i].Item2.ShowColor = BMListView.Items[i].SubItems[5].BackColor;

@@ -516,7 +516,7 @@ namespace PrileLin.Views
 				{
 					ColorType color = ApplicationSettings.PointCloud.GetColorType(SceneType.SELECTION);		
 
-					List<Polygon> polyPoints = new List<Polygon>();
+					List<ZonePolygon> polyPoints = new List<ZonePolygon>();
 
 					foreach (var zone in Geometry.SelectionZones)
 					{
@@ -535,7 +535,7 @@ namespace PrileLin.Views
 
 						foreach (var node in nodes)
 						{
-							var nodePoints = node.GetSelectedPoints(Geometry.SelectionZones, Geometry.DeselectionZones);
+							var nodePoints = node.GetSelectedPoints(polyPoints, Geometry.DeselectionZones);
 
 							if (nodePoints.Count > 0)
 							{
@@ -589,7 +589,7 @@ namespace PrileLin.Views
 					{
 						// The presentation file takes the export's base name, e.g. survey.gpf
 						// becomes survey.prs. It is written only when a features file is set.
-						File.WriteAllText(SaveFileDialog.FileName.Replace(".GPF", ".prs").Replace(".gpf", ".prs"), ";Presentation File - FORMAT V1.0\r\n\r\n[Features]\r\nFeatures File=" + ApplicationSettings.Window.FeaturesPath);
+						File.WriteAllText(fileName + ".prs", ";Presentation File - FORMAT V1.0\r\n\r\n[Features]\r\nFeatures File=" + ApplicationSettings.Window.FeaturesPath);
 					}
 
 					var path = System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);

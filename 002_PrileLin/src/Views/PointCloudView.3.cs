@@ -101,12 +101,12 @@ namespace PrileLin.Views
             // The world file lines are written in order: X pixel size, two rotation terms (always
             // 0 here), Y pixel size, then the X and Y of the top-left screen point.
             StreamWriter worldFile = new StreamWriter(dirName);
-            worldFile.WriteLine(widthPerPixel.ToString());
+            worldFile.WriteLine(widthPerPixel.ToString(System.Globalization.CultureInfo.InvariantCulture));
             worldFile.WriteLine("0");
             worldFile.WriteLine("0");
-            worldFile.WriteLine(heightPerPixel.ToString());
-            worldFile.WriteLine(pointTopLeft.X.ToString());
-            worldFile.WriteLine(pointTopLeft.Y.ToString());
+            worldFile.WriteLine(heightPerPixel.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            worldFile.WriteLine(pointTopLeft.X.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            worldFile.WriteLine(pointTopLeft.Y.ToString(System.Globalization.CultureInfo.InvariantCulture));
             worldFile.Close();
             Cursor = Cursors.Default;
 
@@ -624,6 +624,12 @@ namespace PrileLin.Views
                             settings.lastPointOffset = distFromPoly;
 
                             settings.EnableOffsetSetting();
+                        }
+                        else
+                        {
+                            settings.lastPointOffset = 1e20;
+
+                            settings.DisableOffsetSetting();
                         }
                     }
                     else

@@ -235,7 +235,13 @@ namespace PrileLin.Views
                 if (File.Exists(ApplicationSettings.Window.BackupPath))
                 {
                     BinReader reader = new BinReader(ApplicationSettings.Window.BackupPath);
-                    reader.ReadFile();
+                    if (!reader.ReadFile())
+                    {
+                        BELMETOMessageBox.Show(Program.Language["MB_0041"], Program.Language["MB_0036"],
+                            MessageBoxButtons.OK, MessageBoxIcon.Hand);
+
+                        return;
+                    }
 
                     // The backup file has already been read here. A busy project worker aborts the
                     // load, and the finally block still runs.
@@ -280,6 +286,17 @@ namespace PrileLin.Views
                             // Both scenes show the restored octree, as LoadForegroundModel sets them.
                             originalDataControl.ForegroundModel = CurrentOctree;
                             selectedDataControl.ForegroundModel = CurrentOctree;
+
+                            if (e.Error != null)
+                            {
+                                Cursor = Cursors.Default;
+                                Program.MainForm.EndProgressBar();
+
+                                ApplicationSettings.Window.CloudPath = null;
+                                BELMETOMessageBox.Show(Program.Language["MB_0035"], Program.Language["MB_0036"],
+                                    MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                return;
+                            }
 
                             // set overall clipping box
                             B = CurrentOctree.TightBounds;

@@ -542,7 +542,7 @@ namespace PrileLin.Views
                         if (takeSectionsDialog.Chainages.Count <= 0)
                             return;
 
-                        if (WorkerPool.SectionWorker.IsBusy)
+                        while (WorkerPool.SectionWorker.IsBusy)
                         {
                             WorkerPool.SectionWorker.CancelAsync();
                             Application.DoEvents();
@@ -797,6 +797,7 @@ namespace PrileLin.Views
 
             if (WorkerPool.SectionWorker.IsBusy)
                 WorkerPool.SectionWorker.CancelAsync();
+            CancelSection();
 
             CrossSection newSection = new CrossSection();
             // A copy, so the new section does not share its clipping box object with the section

@@ -124,7 +124,7 @@ namespace PrileLin.Views
                 // Live sections take their orientation from the first two points of the temporary
                 // line. Other modes use the last line point when perpendicular sections are on, or
                 // else the camera position.
-                if (CurrentInterfaceMode.Mode == InterfaceModes.LiveSection)
+                if (CurrentInterfaceMode?.Mode == InterfaceModes.LiveSection)
                 {
                     // A plain return ends the work as completed, not cancelled. The completed
                     // handler then still renders and calls UpdateCrossSection with the section as

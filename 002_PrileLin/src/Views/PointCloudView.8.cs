@@ -414,7 +414,7 @@ namespace PrileLin.Views
             }
             else
             {
-                this.CloseCurrentInterfaceMode(SceneType.ORIGINAL, InterfaceModes.BreakLine);
+                this.CloseCurrentInterfaceMode(SceneType.ORIGINAL, InterfaceModes.DeleteArea);
             }
         }
 

@@ -948,7 +948,7 @@ namespace PrileLin.Views
                     }
 
                     // The full redraw runs after every accepted dialog, whatever flags were set.
-                    view.DoToolBarAction(Action.Redraw);
+                    view?.DoToolBarAction(Action.Redraw);
 
                     if (settingsDialog.UpdateLanguage)
                     {
@@ -960,12 +960,12 @@ namespace PrileLin.Views
                             Program.Language.Setup();
 
                             SetupText();
-                            (CurrentView as ISetup).SetupText();
+                            (CurrentView as ISetup)?.SetupText();
                         }
                         else if (Program.Language.ReadLanguageFile(ApplicationSettings.Window.SupportPath + "//PrileLin//Languages//" + ApplicationSettings.Window.LanguageFile + ".ini"))
                         {
                             SetupText();
-                            (CurrentView as ISetup).SetupText();
+                            (CurrentView as ISetup)?.SetupText();
                         }
                         else
                         {
@@ -974,7 +974,7 @@ namespace PrileLin.Views
                             Program.Language.Setup();
 
                             SetupText();
-                            (CurrentView as ISetup).SetupText();
+                            (CurrentView as ISetup)?.SetupText();
                         }
                     }
 
@@ -1970,7 +1970,7 @@ namespace PrileLin.Views
 
         private void MenuDTMZoomExtents_Click(object sender, EventArgs e)
         {
-            CurrentView.DoToolBarAction(Action.ZoomExtents);
+            CurrentView?.DoToolBarAction(Action.ZoomExtents);
         }
         #endregion
 

@@ -636,6 +636,14 @@ namespace PrileLin.Tests
             Assert.Equal("MB_0054", messages.Last());
             Assert.Equal(lines.Length - 1, BELMETO.Import.SurveyFileReader.ImportNRGGPF(gpf).Points.Count);
 
+            // A binary export keeps its points: the presentation file goes beside it.
+            string bin = Path.Combine(folder, "export.bin");
+            Dialog("buttonExport", ("checkExportLines", true), ("checkExportSelectedPoints", true), ("checkExportPoints", true));
+            dialogs.Enqueue(bin);
+            view.Export(OutPutFormat.BINARY);
+            Settle();
+            Assert.StartsWith("NRGPOINT", Encoding.ASCII.GetString(File.ReadAllBytes(bin)));
+
             dialogs.Enqueue(Path.Combine(folder, "view.png"));
             typeof(ViewContainer).GetMethod("MenuPCExportGeoRefImage_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Program.MainForm, new object[] { null, EventArgs.Empty });
             double[] world = File.ReadAllLines(Path.Combine(folder, "view.wld")).Select(double.Parse).ToArray();
@@ -794,6 +802,21 @@ namespace PrileLin.Tests
             Assert.Equal("EDGE", Program.FileController.CurrentAlignment.StringName);
             Assert.Equal(line.Points.Count, Program.FileController.CurrentAlignment.Horizontal.Elements.Count);
             Assert.True(File.Exists(Path.Combine(folder, "Alignment Strings", "EDGE", "EDGE.nst")));
+
+            // A right click on the line's last vertex extends it; a line drawn after that is a
+            // new line of its own.
+            int count = line.Points.Count;
+            Run("AddLine");
+            Click(original, MouseButtons.Right, 15, 2);
+            Click(original, MouseButtons.Left, 20, 2);
+            Dialog("buttonAccept");
+            Click(original, MouseButtons.Right, 20, 2);
+            Click(original, MouseButtons.Left, 5, 4);
+            Click(original, MouseButtons.Left, 10, 4);
+            Dialog("buttonAccept");
+            Click(original, MouseButtons.Right, 10, 4);
+            Assert.Equal((count + 1, 2), (line.Points.Count, view.Geometry.Lines.Last().Points.Count));
+            Assert.Equal(2, view.Geometry.Lines.Count);
         }
 
         [Fact]

@@ -491,6 +491,12 @@ namespace PrileLin.Tests
                 Answer(form => { Find<TextBox>(form, "entryTitle").Text = "Trial"; Button("buttonOk")(form); });
                 Click(report, "buttonPictureBox_Click");
                 Assert.Contains("Trial", (List<string>)Get(report, "PictureBoxNotes"));
+                // A place that shows the tunnel chainage opens again.
+                Answer(form => { Find<ComboBox>(form, "comboTitle").SelectedIndex = 5; Button("buttonOk")(form); });
+                Click(report, "buttonPictureBox_Click");
+                Answer(Button("buttonOk"));
+                Click(report, "buttonPictureBox_Click");
+                Assert.Equal(PrileLin.Services.NoteType.TunnelChainage, ((List<PrileLin.Services.NoteType>)Get(report, "PictureBoxNoteTypes"))[4]);
                 Answer(form => { Find<RadioButton>(form, "radioManual").Checked = true; Find<TextBox>(form, "entryHorizontal").Text = "50"; Button("buttonOk")(form); });
                 Click(report, "scaleToolStripMenuItem_Click");
                 Assert.Equal("50", ((TextBox)Get(report, "entryHScale")).Text);

@@ -269,6 +269,15 @@ namespace PrileLin.Tests
             Assert.Equal(2, Field<ComboBox>("SurveyList").Items.Count);
             Assert.Equal(In("Drive.nst"), Program.FileController.CurrentAlignment.StringFile);
             AssertLabels("HeadCHLabel 100.000 RearVertLabel 0.039");
+
+            // The heading of readings opened from a file stays in it when New saves them.
+            File.AppendAllLines(In("drive.tmd"), new[] { "Header:Drive North" });
+            Run("Menu_New_Click");
+            Run("Menu_Open_Click", In("drive.tmd"));
+            Run("AddSurveyButton_Click", In("survey.csv"));
+            answer = "Yes";
+            Run("Menu_New_Click");
+            Assert.Contains("Header:Drive North", File.ReadAllLines(In("drive.tmd")));
         }
 
         [Fact]

@@ -451,7 +451,7 @@ namespace PrileLin.Tests
             Assert.False(File.Exists(Path.Combine(folder, "scan.nrgpc")));
 
             string program = Path.GetDirectoryName(typeof(Program).Assembly.Location);
-            while (!Directory.Exists(Path.Combine(program, "002_PrileLin")))
+            while (!Directory.Exists(Path.Combine(program, "PrileLin")))
             {
                 program = Path.GetDirectoryName(program);
             }

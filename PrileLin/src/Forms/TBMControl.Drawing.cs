@@ -446,7 +446,7 @@ namespace PrileLin.Forms
 
             // ignore gauge becase its a legacy cutting only vertical and horizontal,
             // its impossible logically to visualise anyway
-            double[] dvals = { 0.049f, Math.Abs(double.Parse(FrontHzLabel.Text)), Math.Abs(double.Parse(RearHzLabel.Text)), Math.Abs(double.Parse(FrontVertLabel.Text)), Math.Abs((double)(double.Parse(RearVertLabel.Text))) };
+            double[] dvals = { 0.049f, Math.Abs(double.Parse(FrontHzLabel.Text)), Math.Abs(double.Parse(RearHzLabel.Text)), Math.Abs(double.Parse(FrontVertLabel.Text)), Math.Abs(double.Parse(RearVertLabel.Text)) };
 
             for (int i = 0; i < 5; i++)
             {
@@ -563,8 +563,6 @@ namespace PrileLin.Forms
                 returnobj.BottomVector.X = returnobj.RearVector.X - this.ThisTransformation.ResultOmega() * machineSize * 50;
 
                 returnobj.TopVector.Y = returnobj.RearVector.Y + machineSize;
-
-                returnobj.TopVector.X = returnobj.RearVector.X + ThisTransformation.ResultOmega() * machineSize * 50;
 
                 returnobj.BottomVector.Y = returnobj.RearVector.Y - machineSize;
                 returnobj.LeftVector.X = returnobj.RearVector.X - machineSize;

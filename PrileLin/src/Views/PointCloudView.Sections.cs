@@ -795,8 +795,6 @@ namespace PrileLin.Views
             if (!sectionEvents.Contains(e))
                 return;
 
-            if (WorkerPool.SectionWorker.IsBusy)
-                WorkerPool.SectionWorker.CancelAsync();
             CancelSection();
 
             CrossSection newSection = new CrossSection();

@@ -39,7 +39,7 @@ namespace PrileLin.Controls
 
                 // Theme values other than 0 and 1 leave the current colours as they are, but are
                 // still recorded, so they are not checked again until the setting changes.
-                if (theme == 0)
+                if (theme == GUITheme.Light)
                 {
                     this.BackgroundColor = Color.FromArgb(255, 255, 255);
                     this.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(235, 235, 235);
@@ -58,7 +58,7 @@ namespace PrileLin.Controls
                     this.DefaultCellStyle.SelectionForeColor = Color.Black;
                     this.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
                 }
-                else if (theme == 1)
+                else if (theme == GUITheme.Dark)
                 {
                     this.BackgroundColor = Color.FromArgb(34, 41, 51);
                     this.ColumnHeadersDefaultCellStyle.BackColor = Color.FromArgb(34, 41, 51);

@@ -707,7 +707,7 @@ namespace PrileLin.Settings
         {
             // Theme 0 is the light palette and every other value gives the dark one, matching
             // SetupTheme.
-            if (Theme == 0)
+            if (Theme == Controls.GUITheme.Light)
             {
                 return System.Drawing.Color.FromArgb(255, 255, 255);
             }
@@ -723,7 +723,7 @@ namespace PrileLin.Settings
         /// </summary>
         public void SetupTheme()
         {
-            if (Theme == 0)
+            if (Theme == Controls.GUITheme.Light)
             {
                 Properties.Settings.Default.BackgroundColor = System.Drawing.Color.FromArgb(255, 255, 255);
                 Properties.Settings.Default.TextColor = System.Drawing.Color.Black;

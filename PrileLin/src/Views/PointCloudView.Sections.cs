@@ -542,11 +542,7 @@ namespace PrileLin.Views
                         if (takeSectionsDialog.Chainages.Count <= 0)
                             return;
 
-                        while (WorkerPool.SectionWorker.IsBusy)
-                        {
-                            WorkerPool.SectionWorker.CancelAsync();
-                            Application.DoEvents();
-                        }
+                        CancelSection();
 
                         BELMETOProgressBar progressDialog = new BELMETOProgressBar(Program.Language["MB_0203"], WorkerPool.SectionWorker);
                         progressDialog.EnableSecondaryProgress(false);

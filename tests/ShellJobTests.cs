@@ -222,8 +222,11 @@ namespace PrileLin.Tests
                 window.UpdateDefaultDisplaySettings(SettingsMode.All);
                 Assert.Equal("Datei", ((ToolStripMenuItem)Field(window, "MenuDTMFile")).Text);
 
-                // Save Settings writes the settings held, so it comes on a second visit.
+                // Save Settings writes the settings held, so it comes on a second visit, even past
+                // the backup that an interrupted save left beside the settings file.
                 ApplicationSettings.Window.BackupPath = Path.Combine(root, "PrileLinBkp.backup");
+                File.WriteAllText(settings, "");
+                File.WriteAllText(Path.ChangeExtension(settings, ".backup"), "");
                 respond = form =>
                 {
                     Click(form, "buttonSaveSettings_Click");
@@ -242,6 +245,7 @@ namespace PrileLin.Tests
             {
                 File.Delete(languages + language + ".ini");
                 File.Delete(settings);
+                File.Delete(Path.ChangeExtension(settings, ".backup"));
                 if (kept != null)
                 {
                     File.WriteAllText(settings, kept);

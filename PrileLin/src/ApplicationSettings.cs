@@ -331,10 +331,11 @@ namespace PrileLin
 
                 // The current file is renamed to "<name>.backup" in the same folder, e.g.
                 // C:\x\prileLin.ini becomes C:\x\prileLin.backup. It is removed only after the new
-                // file is written, so a failed write leaves it behind. File.Move throws when that
-                // backup already exists, which ends the save here with nothing written.
+                // file is written, so a failed write leaves it behind. A backup left behind that way
+                // is deleted first, because File.Move throws when its target already exists.
                 if (File.Exists(Window.SettingsPath))
                 {
+                    File.Delete(Path.GetDirectoryName(Window.SettingsPath) + "\\" + Path.GetFileNameWithoutExtension(Window.SettingsPath) + ".backup");
                     File.Move(Window.SettingsPath, Path.GetDirectoryName(Window.SettingsPath) + "\\" + Path.GetFileNameWithoutExtension(Window.SettingsPath) + ".backup");                   
 
                 }

@@ -359,6 +359,34 @@ namespace PrileLin.Tests
             Settle();
 
             Assert.Equal(new ushort[] { 0, 65535 }, Points(view.CurrentOctree).OrderBy(p => p.X).Select(p => p.Intensity));
+
+            // A delimiter typed under "Other" and then left for the comma splits on commas again.
+            File.WriteAllLines(Path.Combine(folder, "rows.xyz"), new[] { "500110,6000110,60", "500111,6000111,61" });
+            dialogs.Enqueue(Path.Combine(folder, "rows.xyz"));
+            dialogs.Enqueue((Action<Form>)(f =>
+            {
+                Field<ComboBox>(f, "comboSeperator").SelectedIndex = 3;
+                Field<TextBox>(f, "entrySeperator").Text = ";";
+                Field<ComboBox>(f, "comboSeperator").SelectedIndex = 0;
+                ((Action<Form>)dialogs.Dequeue())(f);
+            }));
+            AsciiColumns((1, "y"), (2, "z"));
+            view.ImportPointCloud(PointCloudFileFormat.ASCII);
+            Wait(() => view.CurrentOctree.Name == "rows.nrgpc");
+            Assert.Equal(new[] { 60.0, 61.0 }, Points(view.CurrentOctree).Select(p => Math.Round(p.Z, 3)).OrderBy(z => z));
+
+            // Tab splits the import on tabs, as it splits the preview.
+            File.WriteAllLines(Path.Combine(folder, "tabs.xyz"), new[] { "500110\t6000110\t70", "500111\t6000111\t71" });
+            dialogs.Enqueue(Path.Combine(folder, "tabs.xyz"));
+            dialogs.Enqueue((Action<Form>)(f =>
+            {
+                Field<ComboBox>(f, "comboSeperator").SelectedIndex = 2;
+                ((Action<Form>)dialogs.Dequeue())(f);
+            }));
+            AsciiColumns((0, "x"), (1, "y"), (2, "z"));
+            view.ImportPointCloud(PointCloudFileFormat.ASCII);
+            Wait(() => view.CurrentOctree.Name == "tabs.nrgpc");
+            Assert.Equal(new[] { 70.0, 71.0 }, Points(view.CurrentOctree).Select(p => Math.Round(p.Z, 3)).OrderBy(z => z));
         }
 
         /// <summary>

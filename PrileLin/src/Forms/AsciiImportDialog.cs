@@ -432,7 +432,7 @@ namespace PrileLin.Forms
                     format.Delimiter = " ";
                     break;
                 case 2:
-                    format.Delimiter = "        ";
+                    format.Delimiter = "\t";
                     break;
                 case 3:
                     format.Delimiter = entrySeperator.Text;
@@ -632,7 +632,7 @@ namespace PrileLin.Forms
                     entrySeperator.Text = "";
                     break;
 
-                case "        ":
+                case "\t":
                     comboSeperator.SelectedIndex = 2;
                     entrySeperator.Enabled = false;
                     entrySeperator.Text = "";
@@ -676,7 +676,7 @@ namespace PrileLin.Forms
 
         private void buttonSepTab_Click(object sender, EventArgs e)
         {
-            seperator = "        ";
+            seperator = "\t";
             entrySeperator.Text = seperator;
             ParseData();
         }
@@ -835,21 +835,21 @@ namespace PrileLin.Forms
             switch (comboSeperator.SelectedIndex)
             {
                 case 0:
-                    seperator = ",";
                     entrySeperator.Enabled = false;
                     entrySeperator.Text = "";
+                    seperator = ",";
                     break;
 
                 case 1:
-                    seperator = " ";
                     entrySeperator.Enabled = false;
                     entrySeperator.Text = "";
+                    seperator = " ";
                     break;
 
                 case 2:
-                    seperator = "\t";
                     entrySeperator.Enabled = false;
                     entrySeperator.Text = "";
+                    seperator = "\t";
                     break;
 
                 case 3:

@@ -113,6 +113,13 @@ namespace PrileLin.Tests
             Assert.Equal(new[] { dtm.Points[0], dtm.Points[1] }, dtm.LineFeatures["FENCE"].FeatureItems["FN"].Single().Points);
             Assert.Contains(last, dtm.PointFeatures["TREE"].Points);
             Assert.Null(last.LineFeatures);
+
+            // Recoding the end of a CAD segment takes the segment's code out of its start's label.
+            dtm = Model(P(0, 0, 1, "FN"), P(1, 0, 1, "GS KB1/-1 KB1/-1"), P(2, 0, 1, "KB2/+1"), P(3, 0, 1, "FN"));
+            Assert.True(dtm.UpdatePointFromGrid(0, "TR", PointProperties.Label));
+            Assert.Equal("GS  ", dtm.Points[1].PointLabel);
+            Assert.True(dtm.UpdatePointFromGrid(3, "TR", PointProperties.Label));
+            Assert.Equal("", dtm.Points[2].PointLabel);
         }
 
         private static DTM Survey()

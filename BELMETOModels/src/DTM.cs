@@ -1112,9 +1112,8 @@ namespace BELMETO.Models
                                     }
                                     else
                                     {
-                                        labelUpper.Remove(startCode, checkCode.Length);
-                                        cadLine.StartLine.PointLabel.Remove(startCode, checkCode.Length);
-                                        startCode += checkCode.Length;
+                                        labelUpper = labelUpper.Remove(startCode, checkCode.Length);
+                                        cadLine.StartLine.PointLabel = cadLine.StartLine.PointLabel.Remove(startCode, checkCode.Length);
                                     }
                                 }
                             }
@@ -1136,9 +1135,8 @@ namespace BELMETO.Models
                                     }
                                     else
                                     {
-                                        labelUpper.Remove(startCode, checkCode.Length);
-                                        cadLine.StartLine.PointLabel.Remove(startCode, checkCode.Length);
-                                        startCode += checkCode.Length;
+                                        labelUpper = labelUpper.Remove(startCode, checkCode.Length);
+                                        cadLine.StartLine.PointLabel = cadLine.StartLine.PointLabel.Remove(startCode, checkCode.Length);
                                     }
                                 }
                                 startCode = 0;
@@ -1152,9 +1150,8 @@ namespace BELMETO.Models
                                     }
                                     else
                                     {
-                                        labelUpper.Remove(startCode, checkCode2.Length);
-                                        cadLine.StartLine.PointLabel.Remove(startCode, checkCode2.Length);
-                                        startCode += checkCode2.Length;
+                                        labelUpper = labelUpper.Remove(startCode, checkCode2.Length);
+                                        cadLine.StartLine.PointLabel = cadLine.StartLine.PointLabel.Remove(startCode, checkCode2.Length);
                                     }
                                 }
                             }

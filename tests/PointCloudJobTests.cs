@@ -747,6 +747,21 @@ namespace PrileLin.Tests
             Assert.True(zone.Filtered);
             Assert.All(selected.FilteredPoints, p => Assert.True(zone.InPoly2D(p.X, p.Y)));
 
+            // Distances that are not numbers are refused in each mode; Cancel then keeps the filter.
+            dialogs.Enqueue((Action<Form>)(f => f.BeginInvoke((MethodInvoker)(() =>
+            {
+                foreach ((string mode, string entry) in new[] { ("checkBox2DDistance", "entry2DDistance"), ("checkBoxCustom", "entryCustomX"), ("checkBox3DDistance", "entry3DDistance") })
+                {
+                    Field<RadioButton>(f, mode).Checked = true;
+                    Field<TextBox>(f, entry).Text = "x";
+                    Field<Button>(f, "buttonOk").PerformClick();
+                }
+                Field<Button>(f, "buttonCancel").PerformClick();
+            }))));
+            Run("AddFilter");
+            Assert.Equal(FilterType.FILTER3D, ApplicationSettings.PointCloud.FilterType);
+            Assert.Equal(new[] { 1.0 }, ApplicationSettings.PointCloud.FilterArguments);
+
             answers.Enqueue(DialogResult.Yes);
             Run("RemoveFilter");
             Assert.Empty(selected.FilteredPoints);

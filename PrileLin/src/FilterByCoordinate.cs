@@ -149,8 +149,6 @@ namespace PrileLin
                 }
                 else
                 {
-                    ApplicationSettings.PointCloud.FilterType = FilterType.FILTER3D;
-                    ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double>();
                     double value = 0;
 
                     // TryParse uses the current culture, so the decimal separator follows the
@@ -164,6 +162,8 @@ namespace PrileLin
                         return;
                     }
 
+                    ApplicationSettings.PointCloud.FilterType = FilterType.FILTER3D;
+                    ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double>();
                     ApplicationSettings.PointCloud.FilterArguments.Add(value);
                 }
             }
@@ -177,8 +177,6 @@ namespace PrileLin
                 }
                 else
                 {
-                    ApplicationSettings.PointCloud.FilterType = FilterType.FILTER2D;
-                    ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double>();
                     double value = 0;
 
                     if (!double.TryParse(entry2DDistance.Text, out value))
@@ -190,6 +188,8 @@ namespace PrileLin
                         return;
                     }
 
+                    ApplicationSettings.PointCloud.FilterType = FilterType.FILTER2D;
+                    ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double>();
                     ApplicationSettings.PointCloud.FilterArguments.Add(value);
                 }
             }
@@ -205,8 +205,6 @@ namespace PrileLin
                 }
                 else
                 {
-                    ApplicationSettings.PointCloud.FilterType = FilterType.FILTERCUSTOM;
-                    ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double>();
                     double valueX = 0, valueY = 0, valueZ = 0;
 
                     // A blank axis fails TryParse and stores 0 without a warning. For example, X
@@ -238,6 +236,8 @@ namespace PrileLin
                         return;
                     }
 
+                    ApplicationSettings.PointCloud.FilterType = FilterType.FILTERCUSTOM;
+                    ApplicationSettings.PointCloud.FilterArguments = new System.Collections.Generic.List<double>();
                     // This order must match the indexes the constructor reads back.
                     ApplicationSettings.PointCloud.FilterArguments.Add(valueX);
                     ApplicationSettings.PointCloud.FilterArguments.Add(valueY);

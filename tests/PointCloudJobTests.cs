@@ -853,6 +853,7 @@ namespace PrileLin.Tests
             CloudPoint top = Points(view.CurrentOctree).Where(p => Math.Abs(Chainage(p) - 50) < 0.5).OrderByDescending(p => p.Z).First();
             Assert.Equal(50, Chainage(new CloudPoint(view.settings.lastPointX, view.settings.lastPointY, 0)), 0);
             Assert.Equal(top.Z, view.settings.lastPointZ, 1);
+            Assert.Equal(1, original.RenderItems[BELMETO.Models.Rendering.RenderItemType.PointIndicator].Count);
             info.Close();
         }
 

@@ -710,6 +710,8 @@ namespace PrileLin.Views
                     cols[inc++] = blue;
                 }
 
+                // The scene draws the circle round one vertex at the picked point.
+                currentScene.LoadRenderItem(BELMETO.Models.Rendering.RenderItemType.PointIndicator, 1, new float[] { (float)(x - minX), (float)(y - maxY), (float)z });
                 currentScene.DoRender();
                 return;
             }

@@ -457,6 +457,14 @@ namespace PrileLin.Tests
             Press("SelectClearButton");
             Assert.Empty(scene.SelectedPointsList);
             Assert.False(scene.RenderItems.ContainsKey(RenderItemType.SelectedPoints));
+
+            // An open fence bent back to its start is not crossed between its first and last points.
+            File.WriteAllText(Models("bend.gpf"), Gpf(0, (i, j) => j == 0 && i == 0 ? "FN/ST" : (j == 0 && i == 5) || (j == 1 && i == 0) ? "FN" : "GS"));
+            Open("bend.gpf");
+            Press("buttonCrossingLine");
+            Mouse("Down", MouseButtons.Left, X0 - 5, Y0 + 5);
+            Mouse("Down", MouseButtons.Left, X0 + 5, Y0 + 5);
+            Assert.Empty(scene.SelectedPointsList);
         }
 
         [Fact]

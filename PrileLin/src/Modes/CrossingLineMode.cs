@@ -142,10 +142,10 @@ namespace PrileLin.Modes
 
                                     DTMPoint endpt = null;
                                     bool found = false;
-                                    // The last point is paired with the first, so the closing
-                                    // segment is tested too. A single-point line tests that point
-                                    // against itself.
-                                    for (int i = 0; i < line.Points.Count; i++)
+                                    // On a closed line the last point is paired with the first,
+                                    // so the closing segment is tested too. A single-point closed
+                                    // line tests that point against itself.
+                                    for (int i = 0; i < line.Points.Count - (line.Closed ? 0 : 1); i++)
                                     {
                                         DTMPoint startpt = line.Points[i];
                                         if (i + 1 >= line.Points.Count)

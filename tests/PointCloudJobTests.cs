@@ -775,6 +775,21 @@ namespace PrileLin.Tests
             Assert.True(zone.Filtered);
             Assert.All(selected.FilteredPoints, p => Assert.True(zone.InPoly2D(p.X, p.Y)));
 
+            // Distances that are not numbers are refused in each mode; Cancel then keeps the filter.
+            dialogs.Enqueue((Action<Form>)(f => f.BeginInvoke((MethodInvoker)(() =>
+            {
+                foreach ((string mode, string entry) in new[] { ("checkBox2DDistance", "entry2DDistance"), ("checkBoxCustom", "entryCustomX"), ("checkBox3DDistance", "entry3DDistance") })
+                {
+                    Field<RadioButton>(f, mode).Checked = true;
+                    Field<TextBox>(f, entry).Text = "x";
+                    Field<Button>(f, "buttonOk").PerformClick();
+                }
+                Field<Button>(f, "buttonCancel").PerformClick();
+            }))));
+            Run("AddFilter");
+            Assert.Equal(FilterType.FILTER3D, ApplicationSettings.PointCloud.FilterType);
+            Assert.Equal(new[] { 1.0 }, ApplicationSettings.PointCloud.FilterArguments);
+
             answers.Enqueue(DialogResult.Yes);
             Run("RemoveFilter");
             Assert.Empty(selected.FilteredPoints);
@@ -866,6 +881,7 @@ namespace PrileLin.Tests
             CloudPoint top = Points(view.CurrentOctree).Where(p => Math.Abs(Chainage(p) - 50) < 0.5).OrderByDescending(p => p.Z).First();
             Assert.Equal(50, Chainage(new CloudPoint(view.settings.lastPointX, view.settings.lastPointY, 0)), 0);
             Assert.Equal(top.Z, view.settings.lastPointZ, 1);
+            Assert.Equal(1, original.RenderItems[BELMETO.Models.Rendering.RenderItemType.PointIndicator].Count);
             info.Close();
         }
 

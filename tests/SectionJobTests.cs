@@ -481,6 +481,7 @@ namespace PrileLin.Tests
                 Answer(form => { Find<TextBox>(form, "entryFrom").Text = "15"; Button("buttonOk")(form); });
                 Click(report, "buttonChainageRange_Click");
                 Assert.Equal(new[] { "20.00" }, ((ComboBox)Get(report, "comboChainage")).Items.Cast<string>());
+                Assert.True(sections.CrossSectionList[1].Print);
 
                 // Fonts, footer, plot labels and the scale setup each come from their dialog.
                 Answer(Button("buttonOk"));

@@ -332,6 +332,7 @@ namespace PrileLin.Forms
                     {
                         var i = listBoxChainages.Items.IndexOf(chString);
                         listBoxChainages.SetSelected(i, true);
+                        crossSections[i].Print = true;
                         if(!comboChainage.Items.Contains(chString))
                             comboChainage.Items.Add(chString);
                     }

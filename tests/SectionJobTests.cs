@@ -482,6 +482,10 @@ namespace PrileLin.Tests
                 Click(report, "buttonChainageRange_Click");
                 Assert.Equal(new[] { "20.00" }, ((ComboBox)Get(report, "comboChainage")).Items.Cast<string>());
                 Assert.True(sections.CrossSectionList[1].Print);
+                // A range that holds no section keeps the chosen one.
+                Answer(form => { Find<TextBox>(form, "entryFrom").Text = Find<TextBox>(form, "entryTo").Text = "30"; Button("buttonOk")(form); });
+                Click(report, "buttonChainageRange_Click");
+                Assert.Equal("20.00", ((ComboBox)Get(report, "comboChainage")).SelectedItem);
 
                 // Fonts, footer, plot labels and the scale setup each come from their dialog.
                 Answer(Button("buttonOk"));

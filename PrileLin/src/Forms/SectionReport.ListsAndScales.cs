@@ -353,7 +353,7 @@ namespace PrileLin.Forms
                     LabelCH.Visible = true;
                     // The last chainage of the range is shown if it made it into the combo;
                     // otherwise the first combo entry is shown.
-                    if (comboChainage.Items.Contains(ApplicationSettings.Window.GetDecimalString(chRangeDialog.ChainageRange.Last())))
+                    if (chRangeDialog.ChainageRange.Any() && comboChainage.Items.Contains(ApplicationSettings.Window.GetDecimalString(chRangeDialog.ChainageRange.Last())))
                     {
                         comboChainage.SelectedItem = ApplicationSettings.Window.GetDecimalString(chRangeDialog.ChainageRange.Last());
                     }

@@ -228,6 +228,13 @@ namespace PrileLin.Tests
             // The grid shows the points' table: survey and template coordinates by point ID.
             DataGridView grid = Field<DataGridView>("grid");
             Assert.Equal(new object[] { "P4", -2.1, -7.0, 0.4 }, new[] { 0, 9, 10, 11 }.Select(c => grid.Rows[3].Cells[c].Value));
+
+            // The same drive 40 below datum gives the same deviations.
+            File.WriteAllLines(In("Deep.nst"), new[] { "[horizontal]", "0,1000,5000,0,0,0", "200,1000,5200,0,0,0", "[vertical]", "0,-20,0", "200,-22,0" });
+            File.WriteAllLines(In("deep.gpf"), new[] { "PointID,Label,X,Y,Z" }.Concat(Points(100).Select(p => p.Key + ",TBM," + Xyz(new[] { p.Value[0], p.Value[1], p.Value[2] - 40 }, ","))));
+            Run("stringButton_Click", In("Deep.nst"));
+            Run("AddSurveyButton_Click", In("deep.gpf"));
+            AssertLabels("HeadLevelLabel -20.830 FrontVertLabel 0.020 RearLevelLabel -20.716 RearVertLabel 0.039");
         }
 
         [Fact]

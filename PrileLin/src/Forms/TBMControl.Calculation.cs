@@ -176,9 +176,9 @@ namespace PrileLin.Forms
                     c = TunnelOffset(currentalignment, ChOffsetFromNEZ.chainage, Machine.CentreOffsetY);
                     RearHzLabel.Text = (-(ChOffsetFromNEZ.offset - c.X - Machine.CentreOffsetX)).ToString("0.000");
                     double newminuslevel = currentalignment.Vertical.GradeLevel(ChOffsetFromNEZ.chainage) + c.Y;
-                    // The rear vertical deviation is the difference of absolute levels. A rear
-                    // level of 12.345 against a design level of 12.300 gives 0.045.
-                    RearVertLabel.Text = ((Math.Abs(double.Parse(RearLevelLabel.Text)) - Math.Abs(newminuslevel))).ToString("0.000");
+                    // The rear vertical deviation is the difference of levels, as at the front. A
+                    // rear level of 12.345 against a design level of 12.300 gives 0.045.
+                    RearVertLabel.Text = (double.Parse(RearLevelLabel.Text) - newminuslevel).ToString("0.000");
                 }
                 RearTunnelChainageLabel.Text = (double.Parse(RearChLabel.Text) - Machine.StartChainage).ToString("0.000");
 

@@ -126,7 +126,6 @@ namespace PrileLin.Forms
                 y += (int)Math.Max((int)hght, 11);
             }
 
-            smallFont.Dispose();
             bmp.Dispose();
 
             // The first box frames the whole page with a 4-unit margin. The second runs from the
@@ -173,6 +172,7 @@ namespace PrileLin.Forms
             gfx.DrawString("Vert Deviation: " + RearVertLabel.Text, smallFont, XBrushes.Black, 50, y, XStringFormats.TopLeft);
             gfx.DrawString("Vert Deviation: " + FrontVertLabel.Text, smallFont, XBrushes.Black, page.Width - 150, y, XStringFormats.TopLeft);
             gfx.DrawString("Trans Z: " + TZResultLabel.Text, smallFont, XBrushes.Black, page.Width / 2, y, XStringFormats.TopCenter);
+            smallFont.Dispose();
 
             System.Windows.Forms.SaveFileDialog sfd = new SaveFileDialog();
             sfd.Title = "Save PDF";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -38,9 +39,9 @@ namespace PrileLin.Forms
                 foreach (DTMPoint p in Data.Points)
                 {
                     string line = "";
-                    // Numbers use the current culture, as ReadData parses them. A point ID
-                    // containing a comma would shift the fields on reload.
-                    line = p.PointID + "," + p.X.ToString() + "," + p.Y.ToString() + "," + p.Z.ToString();
+                    // Numbers are written with a point whatever the culture, as ReadData parses
+                    // them. A point ID containing a comma would shift the fields on reload.
+                    line = p.PointID + "," + p.X.ToString(CultureInfo.InvariantCulture) + "," + p.Y.ToString(CultureInfo.InvariantCulture) + "," + p.Z.ToString(CultureInfo.InvariantCulture);
                     fs.WriteLine(line);
                 }
             }

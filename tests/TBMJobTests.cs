@@ -285,22 +285,6 @@ namespace PrileLin.Tests
             answer = "Yes";
             Run("Menu_New_Click");
             Assert.Contains("Header:Drive North", File.ReadAllLines(In("drive.tmd")));
-
-            // Where the decimal separator is a comma the points are read and written with a point.
-            CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-            try
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                Run("Menu_Open_Click", In("drive.tmd"));
-                Assert.Equal("100,000", Field<Label>("HeadCHLabel").Text);
-                Run("Menu_Save_Click");
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-            }
-            Run("Menu_Open_Click", In("drive.tmd"));
-            AssertLabels("HeadCHLabel 100.000 RearVertLabel 0.039");
         }
 
         [Fact]

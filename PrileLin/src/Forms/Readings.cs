@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 using System.Xml.Serialization;
 using System.Xml.Schema;
@@ -39,9 +38,9 @@ namespace PrileLin.Forms
                 foreach (DTMPoint p in Data.Points)
                 {
                     string line = "";
-                    // Numbers are written with a point whatever the culture, as ReadData parses
-                    // them. A point ID containing a comma would shift the fields on reload.
-                    line = p.PointID + "," + p.X.ToString(CultureInfo.InvariantCulture) + "," + p.Y.ToString(CultureInfo.InvariantCulture) + "," + p.Z.ToString(CultureInfo.InvariantCulture);
+                    // Numbers use the current culture, as ReadData parses them. A point ID
+                    // containing a comma would shift the fields on reload.
+                    line = p.PointID + "," + p.X.ToString() + "," + p.Y.ToString() + "," + p.Z.ToString();
                     fs.WriteLine(line);
                 }
             }

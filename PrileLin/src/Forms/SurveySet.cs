@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 
 using System.Windows.Forms;
@@ -116,15 +115,15 @@ namespace PrileLin.Forms
                             string[] parts = line.Split(',');
 
                             // Lines with fewer than four comma fields, or with a value that does
-                            // not parse, are skipped without notice. Numbers are read with a point
-                            // whatever the culture.
+                            // not parse, are skipped without notice. Parsing uses the current
+                            // culture.
                             if (parts.Count() >= 4)
                             {
                                 string id = parts[0];
                                 double x = 0, y = 0, z = 0;
-                                if (double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-                                && double.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
-                                && double.TryParse(parts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out z))                                                                        
+                                if (double.TryParse(parts[1], out x)
+                                && double.TryParse(parts[2], out y)
+                                && double.TryParse(parts[3], out z))                                                                        
                                 {
                                     DTMPoint pt = new DTMPoint(x, y, z);
                                     pt.PointID = id;

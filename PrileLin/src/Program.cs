@@ -41,9 +41,9 @@ namespace PrileLin
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
 
-                ApplicationSettings.Setup(args, Assembly.GetExecutingAssembly().Location);
-
                 CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("en-US");
+
+                ApplicationSettings.Setup(args, Assembly.GetExecutingAssembly().Location);
 
                 if (ApplicationSettings.Window.SupportPath != null)
                 {

@@ -333,16 +333,17 @@ namespace PrileLin
                 // C:\x\prileLin.ini becomes C:\x\prileLin.backup. It is removed only after the new
                 // file is written, so a failed write leaves it behind. A backup left behind that way
                 // is deleted first, because File.Move throws when its target already exists.
+                string settingsBackup = Path.GetDirectoryName(Window.SettingsPath) + "\\" + Path.GetFileNameWithoutExtension(Window.SettingsPath) + ".backup";
                 if (File.Exists(Window.SettingsPath))
                 {
-                    File.Delete(Path.GetDirectoryName(Window.SettingsPath) + "\\" + Path.GetFileNameWithoutExtension(Window.SettingsPath) + ".backup");
-                    File.Move(Window.SettingsPath, Path.GetDirectoryName(Window.SettingsPath) + "\\" + Path.GetFileNameWithoutExtension(Window.SettingsPath) + ".backup");                   
+                    File.Delete(settingsBackup);
+                    File.Move(Window.SettingsPath, settingsBackup);                   
 
                 }
 
                 // Encoding.ASCII writes every non-ASCII character as '?'.
                 File.WriteAllText(Window.SettingsPath, settingsData.ToString(), Encoding.ASCII);
-                File.Delete(Path.GetDirectoryName(Window.SettingsPath) + "\\" + Path.GetFileNameWithoutExtension(Window.SettingsPath) + ".backup");
+                File.Delete(settingsBackup);
 
                 // Window.BackupPath is deleted only after the new file has been written.
                 if (File.Exists(Window.BackupPath))

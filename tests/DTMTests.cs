@@ -102,6 +102,10 @@ namespace PrileLin.Tests
             Assert.Equal(20, dtm.CalcLevelFromTriangles(8, 8), 9);
             Assert.Equal(8, dtm.Triangles.Count);
             Assert.All(dtm.Triangles, t => Assert.DoesNotContain(t, dtm.Triangles.Where(o => o != t && o.IntersectsWith(t))));
+
+            // The level just read at the centre does not come from its old triangle once it is deleted.
+            dtm.RemovePoint(dtm.Points[4]);
+            Assert.Equal(16, dtm.CalcLevelFromTriangles(8, 8), 9);
         }
 
         [Fact]
@@ -249,6 +253,16 @@ namespace PrileLin.Tests
             DTM dtm = Model(P(0, 0, 0, "KB"), P(5, -1, 10), P(10, 0, 0, "KB"), P(5, 1, 10));
             dtm.TriangulateModel();
             Assert.Equal(0, dtm.CalcLevelFromTriangles(5, 0), 9);
+        }
+
+        [Fact]
+        public void KeepingTheModelMeshesItsSteinerPointsWithTheOthers()
+        {
+            DTMPoint centre = P(5, 5, 20);
+            DTM dtm = Model(P(0, 0, 0), P(10, 0, 0), P(10, 10, 0), P(0, 10, 0), new DTMPoint(2, 8, 0) { Type = PointType.Steiner }, centre);
+            dtm.TriangulateModel();
+            Assert.True(dtm.TriangulateModel(true).Success);
+            Assert.Equal(20, dtm.CalcLevelFromTriangles(5, 5), 9);
         }
     }
 }

@@ -387,6 +387,31 @@ namespace PrileLin.Tests
             view.ImportPointCloud(PointCloudFileFormat.ASCII);
             Wait(() => view.CurrentOctree.Name == "tabs.nrgpc");
             Assert.Equal(new[] { 70.0, 71.0 }, Points(view.CurrentOctree).Select(p => Math.Round(p.Z, 3)).OrderBy(z => z));
+
+            // Columns aligned with repeated spaces are guessed as the preview shows them.
+            File.WriteAllLines(Path.Combine(folder, "aligned.xyz"), new[] { "500110  6000110  80", "500111  6000111  81" });
+            dialogs.Enqueue(Path.Combine(folder, "aligned.xyz"));
+            AsciiColumns();
+            view.ImportPointCloud(PointCloudFileFormat.ASCII);
+            Wait(() => view.CurrentOctree.Name == "aligned.nrgpc");
+            Assert.Equal(new[] { 80.0, 81.0 }, Points(view.CurrentOctree).Select(p => Math.Round(p.Z, 3)).OrderBy(z => z));
+
+            // Of two files, the one shown at Import keeps the columns set for it.
+            File.WriteAllLines(Path.Combine(folder, "first.xyz"), new[] { "500110 6000110 90 7", "500111 6000111 91 7" });
+            File.WriteAllLines(Path.Combine(folder, "second.xyz"), new[] { "500112 6000112 92 0" });
+            dialogs.Enqueue("\"" + Path.Combine(folder, "first.xyz") + "\" \"" + Path.Combine(folder, "second.xyz") + "\"");
+            Dialog("buttonOK", ("entryValue", "both"));
+            AsciiColumns((3, "intensity"));
+            view.ImportPointCloud(PointCloudFileFormat.ASCII);
+            Wait(() => view.CurrentOctree.Name == "both.nrgpc");
+            Assert.Equal(new ushort[] { 7, 7, 0 }, Points(view.CurrentOctree).OrderBy(p => p.X).Select(p => p.Intensity));
+
+            // An empty file opens the dialog with no layout to guess.
+            File.WriteAllText(Path.Combine(folder, "empty.pts"), "");
+            dialogs.Enqueue(Path.Combine(folder, "empty.pts"));
+            int opened = forms.Count(f => f.StartsWith("AsciiImportDialog"));
+            view.ImportPointCloud(PointCloudFileFormat.ASCII);
+            Assert.Equal(opened + 1, forms.Count(f => f.StartsWith("AsciiImportDialog")));
         }
 
         /// <summary>

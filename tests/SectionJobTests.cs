@@ -469,6 +469,9 @@ namespace PrileLin.Tests
                 Assert.Equal(PrileLin.Services.PaperSize.A3, settings.PaperSize);
                 Assert.Equal(PrileLin.Services.ReportOrientation.Landscape, settings.Orientation);
                 Assert.Equal(2, settings.PlotsAcross);
+                ((RadioButton)Get(report, "radioShowTables")).Checked = true;
+                ((RadioButton)Get(report, "radioNoTables")).Checked = true;
+                Assert.Equal(PrileLin.Services.ShowReportType.NoTables, settings.ShowReportType);
 
                 // A margin given in points.
                 ((ComboBox)Get(report, "comboMarginTop")).SelectedItem = "points";

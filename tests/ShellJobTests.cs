@@ -205,7 +205,7 @@ namespace PrileLin.Tests
         {
             MainWindow window = Start();
             string languages = ApplicationSettings.Window.SupportPath + "//PrileLin//Languages//";
-            string language = "shelltest" + Guid.NewGuid().ToString("N");
+            string language = "shelltestü" + Guid.NewGuid().ToString("N");
             string settings = ApplicationSettings.Window.SettingsPath;
             string kept = File.Exists(settings) ? File.ReadAllText(settings) : null;
             Directory.CreateDirectory(languages);

@@ -79,6 +79,8 @@ namespace PrileLin.Tests
                 "RO,STN2,,90.0000,90.0000,100,1.5\n" +
                 "OB,101,E1,180.0000,90.0000,50,1.5\n" +
                 "OB,102,TR,270.3000,85.0000,20,2.0\n" +
+                "RO,STN2,,90.0000,90.0000,100,1.5\n" +
+                "OB,104,,180.0000,90.0000,50,1.5\n" +
                 "\n" +
                 "OS,STN3,,1050,2000,50,1.6\n" +
                 "AZ,AZ1,,10.0000\n" +
@@ -86,9 +88,9 @@ namespace PrileLin.Tests
 
             DTM dtm = SurveyFileReader.ImportNRGPDF(path);
 
-            Assert.Equal(new[] { PointType.OccupiedStation, PointType.ReferenceStation, PointType.ReferenceObservation, PointType.Observation, PointType.Observation, PointType.OccupiedStation, PointType.AzimuthCorrection, PointType.Observation },
+            Assert.Equal(new[] { PointType.OccupiedStation, PointType.ReferenceStation, PointType.ReferenceObservation, PointType.Observation, PointType.Observation, PointType.ReferenceObservation, PointType.Observation, PointType.OccupiedStation, PointType.AzimuthCorrection, PointType.Observation },
                 dtm.Points.Select(p => p.Type).ToArray());
-            Assert.Equal(2, dtm.StationSetups.Count);
+            Assert.Equal(3, dtm.StationSetups.Count);
             Assert.Equal(1.5, ((StationPoint)dtm.Points[0]).ObjectHeight);
             Assert.Equal("E1", dtm.Points[3].PointLabel);
 
@@ -97,6 +99,9 @@ namespace PrileLin.Tests
             Assert.Equal(1050, p101.X, 6);
             Assert.Equal(2000, p101.Y, 6);
             Assert.Equal(50, p101.Z, 6);
+            // A second backsight starts a setup on the same stations.
+            Assert.Equal(1050, dtm.Points[6].X, 6);
+            Assert.Equal(2000, dtm.Points[6].Y, 6);
 
             DTMPoint p102 = dtm.Points[4];
             double horizontal = 20 * Math.Sin(Rad(85));
@@ -105,7 +110,7 @@ namespace PrileLin.Tests
             Assert.Equal(50 + 1.5 + 20 * Math.Cos(Rad(85)) - 2.0, p102.Z, 6);
 
             // Second setup, oriented by its azimuth correction of 10°.
-            DTMPoint p103 = dtm.Points[7];
+            DTMPoint p103 = dtm.Points[9];
             Assert.Equal(1070, p103.X, 6);
             Assert.Equal(2000, p103.Y, 6);
             Assert.Equal(50, p103.Z, 6);

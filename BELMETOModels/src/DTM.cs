@@ -192,12 +192,10 @@ namespace BELMETO.Models
 
                             currentsetup.SetupReferenceObservation((ReferenceObservation)point);
                             // A setup missing its stations borrows them from the last setup added.
-                            // Because of the check column > 0, this only happens once two or more
-                            // setups exist.
                             if ((currentsetup.OccupiedStation == null) || (currentsetup.ReferenceStation == null))
                             {
                                 int column = StationSetups.Count - 1;
-                                if (column > 0)
+                                if (column >= 0)
                                 {
                                     StationSetup previous = StationSetups[column];
                                     if ((currentsetup.OccupiedStation == null) && (previous.OccupiedStation != null))
@@ -231,7 +229,7 @@ namespace BELMETO.Models
                             if ((currentsetup.OccupiedStation == null))
                             {
                                 int column = StationSetups.Count - 1;
-                                if (column > 0)
+                                if (column >= 0)
                                 {
                                     StationSetup previous = StationSetups[column];
                                     if (previous.OccupiedStation != null)
@@ -1878,6 +1876,7 @@ namespace BELMETO.Models
                 }
                 tri = null;
             }
+            LastTriSearched = null;
 
             // The moved point is cut loose from its old triangles before the mesh is rebuilt. Only
             // the neighbours take part in the rebuild.
@@ -1994,6 +1993,7 @@ namespace BELMETO.Models
             {
                 return;
             }
+            LastTriSearched = null;
 
             if (point.X == containsTri.Point1.X && point.Y == containsTri.Point1.Y)
             {
@@ -2447,6 +2447,7 @@ namespace BELMETO.Models
                 {
                     this.Triangles.Remove(thisTri);
                 }
+                LastTriSearched = null;
 
                 TriangleNet.Geometry.Polygon polygon = new TriangleNet.Geometry.Polygon(pointsToRetriangulate.Count);
                 if (pointsToRetriangulate.Count <= 2)
@@ -2954,7 +2955,8 @@ namespace BELMETO.Models
         /// <summary>
         /// -999 is returned when the location falls outside the triangles or lands on a surface
         /// that is not contoured. The parameter startTri is not read. The search instead starts
-        /// from the last triangle found, which makes scans of nearby points quicker.
+        /// from the last triangle found, which makes scans of nearby points quicker; it is
+        /// forgotten whenever triangles leave the model.
         /// </summary>
         public double CalcLevelFromTriangles(double X, double Y, Triangle startTri = null)
         {
@@ -2992,7 +2994,7 @@ namespace BELMETO.Models
             JunctionTriangle fndTri;
             Triangle startTri;
             fndTri = FindStartTri(X, Y);
-            startTri = fndTri.Triangle;
+            startTri = fndTri?.Triangle;
             if (startTri != null)
             {
                 return TraverseMesh(startTri, X, Y);
@@ -3310,9 +3312,9 @@ namespace BELMETO.Models
                 /// populate new polygon
                 foreach (DTMPoint point in Vertices)
                 {
-                    // A Steiner point kept in Vertices but not added here would shift the vertex
-                    // IDs. It can only happen when MaintainExistingModel is true.
-                    if (point.Type != PointType.Steiner)
+                    // Steiner points are in Vertices only when the existing model is kept, and
+                    // each point of Vertices is added, so the vertex IDs index Vertices.
+                    if (point.Type != PointType.Steiner || MaintainExistingModel)
                     {
                         polygon.Add(new TriangleNet.Geometry.Vertex(point.X, point.Y, point.Z));
                     }
@@ -3474,6 +3476,7 @@ namespace BELMETO.Models
             // If triangulation throws, Triangles is replaced with an empty list and the error text
             // is returned.
             Triangles = newTriangles;
+            LastTriSearched = null;
             int index = 0;
             foreach (DTMPoint point in steinerPoints)
             {

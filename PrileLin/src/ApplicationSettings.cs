@@ -341,8 +341,8 @@ namespace PrileLin
 
                 }
 
-                // Encoding.ASCII writes every non-ASCII character as '?'.
-                File.WriteAllText(Window.SettingsPath, settingsData.ToString(), Encoding.ASCII);
+                // UTF-8, which the readers' File.ReadAllText takes, keeps non-ASCII characters.
+                File.WriteAllText(Window.SettingsPath, settingsData.ToString(), Encoding.UTF8);
                 File.Delete(settingsBackup);
 
                 // Window.BackupPath is deleted only after the new file has been written.

@@ -499,7 +499,7 @@ namespace PrileLin.Forms
                         linesTemp.Add(sr.ReadLine());
                     }
 
-                    for (int i = 0; i < format.SkipLines; i++)
+                    for (int i = 0; i < format.SkipLines && i < linesTemp.Count; i++)
                     {
                         linesTemp.RemoveAt(i);
                     }
@@ -511,9 +511,8 @@ namespace PrileLin.Forms
 
             foreach (string str in linesTemp)
             {
-                // Unlike ParseData, empty fields are kept, so two delimiters in a row count as a
-                // column here.
-                lines.Add(str.Split(new string[] { format.Delimiter }, StringSplitOptions.None));
+                // As in ParseData, empty fields are dropped, so two delimiters in a row count as one.
+                lines.Add(str.Split(new string[] { format.Delimiter }, StringSplitOptions.RemoveEmptyEntries));
                 if (lines.Last().Length > maxArgs)
                 {
                     maxArgs = lines.Last().Length;
@@ -874,15 +873,15 @@ namespace PrileLin.Forms
         }
 
         /// <summary>
-        /// With one file there is no list switch to store the on-screen layout, so it is saved
-        /// here. Every file needs a non-empty layout; otherwise a warning names the first such file
-        /// and the dialog stays open.
+        /// No list switch stores the layout of the file shown last, so it is saved here. Every file
+        /// needs a non-empty layout; otherwise a warning names the first such file and the dialog
+        /// stays open.
         /// </summary>
         private void buttonImport_Click(object sender, EventArgs e)
         {
-            if (Formats.Count == 1)
+            if (lastFile != -1)
             {
-                Formats[0] = GetFormatFromSettings();
+                Formats[lastFile] = GetFormatFromSettings();
             }
 
               for (int i = 0;i < Formats.Count; i++)

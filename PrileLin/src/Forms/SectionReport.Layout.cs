@@ -119,8 +119,8 @@ namespace PrileLin.Forms
         {
             if (radioNoTables.Checked)
             {
-                groupColumns.Visible = true;
-                settings.ShowReportType = ShowReportType.ShowTables;
+                groupColumns.Visible = false;
+                settings.ShowReportType = ShowReportType.NoTables;
             }
         }
 
